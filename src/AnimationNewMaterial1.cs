@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AnimationNewMaterial1 : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+}

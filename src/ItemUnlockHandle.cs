@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ItemUnlockHandle : MonoBehaviour
+{
+    public int unlockAtLevel;
+    public GameObject[] ingredientItem;
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ListOrder : MonoBehaviour
+{
+    public static ListOrder instance = null;
+    public GameObject Coins;
+    public int OrderID;
+    public int[] idFood;
+    public bool checkCus;
+    private void Awake()
+    {
+        instance = this;
+    }
+
+    private void OnEnable()
+    {
+        checkCus = false;
+    }
+}
