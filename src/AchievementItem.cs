@@ -300,7 +300,7 @@ public class AchievementItem : MonoBehaviour
         {
             if (archivnetType == AchievementType.Type11)
             {
-                AchievementControl.SetScoreAchiment(AchievementType.Type11, 0, log: false);
+                AchievementControl.SetScoreAchiment(AchievementType.Type11, 0, refresh: false);
                 PlayerPrefs.DeleteKey("DEDICATION_ACHIEVEMENT");
 
             }
@@ -313,7 +313,7 @@ public class AchievementItem : MonoBehaviour
             if (cushion > 0)
             {
                 int score = AchievementControl.GetScoreAchiment(archivnetType, cushion);
-                AchievementControl.SetScoreAchiment(archivnetType, score, log: false);
+                AchievementControl.SetScoreAchiment(archivnetType, score, refresh: false);
                 PlayerPrefs.DeleteKey("RESET_SCORE_ACHIEVEMENT" + archivnetType);
             }
         }
@@ -383,7 +383,7 @@ public class AchievementItem : MonoBehaviour
         }
 
         //Case 2 nếu người hơi đã tọc score thì reset lại quest
-        AchievementControl.SetScoreAchiment(AchievementType.Type11, 0, log: false);
+        AchievementControl.SetScoreAchiment(AchievementType.Type11, 0, refresh: false);
         UpgradeStateItem();
         PlayerPrefs.DeleteKey("TIME_ACHIEVEMENT");
     }

@@ -4,7 +4,6 @@ using System.IO;
 using Mono.Data.Sqlite;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Scripts;
 using UnityEngine.EventSystems;
 
 public class ClickDecorateDonut : MonoBehaviour, IPointerClickHandler

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts;
 using DG.Tweening;
 using System;
 using UnityEngine.UI;

@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using UnityEngine.UI;
 using System;
-using UnityEngine.Rendering;
 public class DragProductUpgrade4 : MonoBehaviour
 {
     public UIPopupNotEnough uiPopupNotEnough;

@@ -1,9 +1,3 @@
-using Assets.Script.GameRes3_201791;
-using Assets.Script.GameRes7_20180711;
-using Assets.Script.GameRes7_20180711.Bunburger;
-using Assets.Script.GameRes7_20180711.DonutShop;
-using Assets.Script.GameRes7_20180711.PannSub;
-using MoreMountains.NiceVibrations;
 using Spine;
 using Spine.Unity;
 using System;

@@ -1,5 +1,3 @@
-using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Security;
 using UnityEngine;
 using UnityEngine.UI;
 using System;

@@ -1,5 +1,3 @@
-using Assets.Script.GameRes3_201791;
-using Assets.Script.GameRes7_20180711;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -7,7 +7,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Spine.Unity;
 
-using UnityEngine.Purchasing;
 using Facebook.Unity;
 
 public class MapController : MonoBehaviour {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections;
 using UnityEngine.UI;
-using UnityEngine.Audio;
 using DG.Tweening;
 public class PauseGameControll : MonoBehaviour {
 

@@ -1,8 +1,5 @@
 using System.Collections;
 using DG.Tweening;
-using Quarania.Donut;
-using Quarania.PlayerPrefs;
-using Quarania.Sushi;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -2,7 +2,6 @@ using DG.Tweening;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Quarania.StringHelper;
 
 public class SetInfoProduct : MonoBehaviour
 {

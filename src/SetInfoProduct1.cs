@@ -5,9 +5,7 @@ using DG.Tweening.Plugins.Options;
 using GameSupport;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Purchasing;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 public class SetInfoProduct1 : MonoBehaviour
 {

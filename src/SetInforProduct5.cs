@@ -2,8 +2,6 @@ using GameSupport;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Facebook.MiniJSON;
-using UnityEngine.Purchasing;
 
 public class SetInforProduct5 : MonoBehaviour
 {

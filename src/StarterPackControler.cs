@@ -228,7 +228,7 @@ public class StarterPackControler : MonoBehaviour
 
         transform.DOScale(GameSupportUI.endScale, GameSupportUI.timeClose).SetUpdate(true).OnComplete(() =>
         {
-            if (ShopManager.iapBuyType != IAPBuyType.RV && UIMapHandle.Instance)
+            if (ShopManager.iapBuyType != IAP_BUY_TYPE.RV && UIMapHandle.Instance)
             {
                 UIMapHandle.Instance.OnInitPopupHeartInfinite();
             }

@@ -123,7 +123,7 @@ public class TimeCooking7 : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	   
-	    if (GameSetting._gameState != GameState.playing && !TutorialNoel.isTutorial && !TutorialVipEndless.isTutorial)
+	    if (GameSetting._gameState != GameSetting.GameState.isPlaying && !TutorialNoel.isTutorial && !TutorialVipEndless.isTutorial)
 	    {
 
             audio.Pause();
@@ -134,7 +134,7 @@ public class TimeCooking7 : MonoBehaviour {
             audio.UnPause();
         }
 
-        if (GameSetting._gameState != GameState.playing || TutorialNoel.isTutorial || TutorialVipEndless.isTutorial)
+        if (GameSetting._gameState != GameSetting.GameState.isPlaying || TutorialNoel.isTutorial || TutorialVipEndless.isTutorial)
             return;
 
         _timeCook += Time.deltaTime;
@@ -262,7 +262,7 @@ public class TimeCooking7 : MonoBehaviour {
                             return;
                         }
 
-                        if (GameSetting._gameState != GameState.playing)
+                        if (GameSetting._gameState != GameSetting.GameState.isPlaying)
                         {
                             gameObject.SetActive(false);
                             return;
@@ -349,7 +349,7 @@ public class TimeCooking7 : MonoBehaviour {
                 {
                     if (ClickButton.SucsageComplete)
                     {
-                        if (GameSetting._gameState != GameState.playing)
+                        if (GameSetting._gameState != GameSetting.GameState.isPlaying)
                         {
                             gameObject.SetActive(false);
                             return;
