@@ -152,7 +152,7 @@ public class DailyBonus : MonoBehaviour
             return;
         }
         isClickClaim = true;
-        AnimationButton animbutton = btnClaim.gameObject.GetComponent<AnimationButton>();
+        AnimationButtonScale animbutton = btnClaim.gameObject.GetComponent<AnimationButtonScale>();
         PlayerPrefs.SetString("time_daily_bonus", GameSupport.TimeUtils.OnGetTomorrowTimestamp().ToString());
         if (animbutton)
         {

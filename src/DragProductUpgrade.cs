@@ -33,7 +33,7 @@ public class DragProductUpgrade : MonoBehaviour
     SetInfoProduct infoProduct;
     public Product_Type _type;
     public Image coinIcon;
-    public AnimationButton animate;
+    public AnimationButtonScale animate;
     public GameObject iconBest;
     public bool isBuyConvert = false;
     int price, priceGem;

@@ -104,7 +104,7 @@ public class DragProductUpgrade1 : MonoBehaviour
 
     public GameObject iconBest;
 
-    public AnimationButton animate;
+    public AnimationButtonScale animate;
 
     public bool isBuyConvert;
 

@@ -62,7 +62,7 @@ public class DragProductUpgrade2 : MonoBehaviour
     public Image coinIcon;
     public GameObject iconBest;
 
-    public AnimationButton animate;
+    public AnimationButtonScale animate;
 
     public bool isBuyConvert;
 

@@ -34,7 +34,7 @@ public class DragProductUpgrade4 : MonoBehaviour
     public Image coinIcon;
 
     public GameObject iconBest;
-    public AnimationButton animate;
+    public AnimationButtonScale animate;
 
     public bool isBuyConvert;
     int price;

@@ -96,7 +96,7 @@ public class DragProductUpgrade5 : MonoBehaviour
 
     public GameObject iconBest;
 
-    public AnimationButton animate;
+    public AnimationButtonScale animate;
 
     public bool isBuyConvert;
 

@@ -48,7 +48,7 @@ public class DragProductUpgrade6 : MonoBehaviour
     public Product_Type6 _type6;
     public Image coinIcon;
     public GameObject iconBest;
-    public AnimationButton animate;
+    public AnimationButtonScale animate;
     public bool isBuyConvert;
     int price,priceGem;
     public int indexRecoment;

@@ -60,7 +60,7 @@ public class DragProductUpgrade7 : MonoBehaviour
     public Image[] ListTray;
     public Image coinIcon;
     public GameObject iconBest;
-    public AnimationButton animate;
+    public AnimationButtonScale animate;
     public bool isBuyConvert;
 
     private int price;

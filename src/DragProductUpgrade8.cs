@@ -55,7 +55,7 @@ public class DragProductUpgrade8 : MonoBehaviour
     SetInforProduct8 infoProduct;
     public Product_Type8 _type8;
     public Image coinIcon;
-    public AnimationButton animate;
+    public AnimationButtonScale animate;
     public GameObject iconBest;
     public bool isBuyConvert;
 

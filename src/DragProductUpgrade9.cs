@@ -29,7 +29,7 @@ public class DragProductUpgrade9 : MonoBehaviour {
 	public Product_Type9 _type9;
 	public Image coinIcon;
 	public GameObject iconBest;
-	public AnimationButton animate;
+	public AnimationButtonScale animate;
 
 	string path=string.Empty;
 	public bool isBuyConvert;

@@ -15,7 +15,7 @@ public class DragSelectLevel : MonoBehaviour
     public GameObject objCard; // image Card
     public bool unlock;
     public int numberCard; //so the nhan duoc
-    public AnimationButton animButton;
+    public AnimationButtonScale animButton;
     private static TweenCallback  bhu;
 
 	void OnEnable ()
