@@ -1,0 +1,8 @@
+namespace GameSupport
+{
+    // Whether infinite hearts are running (TimerHeart.heartInfinite).
+    public enum HEART_INFINITE
+    {
+        NONE
+    }
+}
