@@ -27,7 +27,7 @@ namespace GameSupport
             get { return Application.platform == RuntimePlatform.IPhonePlayer && (float)Screen.width / Screen.height > 2f; }
         }
 
-        public static void OnSetAlphaImage(Image image, float alpha)
+        public static void OnSetAlphaImage(this Image image, float alpha)
         {
             Color color = image.color;
             color.a = alpha;
