@@ -29,7 +29,7 @@ public static class Program
 
         EngineHost.LogWritten += Console.WriteLine;
         SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("[scene] now in scene " + scene.name);
-        Start(AppContext.BaseDirectory, saves);
+        Start(AppContext.BaseDirectory.TrimEnd('/', '\\'), saves);
         EngineHost.Step(0.02f);
         var terms = UnityEngine.Object.FindObjectOfType<TermsAndPolicyController>();
         if (terms.termsAndPolicyControllerPanel.activeSelf)
@@ -72,14 +72,15 @@ public static class Program
     private static void CreateStartScene()
     {
         var canvas = new GameObject("Canvas");
-        var checkVersion = Child(canvas, "PopupCheckVersion").AddComponent<CheckVersion>();
+        var popup = Child(canvas, "PopupCheckVersion");
+        popup.SetActive(false);
+        var checkVersion = popup.AddComponent<CheckVersion>();
         checkVersion.txtContent = Child(checkVersion.gameObject, "Content").AddComponent<Text>();
         checkVersion.btnUpdate = Child(checkVersion.gameObject, "BtnUpdate");
         checkVersion.btnLate = Child(checkVersion.gameObject, "BtnLate");
         checkVersion.panelObject = Child(checkVersion.gameObject, "Panel");
         checkVersion.bgBlack = Child(canvas, "BgBlack");
         checkVersion.bgBlack.SetActive(false);
-        checkVersion.gameObject.SetActive(false);
 
         var terms = Child(canvas, "TermsAndPolicy").AddComponent<TermsAndPolicyController>();
         terms.termsAndPolicyControllerPanel = Child(terms.gameObject, "Panel");

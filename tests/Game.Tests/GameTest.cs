@@ -16,7 +16,7 @@ namespace Game.Tests
         {
             EngineHost.Reset();
             Application.persistentDataPath = saves;
-            Application.dataPath = AppContext.BaseDirectory;
+            Application.dataPath = AppContext.BaseDirectory.TrimEnd('/');
             PlayerPrefs.DeleteAll();
         }
 

@@ -18,7 +18,7 @@ namespace Game.Tests
             PlayerPrefs.SetInt("TutorialDay1", 1);
             GameSetting.rewardCombo3 = 0;
 
-            Program.Start(AppContext.BaseDirectory, saves);
+            Program.Start(AppContext.BaseDirectory.TrimEnd('/'), saves);
             EngineHost.Run(1f);
 
             Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
@@ -34,7 +34,7 @@ namespace Game.Tests
         [Fact]
         public void TheMapWaitsUntilTheTermsAreAccepted()
         {
-            Program.Start(AppContext.BaseDirectory, saves);
+            Program.Start(AppContext.BaseDirectory.TrimEnd('/'), saves);
             EngineHost.Run(2f);
             var terms = UnityEngine.Object.FindObjectOfType<TermsAndPolicyController>();
             Assert.True(terms.termsAndPolicyControllerPanel.activeSelf);
