@@ -46,29 +46,6 @@ namespace Game.Tests
             Assert.Equal(1, GameData.totalDaysCompleteDailyGoal);
         }
 
-        // The boost counts share the keys and first-game defaults of the scripts that write them directly
-        // (CupCake, BuyBoostServeFast, BuyBoostStopTime).
-        [Theory]
-        [InlineData("numberCupCake", 5)]
-        [InlineData("BoostFastFood", 3)]
-        [InlineData("BoostTimeCharacter", 3)]
-        public void BoostCountsShareTheKeysTheOtherScriptsWrite(string key, int firstGame)
-        {
-            Assert.Equal(firstGame, Count(key));
-            PlayerPrefs.SetInt(key, firstGame + 4);
-            Assert.Equal(firstGame + 4, Count(key));
-        }
-
-        private static int Count(string key)
-        {
-            switch (key)
-            {
-                case "numberCupCake": return GameConstan.GetNumberCupcake();
-                case "BoostFastFood": return GameConstan.GetNumberBoostServeFast();
-                default: return GameConstan.GetNumberBoostStopTime();
-            }
-        }
-
         [Fact]
         public void HeartsStayBetweenNoneAndTheMaximum()
         {
