@@ -29,6 +29,8 @@ namespace Game.Tests
             Assert.True(GameSetting.timeCoutCombo > 0);
             Assert.Contains(EngineHost.Log, line => line.StartsWith("Version check:"));
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<DownloadAsset>());
+            // Offline, only DownloadAudio's music download fails (it names a clip that never came).
+            Assert.All(EngineHost.Exceptions, e => Assert.Contains("DownloadAudio", e.StackTrace));
         }
 
         [Fact]
