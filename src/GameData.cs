@@ -43,8 +43,8 @@ namespace GameSupport
             }
         }
 
-        // Grants a reward bundle: coins, gems and boosts (boostPan = no-burn, boostTime = fast cook). Infinite-heart time
-        // and endless tickets wait for TimerHeart and SupportEndless.
+        // Grants a reward bundle: coins, gems, boosts (boostPan = no-burn, boostTime = fast cook) and infinite-heart time.
+        // Endless tickets wait for SupportEndless.
         public static void OnRewardByModelReward(ModelReward modelReward)
         {
             GameConstan.AddCoin(modelReward.coin, true);
@@ -55,6 +55,7 @@ namespace GameSupport
             GameConstan.AddNumberNotFire(modelReward.boostPan);
             GameConstan.AddNumberDoubleCoin(modelReward.boostX2);
             GameConstan.AddNumberFastCook(modelReward.boostTime);
+            TimerHeart.AddTimeInfiniteHeart(modelReward.infiniteHeart);
         }
     }
 }
