@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TutorialVipEndless : MonoBehaviour
+{
+    public static bool isTutorial = false;
+}
