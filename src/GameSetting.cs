@@ -189,7 +189,8 @@ public static class GameSetting
     // The in-game tutorials' static isTutorial flags, read by name: those scripts use GameSetting themselves.
     static readonly string[] inGameTutorials =
     {
-        "TutorialController", "TutorialRestaurant1", "TutorialRes3", "TutorialRes4", "TutorialRes8",
+        "TutorialController", "TutorialRestaurant1", "TutorialRes2", "TutorialRes3", "TutorialRes4", "TutorialRes6",
+        "TutorialRes7", "TutorialRes8", "TutorialRes9",
         "TutorialBurn", "TutorialBoostGamePlay", "TutorialCustomer", "TutorialEndless"
     };
 
