@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        internal float orthographicSize = 5f;
+        public float orthographicSize = 5f;
 
         public static Camera main
         {
