@@ -186,6 +186,10 @@ public class DragOderFood1 : MonoBehaviour, IPointerDownHandler
                         case ListFood.BurritoOrder:
                             ClearDish();
                             AchievementControl.AchievementServeQuesadillas();
+                            if (TutorialRes2.isTutorial && GameSetting.Num_Levels == 41)
+                            {
+                                TutorialRes2.instance.FinishTutorialDay1();
+                            }
                             break;
                         case ListFood.TacoOrder:
                             ClearDish();

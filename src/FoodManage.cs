@@ -13,7 +13,7 @@ public class FoodManage : MonoBehaviour
     public Sprite imgCoca;
     public SkeletonGraphic[] SpineBurger;
     public SkeletonGraphic Trash;
-    public GameObject[] List_Food;
+    public GameObject[] List_Food_Order, List_Food;
 
     void Awake()
     {
