@@ -256,6 +256,7 @@ public class ItemBoostShop : MonoBehaviour
                     }
                     break;
             case KindBoost.TicketEndless:
+                    whiskCost = SupportEndless.priceBuyX3;
                     txtCost.text = SupportEndless.priceBuyX3 + string.Empty;
                     numberCurrent.text = string.Empty + SupportEndless.GetTicketEndless();
                 

@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+// The upgrade scene's popup for an item not open yet: its name.
+public class PopupInfoUpgrade : MonoBehaviour
+{
+    public Text txtTitle;
+}
