@@ -44,7 +44,7 @@ namespace GameSupport
         }
 
         // Grants a reward bundle: coins, gems, boosts (boostPan = no-burn, boostTime = fast cook) and infinite-heart time.
-        // Endless tickets wait for SupportEndless.
+        // Endless tickets are the callers' to give (SupportEndless.AddTicketEndless).
         public static void OnRewardByModelReward(ModelReward modelReward)
         {
             GameConstan.AddCoin(modelReward.coin, true);
