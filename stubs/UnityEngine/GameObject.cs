@@ -166,6 +166,13 @@ namespace UnityEngine
             return default(T);
         }
 
+        // Calls the named method on every script of this object, as Unity's SendMessage does.
+        public void SendMessage(string methodName)
+        {
+            foreach (Component c in components.ToList())
+                if (c is MonoBehaviour mb && !c.destroyed) mb.SendMessageNow(methodName);
+        }
+
         // Finds an active object by name, or by a path such as "Canvas/Popup".
         public static GameObject Find(string name)
         {
