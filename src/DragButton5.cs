@@ -4,6 +4,8 @@ using UnityEngine.EventSystems;
 using Spine.Unity;
 using Mono.Data.Sqlite;
 
+// A tap station of the seafood restaurant: fish and lobster onto a free pan, a pan (the cooked one onto a free
+// dish, or a burnt one into the bin), the toppings (fish sauce, lemon, lettuce, salads), the soup and cola machines.
 public class DragButton5 : MonoBehaviour, IPointerDownHandler
 {
 
@@ -294,9 +296,8 @@ public class DragButton5 : MonoBehaviour, IPointerDownHandler
 
     void ThrowBurn()
     {
-        SoundManager.instance.SoundRecycleBin();
         SoundManager.instance.Sound_TapFood();
-        Manage.RecycleBin.GetComponent<Animator>().SetTrigger("Open");
+        StartCoroutine(Manage.RecycleBinSpine());
 
         GameSetting.hasBurn = false;
         burn = false;

@@ -3,6 +3,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Mono.Data.Sqlite;
 
+// A tap station of the pizza restaurant: the dough and the toppings onto the table, the table (the pizza into a
+// free oven), an oven (the baked pizza onto a free dish, or a burnt one into the bin), the chicken and soda machines.
 public class DragButton6 : MonoBehaviour, IPointerDownHandler
 {
 

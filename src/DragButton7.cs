@@ -4,6 +4,8 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Mono.Data.Sqlite;
 
+// A tap station of the deli: a bun into a free oven, an oven (the baked bun onto a free dish, or a burnt one into
+// the bin), the fillings, the donut pan, the soup and soda machines.
 public class DragButton7 : MonoBehaviour, IPointerDownHandler
 {
 

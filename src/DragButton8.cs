@@ -4,6 +4,8 @@ using UnityEngine.EventSystems;
 using Spine.Unity;
 using Mono.Data.Sqlite;
 
+// A tap station of the cake shop: a cake and a canolli into a free pan, a pan (the cooked one onto a free dish, or
+// a burnt one into the bin), the icings and toppings, the cream machine.
 public class DragButton8 : MonoBehaviour, IPointerDownHandler
 {
 
@@ -310,9 +312,8 @@ public class DragButton8 : MonoBehaviour, IPointerDownHandler
 
     void ThrowBurn()
     {
-        SoundManager.instance.SoundRecycleBin();
         SoundManager.instance.Sound_TapFood();
-        Manage.RecycleBin.GetComponent<Animator>().SetTrigger("Open");
+        StartCoroutine(Manage.RecycleBinSpine());
 
         GameSetting.hasBurn = false;
         burn = false;

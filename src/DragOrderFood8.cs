@@ -3,6 +3,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
+// A cake shop dish, canolli dish or cream cup: a tap serves it to the waiting customer who ordered it and has the
+// most patience left; a second quick tap with no one to serve throws the dish away.
 public class DragOrderFood8 : MonoBehaviour, IPointerDownHandler
 {
 	public enum ListFood
@@ -300,8 +302,7 @@ public class DragOrderFood8 : MonoBehaviour, IPointerDownHandler
 				Manage.SetState_ListDish_Hotdog["Hotdog" + PanSucsageID] = 0;
 				FoodManager8.intance.canolliSpine[PanSucsageID].gameObject.SetActive(false);
 			}
-			Manage.RecycleBin.GetComponent<Animator>().SetTrigger("Open");
-			SoundManager.instance.SoundRecycleBin();
+			StartCoroutine(Manage.RecycleBinSpine());
 			if (GameSetting.isEndlessLv)
 			{
 				GameSetting.typeError = GameSetting.TypeError.NoTrash;

@@ -4,6 +4,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
+// An ice cream restaurant waffle dish, cookie dish or beer glass: a tap serves it to the waiting customer who
+// ordered it and has the most patience left; a second quick tap with no one to serve throws the dish away.
 public class DragOrderFood9 : MonoBehaviour, IPointerDownHandler
 {
 	public enum ListFood
@@ -219,6 +221,10 @@ public class DragOrderFood9 : MonoBehaviour, IPointerDownHandler
 							Manage.SetState_ListDish_Bugger["Bugger" + PanMeatID] = 0;
 							FoodManager9.instance.Dish_Waffle[PanMeatID].gameObject.SetActive(false);
 							AchievementControl.AchievementServeSudaes();
+							if (TutorialRes9.isTutorial && GameSetting.Num_Levels == 221)
+							{
+								TutorialRes9.instance.FinishTutorialDay1();
+							}
 							break;
 						case ListFood.CookieOrder:
 							Manage.SetState_ListDish_Hotdog["Hotdog" + PanSucsageID] = 0;

@@ -3,6 +3,7 @@ using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 
+// The pizza restaurant's scene: its sprites, the stations the level opens (FoodID1/FoodID2), the bin.
 public class FoodManager6 : MonoBehaviour
 {
     public static FoodManager6 instance;
@@ -21,6 +22,7 @@ public class FoodManager6 : MonoBehaviour
     public SkeletonGraphic Trash;
     public Image top, bot;
     public GameObject tutorialGamePlay;
+    public GameObject[] List_Food_Order;
     public GameObject[] List_Food;
 
     void Awake()
@@ -81,8 +83,7 @@ public class FoodManager6 : MonoBehaviour
 
     void Start()
     {
-        // TutorialRes6 picks its own lesson (or none) when it starts
-        if (!GameSetting.isDecorate)
+        if (!GameSetting.isDecorate && TutorialController.HasTutorial("TutorialPizzaDay1"))
         {
             GameObject tuto = Instantiate(tutorialGamePlay, Vector3.one, Quaternion.identity);
             tuto.transform.parent = GameObject.Find("Canvas/Panel").transform;

@@ -1,5 +1,6 @@
 using UnityEngine;
 
+// A served pizza-restaurant order flying to the customer's order bubble.
 public class MoveOrder6 : MonoBehaviour
 {
     public Transform _target;

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
+// The pizza in an oven.
 public class PizzaCook : MonoBehaviour
 {
     public Image pizza, sauce, mozarella, peppers, mushroom, pepperoni;

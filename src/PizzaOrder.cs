@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+// A pizza on a dish, or flying to the customer.
 public class PizzaOrder : MonoBehaviour
 {
     // toppings of pizza 1..12 (sauce 1, mozarella 2, peppers 4, mushroom 8, pepperoni 16), as DragOrderFood6 prices them

@@ -2,6 +2,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
+// The clock of an ice cream restaurant pan (waffle, cookie: cooked, then burnt) or beer glass (refilled).
 public class TimeCooking9 : MonoBehaviour
 {
 	public enum FoodOption
