@@ -67,8 +67,8 @@ public static class Program
         }
     }
 
-    // What the start scene holds: the loader with SetData, the content downloader, the music downloader, the
-    // terms panel and the new-version popup (hidden).
+    // What the start scene holds: the loader with SetData, the content and music downloaders, the ads and billing
+    // services (they stay for the whole game), the terms panel and the new-version popup (hidden).
     private static void CreateStartScene()
     {
         var canvas = new GameObject("Canvas");
@@ -90,6 +90,8 @@ public static class Program
         loader.AddComponent<EasyDownloaderExample>().checkVersion = checkVersion;
         new GameObject("DownloadAsset").AddComponent<DownloadAsset>();
         new GameObject("DownloadAudio").AddComponent<DownloadAudio>();
+        new GameObject("AdsController").AddComponent<AdsController>();
+        new GameObject("IAPControler").AddComponent<IAPControler>();
     }
 
     private static GameObject Child(GameObject parent, string name)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Spine.Unity;
 using UnityEngine;
 
@@ -186,25 +185,13 @@ public static class GameSetting
     }
 
     // ==== Tutorials and screen ====
-    // The in-game tutorials' static isTutorial flags, read by name: those scripts use GameSetting themselves.
-    static readonly string[] inGameTutorials =
-    {
-        "TutorialController", "TutorialRestaurant1", "TutorialRes2", "TutorialRes3", "TutorialRes4", "TutorialRes6",
-        "TutorialRes7", "TutorialRes8", "TutorialRes9",
-        "TutorialBurn", "TutorialBoostGamePlay", "TutorialCustomer", "TutorialEndless"
-    };
-
+    // True while one of the in-game tutorials runs.
     public static bool isTutorial()
     {
-        foreach (string script in inGameTutorials)
-        {
-            FieldInfo flag = StaticField(script, "isTutorial");
-            if (flag != null && (bool)flag.GetValue(null))
-            {
-                return true;
-            }
-        }
-        return false;
+        return TutorialController.isTutorial || TutorialRestaurant1.isTutorial || TutorialRes2.isTutorial
+            || TutorialRes3.isTutorial || TutorialRes4.isTutorial || TutorialRes6.isTutorial || TutorialRes7.isTutorial
+            || TutorialRes8.isTutorial || TutorialRes9.isTutorial || TutorialBurn.isTutorial
+            || TutorialBoostGamePlay.isTutorial || TutorialCustomer.isTutorial || TutorialEndless.isTutorial;
     }
 
     // A boost tutorial that TutorialBoostGamePlay.Start starts at once on this level (same keys); the goal popup
@@ -220,12 +207,6 @@ public static class GameSetting
     public static bool ScreenIpad()
     {
         return (float)Screen.width / Screen.height < 1.5f;
-    }
-
-    static FieldInfo StaticField(string script, string name)
-    {
-        Type type = Type.GetType(script);
-        return type == null ? null : type.GetField(name, BindingFlags.Public | BindingFlags.Static);
     }
 
     // Calendar days from one date to the other (1 = the next day).
@@ -285,11 +266,7 @@ public static class GameSetting
     // The starter pack scaling in, as UIMapHandle shows it.
     public static void ShowSPScale()
     {
-        FieldInfo scale = StaticField("StarterPackControler", "isScalePopup");
-        if (scale != null)
-        {
-            scale.SetValue(null, true);
-        }
+        StarterPackControler.isScalePopup = true;
         ShowPopup("Prefab/StarterPack").name = "StarterPack";
     }
 

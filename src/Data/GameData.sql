@@ -23,7 +23,7 @@ INSERT INTO Seq WITH RECURSIVE s(N) AS (SELECT 0 UNION ALL SELECT N+1 FROM s WHE
 
 -- One row per level (1..250) and class (1..3). I = the level's number inside its restaurant (1..30).
 -- F1..F3 = FoodID1..3: which stations and toppings the kitchen has at that level. They grow with I:
---  Burger   (its FoodManage is missing, so this is the table's own rule) F1 1..4 = toppings unlocked:
+--  Burger   F1 1..4 = toppings unlocked (FoodManage):
 --           cheese (I1, the level 1 tutorial serves a cheese burger, TutorialController.cs:141), lettuce (I3),
 --           bacon (I5, TutorialBaconCheese), tomato (I9, TutorialTomato). F2 = hotdog station (GameManage.cs:331),
 --           never opened (no hotdog price in PriceController), F3 unused.
