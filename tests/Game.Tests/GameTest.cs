@@ -26,6 +26,12 @@ namespace Game.Tests
             if (Directory.Exists(saves)) Directory.Delete(saves, true);
         }
 
+        /// <summary>Puts the game's database where the scripts open it (built from src/Data/GameData.sql).</summary>
+        protected static void UseDatabase()
+        {
+            Program.BuildDatabase(Path.Combine(Application.dataPath, "Data", "GameData.sql"), Path.Combine(Application.dataPath, GameConstan.dataName));
+        }
+
         /// <summary>A scene object with a script on it, as the scene would hold it.</summary>
         protected static T Create<T>(string name = null) where T : Component
         {
