@@ -1,0 +1,516 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The burger restaurant's gameplay scene (3), built with what GameManage and its stations touch: customers,
+    // their order spots and coins, the meat tray, two pans with their clocks, two dishes, the top bar and the
+    // win / lose / need-more-customers / pause popups.
+    public class GameplayTests : GameTest
+    {
+        GameManage manage;
+        DragButton meatTray;
+        DragButton[] pans;
+        DragOderFood[] dishes;
+
+        public GameplayTests()
+        {
+            UseDatabase();
+            foreach (Type t in typeof(GameManage).Assembly.GetTypes().Where(t => t.Name.StartsWith("Tutorial")))
+                t.GetField("isTutorial", BindingFlags.Public | BindingFlags.Static)?.SetValue(null, false);
+            foreach (string key in new[] { "TutorialCustomer", "TutorialBurn", "TutorialTrash" }) PlayerPrefs.SetInt(key, 1);
+            GameConstan.notFire = GameConstan.doubleCoin = GameConstan.fastCooking = false;
+            BoostStopTime.isUsed = false;
+            GameSetting.isDecorate = GameSetting.isEndlessLv = false;
+            GameSetting.Round_Pan_Num = GameSetting.Dish_Bugger_Num = 2;
+            GameSetting.MeatUp = GameSetting.BurgerUp = 1;
+            GameSetting.TimeMeat = 4;
+            GameSetting.timeCoutCombo = 3;
+            AnimationWin.totalCoinBonus = 0;
+            IndexFood.listOrderFood = new List<int> { 1 };
+            IndexFood.listOrderFoodSave = new List<int> { 1 };
+            IndexFood.maxCoca = 0;
+            Level(2, 1, isFinish: 1, customers: 1, goal: 10);
+        }
+
+        // The level as LoadData.LoadInfoGameplay leaves it: a plain burger level of customers and a coin goal.
+        static void Level(int level, int star, int isFinish, int customers, int goal, int time = 0, int patience = 30)
+        {
+            GameSetting.Num_Levels = level;
+            GameSetting.Num_Class = star;
+            GameSetting.isFinish = isFinish;
+            GameSetting.CUS_NUM = customers;
+            GameSetting.STAR1 = goal;
+            GameSetting.TIME_LEVEL = time;
+            GameSetting.TIME_CUS = patience;
+            GameSetting.ListTimeCusRandom = new float[] { 2f, 5f };
+            GameSetting.FoodID1 = GameSetting.FoodID2 = 0;
+            GameSetting._gameState = GameSetting.GameState.isPlaying;   // as the map (MapController.OnEnable) leaves it
+        }
+
+        [Fact]
+        public void ServingTheOrdersFillsTheGoalAndWinningSavesTheStarsCoinsAndNextLevel()
+        {
+            PlayerPrefs.SetInt("Levels", 2);
+            BuildScene();
+            PlayerController customer = ComeIn();
+
+            int served = 0;
+            for (; customer.idFood.Any(id => id != 0); served++)
+                ServeBurger();
+            Assert.Contains(manage.coins, coins => coins.activeSelf);   // the tip, collected after a second
+            EngineHost.Run(4f);
+
+            Assert.True(manage._gameWin.activeSelf);
+            // A burger pays its meat and bun prices (UpgradeBurger: 5 + 5 at rank 1); the tip is 1 to 3 coins.
+            Assert.InRange(GameSetting.Current_Coins, served * 10 + 1, served * 10 + 3);
+            Assert.Equal(GameSetting.Current_Coins + "/10", TopBar.instance.txtCoins.text);
+            Assert.Equal(GameSetting.Current_Coins, GameConstan.GetCoin());
+            Assert.Equal(1, PlayerPrefs.GetInt("LevelUp2"));
+            Assert.Equal(3, PlayerPrefs.GetInt("Levels"));
+            Assert.Equal(1, PlayerPrefs.GetInt("indexGameWin"));
+            NoExceptions();
+        }
+
+        // The goal of each kind of level: coins once every customer came (1), customers served (9), coins when the
+        // time is up (2).
+        [Theory]
+        [InlineData(1, 0)]
+        [InlineData(9, 0)]
+        [InlineData(2, 20)]
+        public void TheLevelIsWonWhenItsGoalIsMet(int isFinish, int time)
+        {
+            Level(2, 1, isFinish, customers: 1, goal: isFinish == 9 ? 1 : 10, time: time);
+            BuildScene();
+            PlayerController customer = ComeIn();
+            Assert.False(manage._gameWin.activeSelf);
+
+            while (customer.idFood.Any(id => id != 0))
+                ServeBurger();
+            EngineHost.Run(time + 3f);
+
+            Assert.True(manage._gameWin.activeSelf);
+            Assert.Equal(isFinish == 9 ? "1/1" : GameSetting.Current_Coins + "/10", TopBar.instance.txtCoins.text);
+            NoExceptions();
+        }
+
+        // A cooked meat left on its pan burns (unless the no-burn boost is on); the burnt one goes to the bin when
+        // tapped. On a level that forbids burning (isFinish 4) the burn ends the level.
+        [Theory]
+        [InlineData(1, false, true, false)]
+        [InlineData(4, false, true, true)]
+        [InlineData(4, true, false, false)]
+        public void MeatLeftOnThePanBurns(int isFinish, bool noBurnBoost, bool burns, bool stopsTheLevel)
+        {
+            Level(4, 1, isFinish, customers: 1, goal: 10, time: isFinish == 4 ? 60 : 0);
+            GameConstan.notFire = noBurnBoost;
+            BuildScene();
+            meatTray.OnPointerDown(null);
+            EngineHost.Run(GameSetting.TimeMeat + GameConstan.TimeBurnItemBurger + 0.5f);
+
+            Assert.Equal(burns, pans[0].burn);
+            Assert.Equal(stopsTheLevel, manage.popupBuyError.activeSelf);
+            Assert.Equal(!burns, pans[0].MeatCompletel);
+            if (burns)
+            {
+                pans[0].OnPointerDown(null);
+                Assert.False(pans[0].burn);
+                Assert.Equal(0, manage.SetState_Round_Pan["Meat0"]);
+                Assert.True(GameSetting.hasBin);
+            }
+            NoExceptions();
+        }
+
+        // GameWin keeps the best stars of the level and opens the next level only when the newest one is won.
+        [Theory]
+        [InlineData(2, 0, 2, 2, 3)]
+        [InlineData(5, 3, 1, 3, 5)]
+        public void AWinKeepsTheBestStarsAndOpensTheNextLevelOnce(int levels, int starsBefore, int star, int starsAfter, int levelsAfter)
+        {
+            PlayerPrefs.SetInt("Levels", levels);
+            PlayerPrefs.SetInt("LevelUp2", starsBefore);
+            GameSetting.Num_Class = star;
+            BuildScene();
+            EngineHost.Run(0.1f);
+            GameSetting.Current_Coins = 40;
+
+            manage._gameWin.SetActive(true);
+            EngineHost.Run(0.1f);
+
+            Assert.Equal(starsAfter, PlayerPrefs.GetInt("LevelUp2"));
+            Assert.Equal(levelsAfter, PlayerPrefs.GetInt("Levels"));
+            Assert.Equal(40, GameConstan.GetCoin());
+            manage.Great();
+            EngineHost.Run(0.1f);
+            Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void MissingTheGoalOffersMoreCustomersThenLosingCostsAHeartAndSkippingCostsGems()
+        {
+            PlayerPrefs.SetInt("Levels", 2);
+            GameConstan.AddGem(7);
+            Level(2, 1, isFinish: 1, customers: 1, goal: 10, patience: 3);
+            BuildScene();
+            ComeIn();
+            EngineHost.Run(6f);   // the customer waits in vain and leaves angry
+
+            NeedBuyCus needBuyCus = manage._CusBuy.GetComponent<NeedBuyCus>();
+            Assert.True(manage._CusBuy.activeSelf);
+            Assert.Equal(GameSetting.GameState.isPause, GameSetting._gameState);
+            int hearts = GameConstan.GetHeart();
+            needBuyCus.Quit();
+            EngineHost.Run(1f);
+
+            GameLost lost = manage._gameLose.GetComponent<GameLost>();
+            Assert.True(manage._gameLose.activeSelf);
+            Assert.False(manage._gameWin.activeSelf);
+            Assert.Equal(TimerHeart.CanInfiniteHeart() ? hearts : hearts - 1, GameConstan.GetHeart());
+            Assert.Equal(1, PlayerPrefs.GetInt("indextGameLost"));
+            Assert.Equal(1, PlayerPrefs.GetInt("indexGameEnd"));
+            Assert.Equal(1, PlayerPrefs.GetInt("DEDICATION_ACHIEVEMENT"));
+
+            lost.ButtonSkip();
+            EngineHost.Run(0.1f);
+            Assert.Equal(2, GameConstan.GetGem());
+            Assert.Equal(3, PlayerPrefs.GetInt("Levels"));
+            Assert.Equal(2, PlayerPrefs.GetInt("LevelUp2"));
+            Assert.Equal(1, PlayerPrefs.GetInt("numberStar2"));
+            Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+            NoExceptions();
+        }
+
+        // More customers: free on the burger's first star (levels below 16, class 1), else priceBuyNMC1 gems; without
+        // the gems the shop's "not enough gems" popup opens and the level stays stopped.
+        [Theory]
+        [InlineData(1, 0, 0, true)]
+        [InlineData(2, 5, 3, true)]
+        [InlineData(2, 1, 1, false)]
+        public void MoreCustomersCostGemsFromTheSecondStar(int star, int gems, int gemsAfter, bool continues)
+        {
+            GameSetting.priceBuyNMC1 = 2;
+            GameConstan.AddGem(gems);
+            Level(2, star, isFinish: 1, customers: 1, goal: 10, patience: 3);
+            BuildScene();
+            ComeIn();
+            EngineHost.Run(6f);
+            Assert.True(manage._CusBuy.activeSelf);
+
+            manage._CusBuy.GetComponent<NeedBuyCus>().BuyNeedMoreCus();
+            EngineHost.Run(2f);
+
+            Assert.Equal(gemsAfter, GameConstan.GetGem());
+            Assert.Equal(!continues, manage._CusBuy.activeSelf);
+            Assert.Equal(continues ? 3 : 1, GameSetting.CUS_NUM);
+            Assert.Equal(continues, manage._List_Player.Count == 1);
+            Assert.Equal(!continues, GameObject.Find("Canvas/PopupConfirmIAP(Clone)") != null);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void OutOfTimeOffersThirtySecondsMore()
+        {
+            Level(3, 1, isFinish: 2, customers: 1, goal: 10, time: 2);
+            BuildScene();
+            EngineHost.Run(3.5f);
+            Assert.True(manage._CusBuyTime.activeSelf);
+            Assert.Equal(0f, Time.timeScale);
+
+            manage._CusBuyTime.GetComponent<NeedBuyCus>().BuyNeedMoreTime();
+            EngineHost.Run(2f);
+
+            Assert.False(manage._CusBuyTime.activeSelf);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Equal(GameSetting.GameState.isPlaying, GameSetting._gameState);
+            Assert.InRange(GameSetting.TIME_LEVEL, 27, 29);
+            NoExceptions();
+        }
+
+        // On a level that allows no angry customer (isFinish 3) one leaving ends the level at once.
+        [Fact]
+        public void AnAngryCustomerLosesALevelThatForbidsIt()
+        {
+            Level(6, 1, isFinish: 3, customers: 2, goal: 10, patience: 3);
+            BuildScene();
+            ComeIn();
+            EngineHost.Run(6f);
+
+            Assert.True(manage._gameLose.activeSelf);
+            Assert.False(manage._CusBuy.activeSelf);
+            NoExceptions();
+        }
+
+        // "Try again" after a loss goes to the map, or once to the burger upgrade screen (its tutorial) after level 5.
+        [Theory]
+        [InlineData(3, false, 2)]
+        [InlineData(6, false, 4)]
+        [InlineData(6, true, 2)]
+        public void RetryGoesToTheMapOrOnceToTheUpgradeTutorial(int levels, bool tutorialDone, int scene)
+        {
+            PlayerPrefs.SetInt("Levels", levels);
+            if (tutorialDone) PlayerPrefs.SetInt("TutorialLost", 1);
+            BuildScene();
+            manage._gameLose.SetActive(true);
+            EngineHost.Run(0.1f);
+
+            manage._gameLose.GetComponent<GameLost>().Replay();
+            EngineHost.Run(0.1f);
+
+            Assert.Equal(scene, SceneManager.GetActiveScene().buildIndex);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void PauseStopsTheLevelResumeGoesOnAndQuittingCostsAHeart()
+        {
+            PlayerPrefs.SetInt("Levels", 2);
+            Wire(Resources.Load<GameObject>("Prefab/gamePlay/LostHeart").AddComponent<LostHeart>());
+            BuildScene();
+            PlayerController customer = ComeIn();
+
+            manage.PauseGame();
+            float waited = customer._timeLeft;
+            EngineHost.Run(1f);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(manage.popupPause.activeSelf);
+            Assert.Equal(waited, customer._timeLeft);
+
+            var pause = manage.popupPause.GetComponent<PauseGameControll>();
+            pause.ContinusGame();
+            EngineHost.Run(1f);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(manage.popupPause.activeSelf);
+            Assert.True(customer._timeLeft > waited);
+
+            manage.PauseGame();
+            pause.ClickBackMap();
+            LostHeart lostHeart = UnityEngine.Object.FindObjectOfType<LostHeart>();
+            int hearts = GameConstan.GetHeart();
+            lostHeart.BackMap();
+            EngineHost.Run(0.1f);
+
+            Assert.Equal(TimerHeart.CanInfiniteHeart() ? hearts : hearts - 1, GameConstan.GetHeart());
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+            NoExceptions();
+        }
+
+        // Closing the quit popup goes back to the level.
+        [Fact]
+        public void ClosingTheQuitPopupResumesTheLevel()
+        {
+            Wire(Resources.Load<GameObject>("Prefab/gamePlay/LostHeart").AddComponent<LostHeart>());
+            BuildScene();
+            EngineHost.Run(0.1f);
+            manage.PauseGame();
+            manage.popupPause.GetComponent<PauseGameControll>().ClickBackMap();
+            int hearts = GameConstan.GetHeart();
+
+            UnityEngine.Object.FindObjectOfType<LostHeart>().ClosedPopUp();
+            EngineHost.Run(1f);
+
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Equal(GameSetting.GameState.isPlaying, GameSetting._gameState);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<LostHeart>());
+            Assert.Equal(hearts, GameConstan.GetHeart());
+            NoExceptions();
+        }
+
+        // Restart reads the level again from the database (J1's LoadData, left from the map) and reloads its scene
+        // without the boosts.
+        [Fact]
+        public void RestartReloadsTheLevelWithoutItsBoosts()
+        {
+            Create<LoadData>();   // the map's loader, gone with the map
+            SceneManager.LoadScene(3);
+            EngineHost.Step();
+            GameConstan.fastCooking = true;
+            BuildScene();
+            EngineHost.Run(0.1f);
+            GameSetting.CUS_NUM = 0;
+            manage.PauseGame();
+
+            manage.popupPause.GetComponent<PauseGameControll>().ResetGame();
+            EngineHost.Run(0.1f);
+
+            Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
+            Assert.Equal(6, GameSetting.CUS_NUM);
+            Assert.Equal(72, GameSetting.STAR1);
+            Assert.False(GameConstan.fastCooking);
+            Assert.Equal(1f, Time.timeScale);
+            NoExceptions();
+        }
+
+        // ---- the scene ----
+
+        PlayerController ComeIn()
+        {
+            EngineHost.Run(1.5f);
+            PlayerController customer = manage._List_Player.Single();
+            Assert.True(customer.MenuOrder.activeSelf);
+            return customer;
+        }
+
+        // Meat on the tray, cooked on a pan, put on a dish as a burger, the dish tapped to serve it.
+        void ServeBurger()
+        {
+            meatTray.OnPointerDown(null);
+            EngineHost.Run(GameSetting.TimeMeat + 0.2f);
+            pans.First(p => p.MeatCompletel).OnPointerDown(null);
+            dishes.First(d => d.idFood == 1).OnPointerDown(null);
+            EngineHost.Run(0.3f);
+        }
+
+        void BuildScene()
+        {
+            Create<SoundManager>();
+            Wire(Create<BackgroudMusic>());
+            Create<AdsController>();
+
+            var canvas = new GameObject("Canvas") { tag = "GameController" };
+            canvas.SetActive(false);
+            manage = Wire(canvas.AddComponent<GameManage>());
+            var background = manage.Background = Child(canvas, "Background");
+            TopBar topBar = manage.topBar = Wire(Child(canvas, "TopBar").AddComponent<TopBar>());
+            var topBarMap = Wire(Child(canvas, "TopBarMap").AddComponent<TopBarMap>());
+            typeof(GameManage).GetField("topBarMap", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manage, topBarMap);
+
+            var ui = Child(canvas, "UIGamePlay").AddComponent<UIGamePlay>();
+            ui.coin_bonus = Prefab("Bonus");
+            Wire(ui.coin_bonus.AddComponent<BonusController>());
+            ui.gem_bonus_decorate = Prefab("GemBonus");
+
+            manage.Spawnpoints = new[] { Child(canvas, "Spawn0", -1000).transform, Child(canvas, "Spawn1", 1000).transform };
+            GameObject starEffect = Prefab("StarEffect");
+            Child(starEffect, "Star").AddComponent<StarEffect>();
+            manage.ListOrders = new GameObject[4];
+            manage.coins = new GameObject[4];
+            for (int i = 0; i < 4; i++)
+            {
+                var order = Child(background, "ListOrder" + i, -300 + 200 * i).AddComponent<ListOrder>();
+                order.OrderID = i;
+                order.Coins = manage.coins[i] = Child(background, "Coins" + i, -300 + 200 * i, active: false);
+                order.Coins.AddComponent<AudioSource>();
+                var coins = Wire(order.Coins.AddComponent<CoinsEffect>());
+                coins.StarEffect = starEffect;
+                coins.Topbar = topBar.gameObject;
+                manage.ListOrders[i] = order.gameObject;
+            }
+            manage.Player = new GameObject[8];
+            for (int i = 0; i < manage.Player.Length; i++)
+            {
+                var customer = Wire(Child(background, "Character" + (i + 1), active: false).AddComponent<PlayerController>());
+                Images(customer.MenuOrder, 3);
+                manage.Player[i] = customer.gameObject;
+            }
+            manage.closed.AddComponent<AudioSource>();
+
+            manage._gameWin = Child(canvas, "GameWin", active: false);
+            Wire(manage._gameWin.AddComponent<GameWin>()).imgStar = Images(manage._gameWin, 3);
+            manage._gameLose = Child(canvas, "GameLost", active: false);
+            var lost = Wire(manage._gameLose.AddComponent<GameLost>());
+            lost.imgStar = Images(manage._gameLose, 3);
+            lost.btnSkip.AddComponent<Button>();
+            lost.skip5Gem.AddComponent<Canvas>();
+            manage._CusBuy = Child(canvas, "NeedBuyCus", active: false);
+            Wire(manage._CusBuy.AddComponent<NeedBuyCus>()).star = Images(manage._CusBuy, 2);
+            manage._CusBuyTime = Child(canvas, "NeedBuyTime", active: false);
+            Wire(manage._CusBuyTime.AddComponent<NeedBuyCus>()).star = Images(manage._CusBuyTime, 2);
+            manage.popupPause = Child(canvas, "PopupPause", active: false);
+            Wire(manage.popupPause.AddComponent<PauseGameControll>());
+
+            // The burger kitchen: FoodManage, the meat tray, the pans with their clocks and the dishes.
+            var food = Wire(Child(canvas, "FoodManage").AddComponent<FoodManage>());
+            food.List_Food_Order = Images(canvas, 8).Select(image => image.gameObject).ToArray();
+            food.List_Food = new GameObject[6];
+            for (int i = 0; i < food.List_Food.Length; i++)
+            {
+                food.List_Food[i] = Prefab("Food" + (i + 1));
+                food.List_Food[i].AddComponent<Image>();
+                food.List_Food[i].AddComponent<Canvas>();
+                food.List_Food[i].AddComponent<MoveOrder1>().idFood = i + 1;
+            }
+            meatTray = Wire(Child(canvas, "MeatTray").AddComponent<DragButton>());
+            meatTray.FoodID = DragButton.Function.Meat;
+            pans = new DragButton[2];
+            dishes = new DragOderFood[2];
+            manage.Round_Pan = new GameObject[2];
+            manage.Clock_Round = new GameObject[2];
+            manage.ListDish_Bugger = new GameObject[2];
+            food.SpineBurger = new SkeletonGraphic[2];
+            for (int i = 0; i < 2; i++)
+            {
+                pans[i] = Wire(Child(canvas, "RoundPan" + i, active: false).AddComponent<DragButton>());
+                pans[i].FoodID = DragButton.Function.Round_Pan;
+                pans[i].PanMeatID = i;
+                manage.Round_Pan[i] = pans[i].gameObject;
+                var meat = Child(pans[i].gameObject, "Meat", active: false).AddComponent<SkeletonGraphic>();
+                var clock = Wire(Child(pans[i].gameObject, "Clock", active: false).AddComponent<TimeCooking>());
+                clock._foodOption = TimeCooking.FoodOption.Meat;
+                clock.Meat = meat;
+                manage.Clock_Round[i] = clock.gameObject;
+
+                dishes[i] = Child(canvas, "DishBurger" + i, active: false).AddComponent<DragOderFood>();
+                dishes[i]._listFoodOrder = DragOderFood.ListFood.BurgerOrder;
+                dishes[i].PanMeatID = i;
+                manage.ListDish_Bugger[i] = dishes[i].gameObject;
+                food.SpineBurger[i] = Child(dishes[i].gameObject, "BurgerSpine", active: false).AddComponent<SkeletonGraphic>();
+            }
+            manage.AllClockCook = manage.Clock_Round;
+            manage.Square_Pan = manage.Clock_Square = manage.ListDish_Hotdog = new GameObject[0];
+
+            canvas.SetActive(true);
+        }
+
+        static GameObject Child(GameObject parent, string name, float x = 0f, bool active = true)
+        {
+            var go = new GameObject(name);
+            go.SetActive(active);
+            go.transform.SetParent(parent.transform, false);
+            go.transform.localPosition = new Vector3(x, 0f, 0f);
+            return go;
+        }
+
+        static Image[] Images(GameObject parent, int count)
+        {
+            return Enumerable.Range(0, count).Select(i => Child(parent, "Image" + i).AddComponent<Image>()).ToArray();
+        }
+
+        // A prefab the game instantiates (a blank placeholder asset until the test gives it its parts).
+        static GameObject Prefab(string name)
+        {
+            return Resources.Load<GameObject>("Test/" + name);
+        }
+
+        // The Inspector's references that the test doesn't set itself: an object (inactive, with an Image) for each
+        // GameObject field, a child with the component for each engine component field (Image, Text, AudioSource…).
+        static T Wire<T>(T script) where T : Component
+        {
+            for (Type type = script.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                {
+                    if (field.GetValue(script) as UnityEngine.Object) continue;
+                    if (field.FieldType == typeof(GameObject))
+                    {
+                        GameObject go = Child(script.gameObject, field.Name, active: false);
+                        go.AddComponent<Image>();
+                        field.SetValue(script, go);
+                    }
+                    else if (typeof(Component).IsAssignableFrom(field.FieldType) && field.FieldType.Assembly != typeof(GameManage).Assembly)
+                    {
+                        GameObject go = Child(script.gameObject, field.Name);
+                        field.SetValue(script, field.FieldType == typeof(Transform) ? go.transform : go.AddComponent(field.FieldType));
+                    }
+                }
+            return script;
+        }
+    }
+}
