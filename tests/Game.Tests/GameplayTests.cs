@@ -10,15 +10,18 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The burger restaurant's gameplay scene (3), built with what GameManage and its stations touch: customers,
-    // their order spots and coins, the meat tray, two pans with their clocks, two dishes, the top bar and the
-    // win / lose / need-more-customers / pause popups.
+    // A gameplay scene (the burger restaurant's, 3, or the Mexican one's), built with what GameManage and the stations
+    // touch: customers, their order spots and coins, the kitchen (trays, two pans with their clocks, two dishes), the
+    // top bar and the win / lose / need-more-customers / pause popups.
     public class GameplayTests : GameTest
     {
         GameManage manage;
         DragButton meatTray;
         DragButton[] pans;
         DragOderFood[] dishes;
+        DragButton1 tortillaTray, meatTray1;
+        DragButton1[] pans1;
+        DragOderFood1[] dishes1;
 
         public GameplayTests()
         {
@@ -30,6 +33,7 @@ namespace Game.Tests
             BoostStopTime.isUsed = false;
             GameSetting.isDecorate = GameSetting.isEndlessLv = false;
             GameSetting.Round_Pan_Num = GameSetting.Dish_Bugger_Num = 2;
+            GameSetting.Square_Pan_Num = GameSetting.Dish_Hotdog_Num = 0;
             GameSetting.MeatUp = GameSetting.BurgerUp = 1;
             GameSetting.TimeMeat = 4;
             GameSetting.timeCoutCombo = 3;
@@ -79,10 +83,40 @@ namespace Game.Tests
             NoExceptions();
         }
 
-        // The goal of each kind of level: coins once every customer came (1), customers served (9), coins when the
+        // The Mexican restaurant (levels 41-70): tortilla on a dish, meat cooked on a pan and put in it, the burrito served.
+        [Fact]
+        public void TheMexicanKitchenServesBurritos()
+        {
+            Level(41, 1, isFinish: 1, customers: 1, goal: 10);
+            IndexFood2.listOrderFood = new List<int> { 1 };
+            IndexFood2.listOrderFoodSave = new List<int> { 1 };
+            MexicanData.BurritoUp = MexicanData.MeatBurritoUp = 1;
+            PlayerPrefs.SetInt("TutorialCheeseMexcian", 1);
+            BuildScene(MexicanKitchen);
+            PlayerController customer = ComeIn();
+
+            int served = 0;
+            for (; customer.idFood.Any(id => id != 0); served++)
+            {
+                tortillaTray.OnPointerDown(null);
+                meatTray1.OnPointerDown(null);
+                EngineHost.Run(MexicanData.TimeBurrito + 0.2f);
+                pans1.First(p => p.BurritoComplete).OnPointerDown(null);
+                dishes1.First(d => d.idFood == 1).OnPointerDown(null);
+                EngineHost.Run(0.3f);
+            }
+            EngineHost.Run(4f);
+
+            Assert.True(manage._gameWin.activeSelf);
+            int price = MexicanData.PriceBurrito + MexicanData.PriceMeatBurrito;
+            Assert.Equal(10, price);
+            Assert.InRange(GameSetting.Current_Coins, served * price + 1, served * price + 3);
+            NoExceptions();
+        }
+
+        // The goals besides coins once every customer came (1, the test above): customers served (9), coins when the
         // time is up (2).
         [Theory]
-        [InlineData(1, 0)]
         [InlineData(9, 0)]
         [InlineData(2, 20)]
         public void TheLevelIsWonWhenItsGoalIsMet(int isFinish, int time)
@@ -98,6 +132,29 @@ namespace Game.Tests
 
             Assert.True(manage._gameWin.activeSelf);
             Assert.Equal(isFinish == 9 ? "1/1" : GameSetting.Current_Coins + "/10", TopBar.instance.txtCoins.text);
+            NoExceptions();
+        }
+
+        // Three dishes served each within the combo time (SingleParams.TimeCombo) of the last give the x3 bonus.
+        [Theory]
+        [InlineData(10f, 10)]
+        [InlineData(3f, 0)]
+        public void ThreeQuickServesGiveTheComboBonus(float comboTime, int bonus)
+        {
+            GameSetting.timeCoutCombo = comboTime;
+            GameSetting.rewardCombo3 = 10;
+            Level(2, 1, isFinish: 1, customers: 3, goal: 100);
+            BuildScene();
+            GameObject combo = Prefab("Combo");
+            Wire(combo.AddComponent<ComboController>());
+            Create<UIGamePlayHandle>().Combo = combo;
+            ComeIn();
+
+            for (int i = 0; i < 3; i++)
+                ServeBurger();
+            EngineHost.Run(3f);
+
+            Assert.Equal(bonus, GameSetting.numCombo);
             NoExceptions();
         }
 
@@ -342,6 +399,7 @@ namespace Game.Tests
             EngineHost.Run(0.1f);
 
             Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
+            Assert.False(manage);   // the level's objects went with the scene
             Assert.Equal(6, GameSetting.CUS_NUM);
             Assert.Equal(72, GameSetting.STAR1);
             Assert.False(GameConstan.fastCooking);
@@ -369,7 +427,7 @@ namespace Game.Tests
             EngineHost.Run(0.3f);
         }
 
-        void BuildScene()
+        void BuildScene(Action<GameObject> kitchen = null)
         {
             Create<SoundManager>();
             Wire(Create<BackgroudMusic>());
@@ -381,7 +439,7 @@ namespace Game.Tests
             var background = manage.Background = Child(canvas, "Background");
             TopBar topBar = manage.topBar = Wire(Child(canvas, "TopBar").AddComponent<TopBar>());
             var topBarMap = Wire(Child(canvas, "TopBarMap").AddComponent<TopBarMap>());
-            typeof(GameManage).GetField("topBarMap", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manage, topBarMap);
+            Set(manage, "topBarMap", topBarMap);
 
             var ui = Child(canvas, "UIGamePlay").AddComponent<UIGamePlay>();
             ui.coin_bonus = Prefab("Bonus");
@@ -427,7 +485,15 @@ namespace Game.Tests
             manage.popupPause = Child(canvas, "PopupPause", active: false);
             Wire(manage.popupPause.AddComponent<PauseGameControll>());
 
-            // The burger kitchen: FoodManage, the meat tray, the pans with their clocks and the dishes.
+            (kitchen ?? BurgerKitchen)(canvas);
+            manage.AllClockCook = manage.Clock_Round;
+            manage.Square_Pan = manage.Clock_Square = manage.ListDish_Hotdog = new GameObject[0];
+            canvas.SetActive(true);
+        }
+
+        // FoodManage, the meat tray, the pans with their clocks and the dishes.
+        void BurgerKitchen(GameObject canvas)
+        {
             var food = Wire(Child(canvas, "FoodManage").AddComponent<FoodManage>());
             food.List_Food_Order = Images(canvas, 8).Select(image => image.gameObject).ToArray();
             food.List_Food = new GameObject[6];
@@ -464,10 +530,57 @@ namespace Game.Tests
                 manage.ListDish_Bugger[i] = dishes[i].gameObject;
                 food.SpineBurger[i] = Child(dishes[i].gameObject, "BurgerSpine", active: false).AddComponent<SkeletonGraphic>();
             }
-            manage.AllClockCook = manage.Clock_Round;
-            manage.Square_Pan = manage.Clock_Square = manage.ListDish_Hotdog = new GameObject[0];
+        }
 
-            canvas.SetActive(true);
+        // FoodManage1 with the tortilla and burrito meat trays, two burrito pans with their clocks and two dishes.
+        void MexicanKitchen(GameObject canvas)
+        {
+            var food = Wire(Child(canvas, "FoodManage1", active: false).AddComponent<FoodManage1>());
+            food.tacoFood = new Sprite[9];
+            Set(food, "ListSodaMachine", Images(canvas, 3).Select(image => image.gameObject).ToArray());
+            Set(food, "LockPanBurrito", new[] { Child(canvas, "LockPan") });
+            food.List_Food_Order = Images(canvas, 13).Select(image => image.gameObject).ToArray();
+            food.List_Food = new[] { Prefab("Order2") };
+            food.List_Food[0].AddComponent<Image>();
+            food.List_Food[0].AddComponent<Canvas>();
+            food.List_Food[0].AddComponent<MoveOrder2>();
+            food.ListDishTaco = food.ListMeatTaco = new SkeletonGraphic[0];
+            tortillaTray = Wire(Child(canvas, "TortillaTray").AddComponent<DragButton1>());
+            tortillaTray.FoodID = DragButton1.Function.Burrito;
+            meatTray1 = Wire(Child(canvas, "MeatBurritoTray").AddComponent<DragButton1>());
+            meatTray1.FoodID = DragButton1.Function.MeatBurrito;
+            pans1 = new DragButton1[2];
+            dishes1 = new DragOderFood1[2];
+            manage.Round_Pan = new GameObject[2];
+            manage.Clock_Round = new GameObject[2];
+            manage.ListDish_Bugger = new GameObject[2];
+            food.ListDishBurrito = new SkeletonGraphic[2];
+            food.ListMeatBurrito = new SkeletonGraphic[2];
+            for (int i = 0; i < 2; i++)
+            {
+                pans1[i] = Wire(Child(canvas, "PanBurrito" + i, active: false).AddComponent<DragButton1>());
+                pans1[i].FoodID = DragButton1.Function.PanBurrito;
+                pans1[i].PanBurritoID = i;
+                manage.Round_Pan[i] = pans1[i].gameObject;
+                food.ListMeatBurrito[i] = Child(pans1[i].gameObject, "Meat", active: false).AddComponent<SkeletonGraphic>();
+                var clock = Wire(Child(pans1[i].gameObject, "Clock", active: false).AddComponent<TimeCooking1>());
+                clock._foodOption = TimeCooking1.FoodOption.Burrito;
+                clock.imgFoodSpine = food.ListMeatBurrito[i];
+                manage.Clock_Round[i] = clock.gameObject;
+
+                dishes1[i] = Child(canvas, "DishBurrito" + i, active: false).AddComponent<DragOderFood1>();
+                dishes1[i].gameObject.AddComponent<Image>();
+                dishes1[i]._listFoodOrder = DragOderFood1.ListFood.BurritoOrder;
+                dishes1[i].PanBurritoID = i;
+                manage.ListDish_Bugger[i] = dishes1[i].gameObject;
+                food.ListDishBurrito[i] = Child(dishes1[i].gameObject, "BurritoSpine", active: false).AddComponent<SkeletonGraphic>();
+            }
+            food.gameObject.SetActive(true);
+        }
+
+        static void Set(object script, string field, object value)
+        {
+            script.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(script, value);
         }
 
         static GameObject Child(GameObject parent, string name, float x = 0f, bool active = true)
