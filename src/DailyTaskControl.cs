@@ -195,7 +195,7 @@ public class DailyTaskControl : MonoBehaviour
             int randomNormal = UnityEngine.Random.Range(0, listTaskNormal.Count);
             DailyObject dataDailyNormal = listDaily[listTaskNormal[randomNormal] - 1];
 
-            for (int i = 0; i < listTaskHard.Count; i++)
+            for (int i = listTaskHard.Count - 1; i >= 0; i--)
             {
                 for (int j = 0; j < dataDailyNormal.excludeID.Length; j++)
                 {
