@@ -1,3 +1,4 @@
+using System.Collections;
 using GameSupport;
 using UnityEngine;
 
@@ -86,6 +87,13 @@ public class AdsController : MonoBehaviour
             AdMobLoadRewarded();
             return;
         }
+        StartCoroutine(PlayRewarded());
+    }
+
+    // The video plays over the game; AdMob answers once it was watched to the end.
+    IEnumerator PlayRewarded()
+    {
+        yield return null;
         OnUserEarnedReward();
     }
 

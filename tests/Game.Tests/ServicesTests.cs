@@ -1,0 +1,230 @@
+using System.IO;
+using GameSupport;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Game.Tests.AutoWire;
+
+namespace Game.Tests
+{
+    // J16 rating, J17 settings, J18 language, J19 cloud save, J21 rewarded ads, J22 Facebook, J23 promo reward.
+    // The outside services answer as stand-ins: no ad is watched, sign-in stays signed out, unless a test says.
+    public class ServicesTests : GameTest
+    {
+        public ServicesTests()
+        {
+            SkeletonIRVExample.online = false;
+            AdsController.rewardedAdWatched = false;
+            SettingSoundMusic.volumSound = 1f;
+            GameSetting.NumberWatchAds = 5;
+            Canvas();
+            Create<SoundManager>();
+            Create<AdsController>();
+        }
+
+        public override void Dispose()
+        {
+            SkeletonIRVExample.online = false;
+            AdsController.rewardedAdWatched = false;
+            SettingSoundMusic.volumSound = SettingSoundMusic.volumSoundMax = 1f;
+            base.Dispose();
+        }
+
+        [Fact]
+        public void TheRatingPopupGivesFiveGemsOnlyTheFirstTimeAndOkAThousandCoins()
+        {
+            var game = Make<GameManage>(active: false);
+            Wire(Resources.Load<GameObject>("Prefab/Map/PopupAmazing").AddComponent<RatingPopup>());
+            game.ShowRatePopUp();
+            game.ShowRatePopUp();
+            EngineHost.Step();
+            Assert.Equal(5, GameConstan.GetGem());
+
+            Popup("PopupAmazing").GetComponent<RatingPopup>().closeRate();
+            Create<RewardRating>().ButtonOk();
+
+            Assert.Contains(EngineHost.Log, line => line.Contains("play.google.com/store/apps/details?id=com.fenroza.cookit"));
+            Assert.Equal(1000, GameConstan.GetCoin());
+            NoExceptions();
+        }
+
+        [Fact]
+        public void SoundOffIsSavedAndSilencesTheEffects()
+        {
+            var settings = Make<SettingControler>(active: false);
+            settings.spriteOn = Resources.Load<Sprite>("on");
+            settings.spriteOff = Resources.Load<Sprite>("off");
+            settings.gameObject.SetActive(true);
+            Assert.Same(settings.spriteOn, settings.imgSound.sprite);
+
+            settings.OnClickSound();
+            SoundManager.instance.SoundButtonClosed();
+
+            Assert.Same(settings.spriteOff, settings.imgSound.sprite);
+            Assert.Equal(0f, SoundManager.instance.GetComponent<AudioSource>().volume);
+            EngineHost.Reset();
+            Assert.Equal(0f, PlayerPrefs.GetFloat(GameConstan.valeSound, 1f));
+        }
+
+        [Fact]
+        public void AFlagChoosesTheLanguageAndIsHighlighted()
+        {
+            var settings = Make<SettingControler>();
+            settings.flagSelected = new[] { Resources.Load<Sprite>("EN_on"), Resources.Load<Sprite>("JA_on"), Resources.Load<Sprite>("CN_on") };
+            settings.flagDeSelected = new[] { Resources.Load<Sprite>("EN_off"), Resources.Load<Sprite>("JA_off"), Resources.Load<Sprite>("CN_off") };
+            var popup = Make<UIPopupMoreLanguage>(active: false);
+            popup.modelLanguage = new ModelLanguage[3];
+            for (int i = 0; i < 3; i++)
+            {
+                var flag = new GameObject("Flag" + i);
+                flag.transform.SetParent(popup.transform);
+                flag.AddComponent<Image>();
+                popup.modelLanguage[i] = flag.AddComponent<ModelLanguage>();
+                popup.modelLanguage[i].language = (ModelLanguage.Language)i;
+            }
+            popup.gameObject.SetActive(true);
+            Assert.Equal("EN_on", popup.modelLanguage[0].GetComponent<Image>().sprite.name);
+
+            settings.OnClickLanguage(popup.modelLanguage[1]);
+
+            Assert.Equal(1, PlayerPrefs.GetInt("IdCountry"));
+            Assert.Equal("JA", LocalizationText.GetLanguage());
+            Assert.Equal(new[] { "EN_off", "JA_on", "CN_off" }, System.Array.ConvertAll(popup.modelLanguage, m => m.GetComponent<Image>().sprite.name));
+        }
+
+        // Offline the cloud button asks for a connection; online, signed out, the upload asks for sign-in only.
+        [Fact]
+        public void SignedOutTheProgressIsNotSentToTheCloud()
+        {
+            Inert<LoadData>();
+            var settings = Make<SettingControler>();
+            Resources.Load<GameObject>("Prefab/Popup/PopupCloudNull").AddComponent<PopupCloudSynNull>();
+            settings.OnClickCloud();
+            Assert.NotNull(Popup("PopupInternetCloud"));
+
+            SkeletonIRVExample.online = true;
+            settings.OnClickCloud();
+            var upload = Popup("PopupCloudNull").GetComponent<PopupCloudSynNull>();
+            upload.ClickOk();
+
+            Assert.True(upload);
+            Assert.False(PlayerPrefs.HasKey("keyUpCloudSyn"));
+            Assert.True(settings.btnCloudData.activeSelf);
+            Assert.Contains(EngineHost.Log, line => line.Contains("sign-in failed"));
+            NoExceptions();
+        }
+
+        // The map's free gem popup gives a gem as it opens; a watched ad gives the gem or the 100 coins chosen.
+        [Theory]
+        [InlineData(true, 2, 0)]
+        [InlineData(false, 1, 100)]
+        public void AWatchedAdGivesTheGemOrTheCoinsChosen(bool gem, int gems, int coins)
+        {
+            SkeletonIRVExample.online = true;
+            AdsController.rewardedAdWatched = true;
+            var popup = Make<reward1Gem>();
+            Assert.Equal(1, GameConstan.GetGem());
+
+            if (gem) popup.ContinuesClick(); else popup.Click100CoinsFree();
+            EngineHost.Run(1f);
+
+            Assert.Equal(gems, GameConstan.GetGem());
+            Assert.Equal(coins, GameConstan.GetCoin());
+            Assert.Equal(1, PlayerPrefs.GetInt("numberWatchAdsOnMapInDay"));
+            NoExceptions();
+        }
+
+        [Fact]
+        public void AnAdNotWatchedGivesNothing()
+        {
+            SkeletonIRVExample.online = true;
+            var popup = Make<reward1Gem>();
+
+            popup.ContinuesClick();
+            EngineHost.Run(7f);
+
+            Assert.Equal(1, GameConstan.GetGem());
+            Assert.False(PlayerPrefs.HasKey("numberWatchAdsOnMapInDay"));
+        }
+
+        [Fact]
+        public void PastTheDailyNumberOfAdsThePopupJustCloses()
+        {
+            SkeletonIRVExample.online = true;
+            AdsController.rewardedAdWatched = true;
+            PlayerPrefs.SetInt("numberWatchAdsOnMapInDay", GameSetting.NumberWatchAds);
+            var popup = Make<reward1Gem>();
+            Assert.False(popup.CloseToCollect.gameObject.activeSelf);
+
+            popup.ContinuesClick();
+            EngineHost.Run(0.5f);
+
+            Assert.Equal(1, GameConstan.GetGem());
+            Assert.False(popup.gameObject.activeSelf);
+            Assert.Equal(GameSetting.NumberWatchAds, PlayerPrefs.GetInt("numberWatchAdsOnMapInDay"));
+        }
+
+        [Fact]
+        public void TheHeartPopupAddsAHeart()
+        {
+            GameConstan.AddHeart(-3);
+            Inert<TopBarMap>();
+            var popup = Make<reward1Gem>();
+
+            popup.ClosedPopupRewardHeart();
+
+            Assert.Equal(3, GameConstan.GetHeart());
+            Assert.False(popup.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void FacebookIsOfferedAfterLevelTenAndSignInStaysSignedOut()
+        {
+            PlayerPrefs.SetInt("LevelUp10", 3);
+            PlayerPrefs.SetInt("FacebookInvitesSent", 1);
+            PlayerPrefs.SetString("FBInvites0", "friend");
+            var map = Map();
+
+            map.CheckTutorial();
+            Assert.True(CanvasPopupMap.intance.popupFB.activeSelf);
+            Assert.Equal(1, PlayerPrefs.GetInt("TutorialConnectFB"));
+
+            MapController.instance.GetPublishPermission();
+            EngineHost.Run(0.1f);
+
+            Assert.Equal(0, GameConstan.GetGem());
+            Assert.False(PlayerPrefs.HasKey("isLoginFB"));
+            Assert.Equal("friend", PlayerPrefs.GetString("FBInvites0"));
+            NoExceptions();
+        }
+
+        // The promo database names a reward for this device; it is given once for its code.
+        [Fact]
+        public void APromoRewardIsGivenOncePerCode()
+        {
+            UseDatabase();
+            string sql = Path.Combine(saves, "promo.sql"), db = Path.Combine(saves, "promo.db");
+            Directory.CreateDirectory(saves);
+            File.WriteAllText(sql, "CREATE TABLE AddGemsAndCoins (deviceId TEXT, Coin INTEGER, Gem INTEGER, UniqueId TEXT);"
+                + "INSERT INTO AddGemsAndCoins VALUES ('" + SystemInfo.deviceUniqueIdentifier + "', 300, 7, 'P1'), ('other', 900, 90, 'P2');");
+            Program.BuildDatabase(sql, db);
+            PlayerPrefs.SetString("PATH_DATABASE_PROMOTE", db);
+            PlayerPrefs.SetInt("rewardChangeRestaurant", 1);
+            Wire(Resources.Load<GameObject>("Prefab/Map/PopPromote").AddComponent<RewardPromote>());
+
+            var map = Map();
+            EngineHost.Step();
+            Popup("PopPromote").GetComponent<RewardPromote>().ClickCollect();
+            Assert.Equal(300, GameConstan.GetCoin());
+            Assert.Equal(7, GameConstan.GetGem());
+            Assert.Equal("P1", PlayerPrefs.GetString("PRC_UQID"));
+
+            EngineHost.Step();
+            map.Start();
+            EngineHost.Step();
+            Assert.Null(Popup("PopPromote"));
+            Assert.Equal(300, GameConstan.GetCoin());
+            NoExceptions();
+        }
+    }
+}
