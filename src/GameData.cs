@@ -34,13 +34,16 @@ namespace GameSupport
         }
 
         // Makes the database readers open the right file: a downloaded database whose file is gone is forgotten,
-        // so they open the one the game ships (GameConstan.dataName).
+        // so they open the one the game ships (GameConstan.dataName). And lets LoadData.LoadInfoGameplay read the
+        // level's menu (LoadFood* reads only when IndexFood*.isCall), also for the first level of a session.
         public static void CallDBExactly()
         {
             if (PlayerPrefs.HasKey("PATH_DATABASE1.1.1") && !System.IO.File.Exists(PlayerPrefs.GetString("PATH_DATABASE1.1.1")))
             {
                 PlayerPrefs.DeleteKey("PATH_DATABASE1.1.1");
             }
+            IndexFood.isCall = IndexFood1.isCall = IndexFood2.isCall = IndexFood3.isCall = IndexFood4.isCall = true;
+            IndexFood6.isCall = IndexFood7.isCall = IndexFood8.isCall = IndexFood9.isCall = true;
         }
 
         // Grants a reward bundle: coins, gems, boosts (boostPan = no-burn, boostTime = fast cook) and infinite-heart time.
