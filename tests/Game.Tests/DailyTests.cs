@@ -20,12 +20,14 @@ namespace Game.Tests
             GameSetting.isEndlessLv = false;
             ShopManager.totalWinLevel = 0;
             AdsController.rewardedAdWatched = false;
+            SkeletonIRVExample.online = false;
             Make<SoundManager>();
         }
 
         public override void Dispose()
         {
             AdsController.rewardedAdWatched = false;
+            SkeletonIRVExample.online = false;
             base.Dispose();
         }
 
@@ -185,19 +187,25 @@ namespace Game.Tests
         [Fact]
         public void AWatchedVideoGivesASpinThatCountsForTheAchievementAndTheDailyTask()
         {
+            SkeletonIRVExample.online = true;
+            AdsController.rewardedAdWatched = true;
             WheelScene wheel = Wheel();
             EngineHost.Run(0.1f);
             wheel.OpenWheel();
-            EngineHost.Run(1.5f);
             wheel.spinWheel.Spin();
             EngineHost.Run(19f);
+            global::WheelScene.spinResult = "coin2";
+            wheel.Claim();
+            EngineHost.Run(1.1f);
+            Assert.True(wheel.txtGetFree.gameObject.activeSelf); // online, the next spin is a video's
 
-            AdsController.rewardedAdWatched = true;
-            AdsController.instance.ShowAdMobRewarded(AdsRewardType.Spin);
+            wheel.spineMore.onClick.Invoke();
+            EngineHost.Run(0.1f);
             Assert.Equal(1, AchievementControl.GetScoreAchiment(AchievementType.Type14));
             Assert.Equal(1, DailyTaskControl.GetScoreDaily(DailyType.Type8));
             Assert.Equal(2, PlayerPrefs.GetInt("SpinTime"));
             Assert.True(wheel.spinWheel.spinning);
+            NoExceptions();
         }
 
         [Theory]
