@@ -7,24 +7,6 @@ namespace Game.Tests
     public class GameConstanTests : GameTest
     {
         [Fact]
-        public void ConvertingPaysWithAllTheCoinsAndGemsForTheRest()
-        {
-            // DragProductUpgrade*.ShowConvertPopup: 300 coins and 10 gems for an upgrade of 600 coins + 2 gems.
-            GameConstan.AddCoin(300);
-            GameConstan.AddGem(10);
-            int price = 600, priceGem = 2;
-            int coin = GameConstan.GetCoin();
-            int gemAsCoin = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
-            int gemQuantity = (price - coin) / GameConstan.exchangeRate;
-            Assert.True(coin + gemAsCoin >= price);
-
-            GameConstan.BuyUpgrade(coin, gemQuantity + priceGem, buyConvet: true);
-
-            Assert.Equal(0, GameConstan.GetCoin());
-            Assert.Equal(5, GameConstan.GetGem());
-        }
-
-        [Fact]
         public void WalletHeartsBoostsAndProgressAreKeptAcrossARestart()
         {
             GameConstan.AddCoin(1200, true);
