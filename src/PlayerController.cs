@@ -127,53 +127,44 @@ public class PlayerController : MonoBehaviour
         int level = GameSetting.Num_Levels;
         if (level < 16)
         {
-            IndexFood.isCall = true;
             save = IndexFood.listOrderFoodSave;
             return IndexFood.listOrderFood;
         }
         if (level < 41)
         {
-            IndexFood8.isCall = true;
             save = IndexFood8.listOrderFoodSave;
             return IndexFood8.listOrderFood;
         }
         if (level < 71)
         {
-            IndexFood2.isCall = true;
             save = IndexFood2.listOrderFoodSave;
             return IndexFood2.listOrderFood;
         }
         if (level < 101)
         {
-            IndexFood3.isCall = true;
             save = IndexFood3.listOrderFoodSave;
             return IndexFood3.listOrderFood;
         }
         if (level < 131)
         {
-            IndexFood7.isCall = true;
             save = IndexFood7.listOrderFoodSave;
             return IndexFood7.listOrderFood;
         }
         if (level < 161)
         {
-            IndexFood4.isCall = true;
             save = IndexFood4.listOrderFoodSave;
             return IndexFood4.listOrderFood;
         }
         if (level < 191)
         {
-            IndexFood6.isCall = true;
             save = IndexFood6.listOrderFoodSave;
             return IndexFood6.listOrderFood;
         }
         if (level < 221)
         {
-            IndexFood1.isCall = true;
             save = IndexFood1.listOrderFoodSave;
             return IndexFood1.listOrderFood;
         }
-        IndexFood9.isCall = true;
         save = IndexFood9.listOrderFoodSave;
         return IndexFood9.listOrderFood;
     }
