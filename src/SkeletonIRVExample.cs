@@ -11,6 +11,6 @@ public static class SkeletonIRVExample
 
     public static bool isNetVerified()
     {
-        return false;
+        return online;
     }
 }
