@@ -56,7 +56,7 @@ public static class Program
     /// <summary>The database the game opens, built from the committed SQL text unless it is up to date.</summary>
     public static void BuildDatabase(string sqlPath, string dbPath)
     {
-        if (File.Exists(dbPath) && File.GetLastWriteTimeUtc(dbPath) >= File.GetLastWriteTimeUtc(sqlPath)) return;
+        if (File.Exists(dbPath) && new FileInfo(dbPath).Length > 0 && File.GetLastWriteTimeUtc(dbPath) >= File.GetLastWriteTimeUtc(sqlPath)) return;
         File.Delete(dbPath);
         using (var connection = new SqliteConnection("Data Source=" + dbPath + ";Pooling=False"))
         {

@@ -13,17 +13,17 @@ namespace Game.Tests
     // A gameplay scene (the burger restaurant's, 3, or the Mexican one's), built with what GameManage and the stations
     // touch: customers, their order spots and coins, the kitchen (trays, two pans with their clocks, two dishes), the
     // top bar and the win / lose / need-more-customers / pause popups.
-    public class GameplayTests : GameTest
+    public abstract partial class GameplayTest : GameTest
     {
-        GameManage manage;
-        DragButton meatTray;
-        DragButton[] pans;
-        DragOderFood[] dishes;
-        DragButton1 tortillaTray, meatTray1;
-        DragButton1[] pans1;
-        DragOderFood1[] dishes1;
+        protected GameManage manage;
+        protected DragButton meatTray;
+        protected DragButton[] pans;
+        protected DragOderFood[] dishes;
+        protected DragButton1 tortillaTray, meatTray1;
+        protected DragButton1[] pans1;
+        protected DragOderFood1[] dishes1;
 
-        public GameplayTests()
+        protected GameplayTest()
         {
             UseDatabase();
             foreach (Type t in typeof(GameManage).Assembly.GetTypes().Where(t => t.Name.StartsWith("Tutorial")))
@@ -45,7 +45,7 @@ namespace Game.Tests
         }
 
         // The level as LoadData.LoadInfoGameplay leaves it: a plain burger level of customers and a coin goal.
-        static void Level(int level, int star, int isFinish, int customers, int goal, int time = 0, int patience = 30)
+        protected static void Level(int level, int star, int isFinish, int customers, int goal, int time = 0, int patience = 30)
         {
             GameSetting.Num_Levels = level;
             GameSetting.Num_Class = star;
@@ -58,7 +58,10 @@ namespace Game.Tests
             GameSetting.FoodID1 = GameSetting.FoodID2 = 0;
             GameSetting._gameState = GameSetting.GameState.isPlaying;   // as the map (MapController.OnEnable) leaves it
         }
+    }
 
+    public class GameplayTests : GameplayTest
+    {
         [Fact]
         public void ServingTheOrdersFillsTheGoalAndWinningSavesTheStarsCoinsAndNextLevel()
         {
@@ -407,9 +410,11 @@ namespace Game.Tests
             NoExceptions();
         }
 
-        // ---- the scene ----
+    }
 
-        PlayerController ComeIn()
+    public abstract partial class GameplayTest
+    {
+        protected PlayerController ComeIn()
         {
             EngineHost.Run(1.5f);
             PlayerController customer = manage._List_Player.Single();
@@ -418,7 +423,7 @@ namespace Game.Tests
         }
 
         // Meat on the tray, cooked on a pan, put on a dish as a burger, the dish tapped to serve it.
-        void ServeBurger()
+        protected void ServeBurger()
         {
             meatTray.OnPointerDown(null);
             EngineHost.Run(GameSetting.TimeMeat + 0.2f);
@@ -427,7 +432,7 @@ namespace Game.Tests
             EngineHost.Run(0.3f);
         }
 
-        void BuildScene(Action<GameObject> kitchen = null)
+        protected void BuildScene(Action<GameObject> kitchen = null)
         {
             Create<SoundManager>();
             Wire(Create<BackgroudMusic>());
@@ -533,7 +538,7 @@ namespace Game.Tests
         }
 
         // FoodManage1 with the tortilla and burrito meat trays, two burrito pans with their clocks and two dishes.
-        void MexicanKitchen(GameObject canvas)
+        protected void MexicanKitchen(GameObject canvas)
         {
             var food = Wire(Child(canvas, "FoodManage1", active: false).AddComponent<FoodManage1>());
             food.tacoFood = new Sprite[9];
@@ -578,12 +583,12 @@ namespace Game.Tests
             food.gameObject.SetActive(true);
         }
 
-        static void Set(object script, string field, object value)
+        protected static void Set(object script, string field, object value)
         {
             script.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(script, value);
         }
 
-        static GameObject Child(GameObject parent, string name, float x = 0f, bool active = true)
+        protected static GameObject Child(GameObject parent, string name, float x = 0f, bool active = true)
         {
             var go = new GameObject(name);
             go.SetActive(active);
@@ -592,20 +597,20 @@ namespace Game.Tests
             return go;
         }
 
-        static Image[] Images(GameObject parent, int count)
+        protected static Image[] Images(GameObject parent, int count)
         {
             return Enumerable.Range(0, count).Select(i => Child(parent, "Image" + i).AddComponent<Image>()).ToArray();
         }
 
         // A prefab the game instantiates (a blank placeholder asset until the test gives it its parts).
-        static GameObject Prefab(string name)
+        protected static GameObject Prefab(string name)
         {
             return Resources.Load<GameObject>("Test/" + name);
         }
 
         // The Inspector's references that the test doesn't set itself: an object (inactive, with an Image) for each
         // GameObject field, a child with the component for each engine component field (Image, Text, AudioSource…).
-        static T Wire<T>(T script) where T : Component
+        protected static T Wire<T>(T script) where T : Component
         {
             for (Type type = script.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
