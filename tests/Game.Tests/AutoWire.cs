@@ -7,8 +7,9 @@ using UnityEngine.UI;
 namespace Game.Tests
 {
     /// <summary>Builds a script's object as its prefab would hold it: every empty GameObject field gets an inactive
-    /// child, every empty Unity component field (Text, Image, Button, Canvas, AudioSource…) a child with that
-    /// component. Fields of the game's own types are left for the test to set.</summary>
+    /// child with an Image (as the popups' panels have), every empty engine component field (Text, Image, Button,
+    /// Canvas, AudioSource, SkeletonGraphic…) a child with that component. Fields of the game's own types are left
+    /// for the test to set.</summary>
     public static class AutoWire
     {
         public static T Make<T>(bool active = true, Transform parent = null) where T : Component
@@ -42,14 +43,15 @@ namespace Game.Tests
                     {
                         GameObject child = Child(c, f.Name);
                         child.SetActive(false);
+                        child.AddComponent<Image>();
                         f.SetValue(c, child);
                     }
                     else if (ft == typeof(Transform) || ft == typeof(RectTransform))
                     {
                         f.SetValue(c, Child(c, f.Name).transform);
                     }
-                    else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && ft.Namespace != null
-                        && ft.Namespace.StartsWith("UnityEngine") && ft != typeof(MonoBehaviour) && ft != typeof(Behaviour))
+                    else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && ft.Assembly != typeof(GameManage).Assembly
+                        && ft != typeof(MonoBehaviour) && ft != typeof(Behaviour))
                     {
                         f.SetValue(c, Child(c, f.Name).AddComponent(ft));
                     }

@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.AutoWire;
 
 namespace Game.Tests
 {
@@ -608,27 +609,5 @@ namespace Game.Tests
             return Resources.Load<GameObject>("Test/" + name);
         }
 
-        // The Inspector's references that the test doesn't set itself: an object (inactive, with an Image) for each
-        // GameObject field, a child with the component for each engine component field (Image, Text, AudioSource…).
-        protected static T Wire<T>(T script) where T : Component
-        {
-            for (Type type = script.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
-                foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-                {
-                    if (field.GetValue(script) as UnityEngine.Object) continue;
-                    if (field.FieldType == typeof(GameObject))
-                    {
-                        GameObject go = Child(script.gameObject, field.Name, active: false);
-                        go.AddComponent<Image>();
-                        field.SetValue(script, go);
-                    }
-                    else if (typeof(Component).IsAssignableFrom(field.FieldType) && field.FieldType.Assembly != typeof(GameManage).Assembly)
-                    {
-                        GameObject go = Child(script.gameObject, field.Name);
-                        field.SetValue(script, field.FieldType == typeof(Transform) ? go.transform : go.AddComponent(field.FieldType));
-                    }
-                }
-            return script;
-        }
     }
 }
