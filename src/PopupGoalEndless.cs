@@ -44,6 +44,55 @@ public class PopupGoalEndless : MonoBehaviour
     void Start()
     {
         ResetUseBoost();
+        btnPlay.onClick.AddListener(ClickBtnPlay);
+    }
+
+    // Locked: buys the restaurant's endless mode. Unlocked: a ticket starts a run on the restaurant's last level.
+    public void ClickBtnPlay()
+    {
+        if (!isUnlock)
+        {
+            BuyUnlock();
+            return;
+        }
+        if (SupportEndless.GetTicketEndless() <= 0)
+        {
+            ShowPopupNeedTicket();
+            return;
+        }
+        SupportEndless.AddTicketEndless(-1);
+        GameSetting.isEndlessLv = true;
+        SupportEndless.indexRestaurant = indexRestaurant;
+        // Set up as the map sets up a level of the restaurant; its gameplay scene is LevelScreen.Play's (3, 5, .. 19).
+        GameSetting.Num_Levels = SupportEndless.lastLevels[indexRestaurant];
+        LevelScreen.SetData();
+        LoadData.instance.LoadInfoGameplay(GameSetting.Num_Levels);
+        loadingDay(transform.root, 0, 3 + 2 * indexRestaurant);
+    }
+
+    void BuyUnlock()
+    {
+        if (SupportEndless.PriceUnlock > 0)
+        {
+            if (GameConstan.GetGem() < SupportEndless.PriceUnlock)
+            {
+                GameSetting.ShowConfirmIAP(true);
+                return;
+            }
+            GameConstan.AddGem(-SupportEndless.PriceUnlock, true);
+        }
+        else
+        {
+            if (GameConstan.GetCoin() < SupportEndless.PriceCoinUnlock)
+            {
+                ShowPopupCoin();
+                return;
+            }
+            GameConstan.AddCoin(-SupportEndless.PriceCoinUnlock, true);
+        }
+        TopBarMap.instance.updateCoinGem();
+        PlayEffectUnlock();
+        UpdateStatusUnlock();
     }
     /// <summary>
     /// check unlock

@@ -35,7 +35,7 @@ public static class SupportEndless
 
     private static readonly string[] nameTables = { "Burger", "CakeShop", "Mexican", "Donut", "Subway", "Sushi", "Pizza", "Seafood", "IceCream" };
     private static readonly string[] names = { "Burger", "Cake Shop", "Mexican", "Donut", "Deli", "Sushi", "Pizza", "Seafood", "Ice Cream" };
-    private static readonly int[] lastLevels = { 15, 40, 70, 100, 130, 160, 190, 220, 250 };
+    public static readonly int[] lastLevels = { 15, 40, 70, 100, 130, 160, 190, 220, 250 };
 
     // The coins of the next stage; past the last stage, the last goal.
     public static int GoalEndless

@@ -18,6 +18,12 @@ namespace Game.Tests
             GameData.gameState = GameState.START;
             Time.timeScale = 1;
             SkeletonIRVExample.online = false;
+            Scene();
+        }
+
+        // The scene's canvas, sounds and music.
+        static void Scene()
+        {
             Canvas();
             Create<SoundManager>();
             Make<BackgroudMusic>();
@@ -26,6 +32,7 @@ namespace Game.Tests
         public override void Dispose()
         {
             GameSetting.isEndlessLv = false;
+            SupportEndless.PriceUnlock = 0;
             base.Dispose();
         }
 
@@ -34,13 +41,35 @@ namespace Game.Tests
             Wire(Resources.Load<GameObject>(path).AddComponent<T>());
         }
 
+        // The map's endless popup for the donut: Play first buys the mode (coins, no gem price) with its ticket, then
+        // the ticket starts a run on the donut's last level in its scene.
         [Fact]
-        public void ARunClimbsStagesAndQuittingBanksItsCoinsAndStageForTheMap()
+        public void ATicketStartsARunThatClimbsStagesAndQuittingBanksItsCoinsAndStageForTheMap()
         {
             UseDatabase();
+            GameSetting.isEndlessLv = false;
+            GameSetting.Num_Class = 1;
+            GameConstan.AddCoin(SupportEndless.PriceCoinUnlock);
+            Map();
+            var endless = Make<EndlessMapControl>();
+            PopupGoalEndless goal = endless.popupGoalEndless = Make<PopupGoalEndless>(active: false, parent: endless.transform);
+            endless.ShowPopupGoalEndless(3);
+            EngineHost.Step();
+            Assert.Equal("Donut", goal.txtNameRestaurant.text);
+            goal.btnPlay.onClick.Invoke();
+            Assert.Equal(0, GameConstan.GetCoin());
+            Assert.Equal("x1", goal.txtNumTicket.text);
+            goal.btnPlay.onClick.Invoke();
+            EngineHost.Step();
+            Assert.Equal(0, SupportEndless.GetTicketEndless());
+            Assert.True(GameSetting.isEndlessLv);
+            Assert.Equal(9, SceneManager.GetActiveScene().buildIndex);
+            Assert.Equal(100, GameSetting.Num_Levels);
+            Assert.Equal(20, GameSetting.CUS_NUM);
+
+            Scene();
             Make<AchievementData>();
             Make<DailyData>();
-            SupportEndless.indexRestaurant = 3;
             SupportEndless.LevelEndless = 5;
             var top = Make<TopBar>();
             Make<EndlessManager>();
@@ -110,14 +139,40 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        // Play on a locked restaurant buys its endless mode: PriceUnlock gems, or PriceCoinUnlock coins when it has no
+        // gem price (paid in the map's test); short of them, the gem shop or the popup's coin popup opens.
+        [Theory]
+        [InlineData(0, 1999, false)]
+        [InlineData(30, 30, true)]
+        [InlineData(30, 29, false)]
+        public void UnlockingPaysItsPrice(int gemPrice, int money, bool unlocks)
+        {
+            SupportEndless.PriceUnlock = gemPrice;
+            if (gemPrice > 0) GameConstan.AddGem(money); else GameConstan.AddCoin(money);
+            Inert<TopBarMap>();
+            var popup = Make<PopupGoalEndless>();
+
+            popup.ClickBtnPlay();
+
+            Assert.Equal(unlocks, popup.isUnlock);
+            Assert.Equal(unlocks ? 3 : 0, SupportEndless.GetTicketEndless());
+            Assert.Equal(unlocks ? 0 : money, gemPrice > 0 ? GameConstan.GetGem() : GameConstan.GetCoin());
+            Assert.Equal(!unlocks && gemPrice > 0, Popup("PopupConfirmIAP") != null);
+            Assert.Equal(!unlocks && gemPrice == 0, popup.transform.Find("popupCoin").gameObject.activeSelf);
+        }
+
+        // Play without a ticket opens the popup that sells one.
         [Theory]
         [InlineData(4, 1)]
         [InlineData(3, 0)]
-        public void ATicketCostsItsGems(int gems, int tickets)
+        public void WithoutATicketPlayOffersOneForGems(int gems, int tickets)
         {
             GameConstan.AddGem(gems);
+            SupportEndless.SetKeyUnlockEndless(0);
             var popup = Make<PopupGoalEndless>();
 
+            popup.ClickBtnPlay();
+            Assert.True(popup.transform.Find("popupNeedTicket").gameObject.activeSelf);
             popup.BuyTicket();
 
             Assert.Equal(tickets, SupportEndless.GetTicketEndless());
