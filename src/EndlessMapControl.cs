@@ -14,9 +14,16 @@ public class EndlessMapControl : MonoBehaviour
         instance = this;
     }
 
-    // A restaurant's endless button (0..8); the popup's texts read SupportEndless.indexRestaurant.
+    // A restaurant's endless button (0..8); the popup's texts read SupportEndless.indexRestaurant. Opened from the
+    // map's endless tutorial (step 41, LoadData.CheckTutorial), the popup holds the map's checks until it is closed.
     public void ShowPopupGoalEndless(int restaurant)
     {
+        if (TutorialMap.isTutorialMap && TutorialMap.currentStep == 41)
+        {
+            TutorialMap.isTutorialMap = false;
+            TutorialMap.instance.Tutorial[41].SetActive(false);
+            SupportEndless.isTutorial = true;
+        }
         SupportEndless.indexRestaurant = popupGoalEndless.indexRestaurant = restaurant;
         popupGoalEndless.gameObject.SetActive(true);
     }

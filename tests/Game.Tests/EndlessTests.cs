@@ -101,6 +101,38 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        // Once the burger's last level is won, the map's hand shows its endless popup (step 41); the popup holds the
+        // map's checks while it is open, and closing it checks again: the hand comes back until the mode is bought.
+        [Fact]
+        public void TheMapsEndlessTutorialLeadsToTheBurgersPopupUntilItIsBought()
+        {
+            UseDatabase();
+            PlayerPrefs.SetInt("LevelUp15", 3);
+            GameConstan.AddCoin(SupportEndless.PriceCoinUnlock);
+            LoadData map = Map();
+            var tutorial = Make<TutorialMap>(active: false);
+            tutorial.Tutorial = new GameObject[42];
+            for (int i = 0; i < 42; i++) tutorial.Tutorial[i] = new GameObject("Step" + i);
+            tutorial.gameObject.SetActive(true);
+            var endless = Make<EndlessMapControl>();
+            PopupGoalEndless goal = endless.popupGoalEndless = Make<PopupGoalEndless>(active: false, parent: endless.transform);
+            map.CheckTutorial();
+            Assert.True(tutorial.Tutorial[41].activeSelf);
+            endless.ShowPopupGoalEndless(0);
+            EngineHost.Step();
+            Assert.False(tutorial.Tutorial[41].activeSelf);
+            Assert.True(SupportEndless.isTutorial);
+            goal.ClosePopup();
+            Assert.True(tutorial.Tutorial[41].activeSelf);
+
+            endless.ShowPopupGoalEndless(0);
+            goal.btnPlay.onClick.Invoke();
+            goal.ClosePopup();
+            Assert.False(tutorial.Tutorial[41].activeSelf);
+            Assert.False(SupportEndless.isTutorial);
+            NoExceptions();
+        }
+
         // Stage 7 adds a share of the run's coins (kept while the run goes on past it) and a ticket.
         [Theory]
         [InlineData(3, 0, 350, 3, 0)]
