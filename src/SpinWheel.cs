@@ -158,7 +158,25 @@ public class SpinWheel : MonoBehaviour
         spinning = false;
         hasStopped = true;
         wheelMusic.Stop();
+        WheelScene.spinResult = OnGetSegment();
+        WheelScene.instance.congratsPopUp.SetActive(true);
         yield break;
+    }
+
+    // The segment under the pointer (a trigger named it in the store build): the prize angle nearest where the wheel stopped.
+    private string OnGetSegment()
+    {
+        string[] segments = { "coin1", "gems", "coin2", "teflon", "organic", "instant", "jackpot", "spin" };
+        float stopped = 360 - transform.eulerAngles.z;
+        int prize = 0;
+        for (int i = 1; i < angles.Length; i++)
+        {
+            if (Math.Abs(Math.IEEERemainder(stopped - angles[i], 360)) < Math.Abs(Math.IEEERemainder(stopped - angles[prize], 360)))
+            {
+                prize = i;
+            }
+        }
+        return segments[prize];
     }
 
     public void Spin()

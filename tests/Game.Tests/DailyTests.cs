@@ -104,6 +104,7 @@ namespace Game.Tests
             EngineHost.Run(0.1f);
             Assert.Equal("x5", wheel.txtSpinReward[2].text);
 
+            OnlySegment("kGems");
             wheel.OpenWheel();
             EngineHost.Run(1.5f);
             Assert.True(wheel.wheel.activeSelf);
@@ -116,10 +117,12 @@ namespace Game.Tests
             Assert.True(wheel.spinWheel.colliders.activeSelf);
 
             // The segment under the pointer names the result and shows the congratulation popup.
-            global::WheelScene.spinResult = "gems";
-            wheel.congratsPopUp.SetActive(true);
+            Assert.Equal("gems", global::WheelScene.spinResult);
+            Assert.True(wheel.congratsPopUp.activeSelf);
+            Assert.False(wheel.closeButton.interactable);
             wheel.Claim();
             Assert.Equal(3 + 5, GameConstan.GetGem());
+            Assert.True(wheel.closeButton.interactable);
 
             // Offline there is no video to watch: the next spin costs the first price, 1 gem.
             EngineHost.Run(1.1f);
@@ -194,7 +197,6 @@ namespace Game.Tests
             wheel.OpenWheel();
             wheel.spinWheel.Spin();
             EngineHost.Run(19f);
-            global::WheelScene.spinResult = "coin2";
             wheel.Claim();
             EngineHost.Run(1.1f);
             Assert.True(wheel.txtGetFree.gameObject.activeSelf); // online, the next spin is a video's
@@ -209,17 +211,20 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData("coin1", "KEY_TICKET_ENDLESS", 1)] // the Coins segment gives endless tickets
-        [InlineData("jackpot", "KEY_TICKET_ENDLESS", 3)] // the Heart segment too
-        [InlineData("coin2", "Coin", 100)] // TryAgain gives coins
-        [InlineData("spin", "Gem", 1)] // Get1Gem
-        [InlineData("teflon", "BoostNotFire", 1)]
-        public void EachSegmentPaysItsReward(string segment, string key, int value)
+        [InlineData("kCoins", "KEY_TICKET_ENDLESS", 1)] // the Coins segment gives endless tickets
+        [InlineData("kHeart", "KEY_TICKET_ENDLESS", 3)] // the Heart segment too
+        [InlineData("kTryAgain", "Coin", 100)] // TryAgain gives coins
+        [InlineData("kFreeSpin", "Gem", 1)] // Get1Gem
+        [InlineData("kTeflon", "BoostNotFire", 1)]
+        public void EachSegmentTheWheelStopsAtPaysItsReward(string prize, string key, int value)
         {
             WheelScene wheel = Wheel();
             EngineHost.Run(0.1f);
+            OnlySegment(prize);
             wheel.OpenWheel();
-            global::WheelScene.spinResult = segment;
+            EngineHost.Run(1.5f);
+            wheel.spinWheel.Spin();
+            EngineHost.Run(19f);
             wheel.Claim();
             Assert.Equal(value, PlayerPrefs.GetInt(key));
         }
@@ -508,6 +513,13 @@ namespace Game.Tests
                     s.closeButton = w.closeButton;
                 }, parent: w.wheel.transform);
             });
+        }
+
+        // The segment weights (SpinWheel.percent_<prize>) with only this prize left, so the wheel stops at it.
+        private static void OnlySegment(string prize)
+        {
+            foreach (FieldInfo f in typeof(SpinWheel).GetFields().Where(f => f.Name.StartsWith("percent_")))
+                f.SetValue(null, f.Name == "percent_" + prize ? 1 : 0);
         }
 
         private static Text PriceText(WheelScene wheel)
