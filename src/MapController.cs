@@ -115,7 +115,7 @@ public class MapController : MonoBehaviour {
 		else if ( date != PlayerPrefs.GetInt("dayWatchAdsOnMapInDay"))
 		{
 			PlayerPrefs.DeleteKey("numberWatchAdsOnMapInDay");
-			PlayerPrefs.SetInt("dayWatchAdsOnMapInDay", date);
+			PlayerPrefs.DeleteKey("dayWatchAdsOnMapInDay");
 		}
 	}
 

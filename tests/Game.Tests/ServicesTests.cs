@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using GameSupport;
 using UnityEngine;
 using UnityEngine.UI;
@@ -27,6 +28,7 @@ namespace Game.Tests
             SkeletonIRVExample.online = false;
             AdsController.rewardedAdWatched = false;
             SettingSoundMusic.volumSound = SettingSoundMusic.volumSoundMax = 1f;
+            DownloadAsset.isInMap = false;
             base.Dispose();
         }
 
@@ -115,6 +117,7 @@ namespace Game.Tests
         }
 
         // The map's free gem popup gives a gem as it opens; a watched ad gives the gem or the 100 coins chosen.
+        // The next day the map's start (MapController.dailySpine) clears the day's count and the ads come again.
         [Theory]
         [InlineData(true, 2, 0)]
         [InlineData(false, 1, 100)]
@@ -130,6 +133,23 @@ namespace Game.Tests
 
             Assert.Equal(gems, GameConstan.GetGem());
             Assert.Equal(coins, GameConstan.GetCoin());
+            Assert.Equal(1, PlayerPrefs.GetInt("numberWatchAdsOnMapInDay"));
+
+            // The next day the map opens (after its tutorials, the session's first map) and an ad is watched again.
+            PlayerPrefs.SetInt("day_wacth_ads", System.DateTime.Now.AddDays(-1).Day);
+            PlayerPrefs.SetInt("TutorialMap1", 1);
+            PlayerPrefs.SetInt("TutorialMap2", 1);
+            GameSetting.showSpinedaily = DownloadAsset.isInMap = true;
+            Map();
+            var map = MapController.instance;
+            map.iconRestaurant = map.congtruongRes = new GameObject[8].Select(o => new GameObject()).ToArray();
+            Inert<TimerHeart>();
+            map.enabled = true;
+            EngineHost.Step();
+            Make<reward1Gem>().ContinuesClick();
+            EngineHost.Run(1f);
+
+            Assert.Equal(gems + 2, GameConstan.GetGem()); // the popup's gem and the ad's
             Assert.Equal(1, PlayerPrefs.GetInt("numberWatchAdsOnMapInDay"));
             NoExceptions();
         }
