@@ -92,5 +92,12 @@ public class GameWin : MonoBehaviour
 
         AdsController.instance.AdMobLoadInter(AdsController.AdLocation.LevelComplete);
         GameManage.instance.showRateCouter(PlayerPrefs.GetInt("indexGameWin"), PlayerPrefs.GetInt("indexGameWin"), PlayerPrefs.GetInt("indextGameLost"));
+
+        // The rating showRateCouter asked for, over the win popup (RewardRating's OK goes on to the map).
+        if (GameManage.instance.hasRate)
+        {
+            if (RatingManager.showRateStand) GameManage.instance.showRateStand();
+            else GameManage.instance.ShowRatePopUp();
+        }
     }
 }

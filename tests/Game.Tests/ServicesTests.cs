@@ -32,12 +32,23 @@ namespace Game.Tests
             base.Dispose();
         }
 
+        // The counted win (online, the RateCounter1-th) ends in the rating that the store build's remote settings
+        // ask for, set here as its server would: CanRate_ YES and RateSystem ON, the game's own popup.
         [Fact]
         public void TheRatingPopupGivesFiveGemsOnlyTheFirstTimeAndOkAThousandCoins()
         {
-            var game = Make<GameManage>(active: false);
+            SkeletonIRVExample.online = true;
+            PlayerPrefs.SetString("CanRate_", "YES");
+            PlayerPrefs.SetString("RateSystem", "ON");
+            PlayerPrefs.SetInt("indexGameWin", MenuController.RateCounter1 - 1);
+            GameSetting.Current_Coins = AnimationWin.totalCoinBonus = GameSetting.WiskEarnDecorate = 0;
+            var game = GameManage.instance = Make<GameManage>(active: false); // the gameplay scene's, as its OnEnable sets it
             Wire(Resources.Load<GameObject>("Prefab/Map/PopupAmazing").AddComponent<RatingPopup>());
-            game.ShowRatePopUp();
+            var win = Make<GameWin>(active: false);
+            win.imgStar = new Image[0];
+            win.gameObject.SetActive(true);
+            EngineHost.Step();
+            Assert.NotNull(Popup("PopupAmazing"));
             game.ShowRatePopUp();
             EngineHost.Step();
             Assert.Equal(5, GameConstan.GetGem());
