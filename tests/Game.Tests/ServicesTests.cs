@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using GameSupport;
 using UnityEngine;
 using UnityEngine.UI;
@@ -27,15 +28,27 @@ namespace Game.Tests
             SkeletonIRVExample.online = false;
             AdsController.rewardedAdWatched = false;
             SettingSoundMusic.volumSound = SettingSoundMusic.volumSoundMax = 1f;
+            DownloadAsset.isInMap = false;
             base.Dispose();
         }
 
+        // The counted win (online, the RateCounter1-th) ends in the rating that the store build's remote settings
+        // ask for, set here as its server would: CanRate_ YES and RateSystem ON, the game's own popup.
         [Fact]
         public void TheRatingPopupGivesFiveGemsOnlyTheFirstTimeAndOkAThousandCoins()
         {
-            var game = Make<GameManage>(active: false);
+            SkeletonIRVExample.online = true;
+            PlayerPrefs.SetString("CanRate_", "YES");
+            PlayerPrefs.SetString("RateSystem", "ON");
+            PlayerPrefs.SetInt("indexGameWin", MenuController.RateCounter1 - 1);
+            GameSetting.Current_Coins = AnimationWin.totalCoinBonus = GameSetting.WiskEarnDecorate = 0;
+            var game = GameManage.instance = Make<GameManage>(active: false); // the gameplay scene's, as its OnEnable sets it
             Wire(Resources.Load<GameObject>("Prefab/Map/PopupAmazing").AddComponent<RatingPopup>());
-            game.ShowRatePopUp();
+            var win = Make<GameWin>(active: false);
+            win.imgStar = new Image[0];
+            win.gameObject.SetActive(true);
+            EngineHost.Step();
+            Assert.NotNull(Popup("PopupAmazing"));
             game.ShowRatePopUp();
             EngineHost.Step();
             Assert.Equal(5, GameConstan.GetGem());
@@ -115,6 +128,7 @@ namespace Game.Tests
         }
 
         // The map's free gem popup gives a gem as it opens; a watched ad gives the gem or the 100 coins chosen.
+        // The next day the map's start (MapController.dailySpine) clears the day's count and the ads come again.
         [Theory]
         [InlineData(true, 2, 0)]
         [InlineData(false, 1, 100)]
@@ -130,6 +144,23 @@ namespace Game.Tests
 
             Assert.Equal(gems, GameConstan.GetGem());
             Assert.Equal(coins, GameConstan.GetCoin());
+            Assert.Equal(1, PlayerPrefs.GetInt("numberWatchAdsOnMapInDay"));
+
+            // The next day the map opens (after its tutorials, the session's first map) and an ad is watched again.
+            PlayerPrefs.SetInt("day_wacth_ads", System.DateTime.Now.AddDays(-1).Day);
+            PlayerPrefs.SetInt("TutorialMap1", 1);
+            PlayerPrefs.SetInt("TutorialMap2", 1);
+            GameSetting.showSpinedaily = DownloadAsset.isInMap = true;
+            Map();
+            var map = MapController.instance;
+            map.iconRestaurant = map.congtruongRes = new GameObject[8].Select(o => new GameObject()).ToArray();
+            Inert<TimerHeart>();
+            map.enabled = true;
+            EngineHost.Step();
+            Make<reward1Gem>().ContinuesClick();
+            EngineHost.Run(1f);
+
+            Assert.Equal(gems + 2, GameConstan.GetGem()); // the popup's gem and the ad's
             Assert.Equal(1, PlayerPrefs.GetInt("numberWatchAdsOnMapInDay"));
             NoExceptions();
         }
