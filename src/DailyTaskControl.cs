@@ -685,6 +685,19 @@ public class DailyTaskControl : MonoBehaviour
         }
     }
 
+    public static void OnAddScoreWinStar(int star)
+    {
+        OnAddScore(DailyType.Type5, star);
+        OnAddScore(DailyType.Type14, star);
+        OnAddScore(DailyType.Type23, star);
+    }
+
+    public static void OnAddScoreUpgrade()
+    {
+        OnAddScore(DailyType.Type3, 1);
+        OnAddScore(DailyType.Type12, 1);
+    }
+
     public void OnUpdateDailyTask(DailyType type)
     {
         for (int i = 0; i < listDailyItem.Count; i++)

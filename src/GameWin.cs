@@ -39,9 +39,12 @@ public class GameWin : MonoBehaviour
         PlayerPrefs.SetInt("indexGameEnd", PlayerPrefs.GetInt("indexGameEnd") + 1);
         PlayerPrefs.SetInt("indexGameWin", PlayerPrefs.GetInt("indexGameWin") + 1);
 
-        // Level N's stars (LevelUp<N>, numberStar<N>) are the highest class won; winning the newest level opens the next.
+        // Level N's stars (LevelUp<N>, numberStar<N>) are the highest class won, the new ones count for the daily star
+        // tasks; winning the newest level opens the next.
         int level = GameSetting.Num_Levels;
-        int star = System.Math.Max(PlayerPrefsX.GetInt("LevelUp" + level, 0), GameSetting.Num_Class);
+        int starBefore = PlayerPrefsX.GetInt("LevelUp" + level, 0);
+        int star = System.Math.Max(starBefore, GameSetting.Num_Class);
+        DailyTaskControl.OnAddScoreWinStar(star - starBefore);
         PlayerPrefs.SetInt("LevelUp" + level, star);
         PlayerPrefs.SetInt("numberStar" + level, star);
         if (level == GameConstan.GetLevelOpen() && level < 250)

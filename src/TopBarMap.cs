@@ -28,7 +28,7 @@ public class TopBarMap : MonoBehaviour
     {
         updateCoinGem();
         updateHeart();
-        CheckUpgrade();
+        CheckUpgrade(false);
     }
 
     private void Update()
@@ -59,10 +59,15 @@ public class TopBarMap : MonoBehaviour
         }
     }
 
-    // After an upgrade is bought: when every upgrade of the restaurants open is at its top rank (3), the daily goals
-    // leave out the upgrade tasks (GameSetting.DailyUpgrade, read by DailyTaskControl).
-    public void CheckUpgrade()
+    // After an upgrade is bought (and as the bar starts, bought false): it counts for the daily upgrade tasks; when
+    // every upgrade of the restaurants open is at its top rank (3), the daily goals leave out the upgrade tasks
+    // (GameSetting.DailyUpgrade, read by DailyTaskControl).
+    public void CheckUpgrade(bool bought = true)
     {
+        if (bought)
+        {
+            DailyTaskControl.OnAddScoreUpgrade();
+        }
         string[][] listKeyUpgrade =
         {
             KeyUpgrade.ListKeyUpradeShop1, KeyUpgrade.ListKeyUpradeShop2, KeyUpgrade.ListKeyUpradeShop3,

@@ -464,7 +464,8 @@ WHERE a.N BETWEEN 1 AND 61 ORDER BY a.N;
 --  Level1 = the stage (2, 4, 6) for the stage tasks, else Level2.
 --  Rewards by tier: gems 1/2/3, coins 100/200/300, boost 0/1/1, tickets 0/0/1.
 --  ExcludeID: an easy task excludes the same kind in the normal and hard tiers, a normal task the same kind
---  in the hard tier, a hard task nothing ("0"). UnlockAt = 1 for every task.
+--  in the hard tier, a hard task nothing ("0"). UnlockAt = 1, except 251 (past the last level, so never drawn)
+--  for 6, 15 (kind 5 below hard), 9, 18 (kind 8) and 26 (kind 7 hard): no code raises them or names what they count.
 -- ===================================================================================================
 CREATE TEMP TABLE Daily AS
 SELECT N AS ID,
@@ -482,7 +483,7 @@ SELECT ID, 'DailyGoalType' || ID,
  1 + Tier, 100 * (1 + Tier), (Tier >= 1), (Tier = 2),
  CASE WHEN Fam2 AND Kind = 1 THEN 1 WHEN Fam2 AND Kind = 0 THEN 1 + Tier ELSE CASE Tier WHEN 0 THEN 5 WHEN 1 THEN 10 ELSE 20 END END,
  CASE Tier WHEN 0 THEN (ID + Step) || ',' || (ID + 2*Step) WHEN 1 THEN CAST(ID + Step AS TEXT) ELSE '0' END,
- 1,
+ CASE WHEN ID IN (6, 9, 15, 18, 26) THEN 251 ELSE 1 END,
  (Fam2 AND Kind >= 1)
 FROM Daily ORDER BY ID;
 

@@ -353,10 +353,11 @@ namespace Game.Tests
                 PlayerPrefs.SetString("TimeDaily", DateTime.Now.AddDays(-1).ToString());
                 EngineHost.Run(0.1f);
                 int easy = PlayerPrefs.GetInt("rEasy"), normal = PlayerPrefs.GetInt("rNormal"), hard = PlayerPrefs.GetInt("rHard");
-                // Without their tutorials, tasks 1, 3, 7, 10, 12, 16, 17, 19, 21, 24, 25 wait; without the endless mode, 28-37, 39-48, 50-59.
-                Assert.Contains(easy, new[] { 2, 4, 5, 6, 8, 9 });
-                Assert.Contains(normal, new[] { 11, 13, 14, 15, 18, 38 });
-                Assert.Contains(hard, new[] { 20, 22, 23, 26, 49 });
+                // Without their tutorials, tasks 1, 3, 7, 10, 12, 16, 17, 19, 21, 24, 25 wait; without the endless mode, 28-37, 39-48, 50-59;
+                // 6, 9, 15, 18, 26 never come (nothing counts them).
+                Assert.Contains(easy, new[] { 2, 4, 5, 8 });
+                Assert.Contains(normal, new[] { 11, 13, 14, 38 });
+                Assert.Contains(hard, new[] { 20, 22, 23, 49 });
                 Assert.DoesNotContain(normal, DailyTaskControl.listDaily[easy - 1].excludeID);
                 Assert.DoesNotContain(hard, DailyTaskControl.listDaily[easy - 1].excludeID.Concat(DailyTaskControl.listDaily[normal - 1].excludeID));
                 Assert.Equal("Active", PlayerPrefs.GetString("TaskEasyType" + easy));

@@ -189,7 +189,8 @@ namespace Game.Tests
             NoExceptions();
         }
 
-        // GameWin keeps the best stars of the level and opens the next level only when the newest one is won.
+        // GameWin keeps the best stars of the level and opens the next level only when the newest one is won; the new
+        // stars count for the daily star tasks.
         [Theory]
         [InlineData(2, 0, 2, 2, 3)]
         [InlineData(5, 3, 1, 3, 5)]
@@ -207,6 +208,7 @@ namespace Game.Tests
 
             Assert.Equal(starsAfter, PlayerPrefs.GetInt("LevelUp2"));
             Assert.Equal(levelsAfter, PlayerPrefs.GetInt("Levels"));
+            Assert.All(new[] { DailyType.Type5, DailyType.Type14, DailyType.Type23 }, t => Assert.Equal(starsAfter - starsBefore, DailyTaskControl.GetScoreDaily(t)));
             Assert.Equal(40, GameConstan.GetCoin());
             manage.Great();
             EngineHost.Run(0.1f);

@@ -41,6 +41,7 @@ namespace Game.Tests
             Assert.Equal((2000 - price).ToString(), TopBarMap.instance.txtCoins.text);
             Assert.Equal(level + 1, PlayerPrefs.GetInt(key));
             Assert.Equal(4, PlayerPrefs.GetInt(timeKey));
+            Assert.Equal((1, 1), (DailyTaskControl.GetScoreDaily(DailyType.Type3), DailyTaskControl.GetScoreDaily(DailyType.Type12)));
             Assert.Equal((price * 3 / 2).ToString(), shop.Price.text); // the tile now offers rank 3
             Assert.False(shop.Popup.activeSelf);
             Assert.False(UpgradeManage.isEffectUpgrade);
