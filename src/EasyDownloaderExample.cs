@@ -26,11 +26,14 @@ public class EasyDownloaderExample : MonoBehaviour
         yield return www;
         if (string.IsNullOrEmpty(www.error))
         {
-            // "forceUpdate|content": YES forces the update, NO offers it.
+            // "forceUpdate|content|version": YES forces the update, NO offers it; the map's what's-new button offers
+            // that version (MapController.CheckWhatNew, WhatNew).
             string[] info = System.Text.Encoding.UTF8.GetString(www.bytes).Split('|');
-            if (info.Length > 1)
+            if (info.Length > 2)
             {
                 isUpdate = true;
+                GameConstan.isWhatNewShow = true;
+                PlayerPrefs.SetString("Version", info[2]);
                 checkVersion.gameObject.SetActive(true);
                 checkVersion.SetInfor(info[0], info[1]);
                 yield break;

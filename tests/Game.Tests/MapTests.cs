@@ -273,9 +273,10 @@ namespace Game.Tests
         public void ANewVersionIsOfferedAndOnlyAnOptionalOneLetsTheMapOpen(string force)
         {
             PlayerPrefs.SetInt("TermsAndPolicyAccepted", 1);
+            GameConstan.isWhatNewShow = false;
             string url = Path.Combine(saves, "version.txt");
             Directory.CreateDirectory(saves);
-            File.WriteAllText(url, force + "|Version 2: the ice cream shop");
+            File.WriteAllText(url, force + "|Version 2: the ice cream shop|2.0");
             Create<SoundManager>();
             CheckVersion popup = Script<CheckVersion>(active: false);
             EasyDownloaderExample loader = Script<EasyDownloaderExample>(active: false);
@@ -290,6 +291,8 @@ namespace Game.Tests
             Assert.True(popup.btnUpdate.activeSelf);
             Assert.Equal(force == "NO", popup.btnLate.activeSelf);
             Assert.True(EasyDownloaderExample.isUpdate);
+            Assert.True(GameConstan.isWhatNewShow);
+            Assert.Equal("2.0", PlayerPrefs.GetString("Version"));
             Assert.Equal(-1, SceneManager.GetActiveScene().buildIndex);
 
             if (force == "NO")
@@ -299,6 +302,17 @@ namespace Game.Tests
                 Assert.False(EasyDownloaderExample.isUpdate);
                 Assert.True(GameSetting.rewardCombo3 > 0);
                 Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+
+                // On the map the what's-new button offers the version until its popup is seen.
+                map = Script<MapController>(start: false);
+                map.CheckWhatNew();
+                Assert.True(Field<GameObject>(map, "btnWhatNew").activeSelf);
+                WhatNew whatNew = Script<WhatNew>();
+                EngineHost.Step();
+                Assert.Equal("Version : 2.0", whatNew.Lable[2].text);
+                Assert.True(whatNew.update.activeSelf);
+                whatNew.ClickOK(0);
+                Assert.False(Field<GameObject>(map, "btnWhatNew").activeSelf);
             }
             NoExceptions();
         }
