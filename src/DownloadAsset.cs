@@ -37,7 +37,15 @@ public class DownloadAsset : MonoBehaviour
             bool downloaded = PlayerPrefsX.GetInt("keyDownloadAsset", 0) > i;
             string path = Application.persistentDataPath + "/PATH_ASSETBUNDLE/" + nameBundles[i] + ".android";
             WWW www = downloaded ? WWW.LoadFromCacheOrDownload("file:///" + path, 1) : new WWW(urlAssetBundle + nameBundles[i] + ".android");
-            yield return www;
+            // The map shows the request's progress on this restaurant's bar (MapController.Update).
+            do
+            {
+                yield return null;
+                if (MapController.instance)
+                {
+                    MapController.instance.processDownloadAsset = (int)(www.progress * 100);
+                }
+            } while (!www.isDone);
             if (www.error != null && !downloaded)
             {
                 Debug.Log("Download " + nameBundles[i] + ": " + www.error);

@@ -35,6 +35,8 @@ namespace UnityEngine
 
         public bool isDone { get { return true; } }
 
+        public float progress { get { return 1f; } }
+
         public byte[] bytes { get { return disposed || data == null ? none : data; } }
 
         public string error { get { return failure; } }
