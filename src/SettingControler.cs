@@ -1,5 +1,5 @@
 // The map's settings panel (CanvasPopupMap.setting; intance is null while it is closed): sound on/off (the sound
-// volume, PlayerPrefs GameConstan.valeSound) and music on/off (SettingSoundMusic.volumMusic, for this session), the
+// volume, PlayerPrefs GameConstan.valeSound) and music on/off (SettingSoundMusic.volumMusic, PlayerPrefs valeMusic), the
 // language (PlayerPrefs "IdCountry"; the flags of the language popup, by ModelLanguage.Language, highlighted or not)
 // and the cloud save button (hidden once the progress went up, PlayerPrefs "keyUpCloudSyn").
 using System;
@@ -48,6 +48,7 @@ public class SettingControler : MonoBehaviour
     public void OnClickMusic()
     {
         SettingSoundMusic.volumMusic = SettingSoundMusic.volumMusic > 0 ? 0f : 1f;
+        PlayerPrefs.SetFloat("valeMusic", SettingSoundMusic.volumMusic);
         if (MapController.instance)
         {
             MapController.instance.audioMap.volume = SettingSoundMusic.volumMusic;

@@ -26,7 +26,7 @@ namespace Game.Tests
         {
             SkeletonIRVExample.online = false;
             AdsController.rewardedAdWatched = false;
-            SettingSoundMusic.volumSound = SettingSoundMusic.volumSoundMax = 1f;
+            SettingSoundMusic.volumSound = SettingSoundMusic.volumSoundMax = SettingSoundMusic.volumMusic = 1f;
             base.Dispose();
         }
 
@@ -48,22 +48,28 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        // Sound and music off are kept for the next start (SettingSoundMusic reads them).
         [Fact]
-        public void SoundOffIsSavedAndSilencesTheEffects()
+        public void SoundAndMusicOffAreSavedAndSilenceTheEffectsAndTheMusic()
         {
+            var map = Inert<MapController>();
             var settings = Make<SettingControler>(active: false);
             settings.spriteOn = Resources.Load<Sprite>("on");
             settings.spriteOff = Resources.Load<Sprite>("off");
             settings.gameObject.SetActive(true);
             Assert.Same(settings.spriteOn, settings.imgSound.sprite);
+            Assert.Same(settings.spriteOn, settings.imgMusic.sprite);
 
             settings.OnClickSound();
+            settings.OnClickMusic();
             SoundManager.instance.SoundButtonClosed();
 
             Assert.Same(settings.spriteOff, settings.imgSound.sprite);
+            Assert.Same(settings.spriteOff, settings.imgMusic.sprite);
             Assert.Equal(0f, SoundManager.instance.GetComponent<AudioSource>().volume);
+            Assert.Equal(0f, map.audioMap.volume);
             EngineHost.Reset();
-            Assert.Equal(0f, PlayerPrefs.GetFloat(GameConstan.valeSound, 1f));
+            Assert.Equal((0f, 0f), (PlayerPrefs.GetFloat(GameConstan.valeSound, 1f), PlayerPrefs.GetFloat("valeMusic", 1f)));
         }
 
         [Fact]
