@@ -4,9 +4,15 @@ using UnityEngine.UI;
 
 public class AutoTranslate : MonoBehaviour
 {
+    private string key;
+
     private void OnEnable()
     {
         Text text = GetComponent<Text>();
-        text.text = LocalizationText.GetText(text.text);
+        if (key == null)
+        {
+            key = text.text;
+        }
+        text.text = LocalizationText.GetText(key);
     }
 }

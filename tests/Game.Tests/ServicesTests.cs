@@ -84,12 +84,28 @@ namespace Game.Tests
             }
             popup.gameObject.SetActive(true);
             Assert.Equal("EN_on", popup.modelLanguage[0].GetComponent<Image>().sprite.name);
+            // Shown texts: a decoration's bonus bubble with its value, a scene text that holds its key.
+            GameSetting.PercentTotalCoin = 15;
+            var bubble = Make<InforDecorate>();
+            bubble.name = "BarCoin";
+            bubble.txtPercent = null;
+            Text bonus = bubble.transform.Find("txtDescription").GetComponent<Text>();
+            Text label = new GameObject("Label").AddComponent<Text>();
+            label.text = "551";
+            label.gameObject.AddComponent<AutoTranslate>();
+            bubble.OnPointerClick(null);
+            Assert.Equal(("Your decorations give +15% coins.", "Level"), (bonus.text, label.text));
 
             settings.OnClickLanguage(popup.modelLanguage[1]);
 
             Assert.Equal(1, PlayerPrefs.GetInt("IdCountry"));
             Assert.Equal("JA", LocalizationText.GetLanguage());
             Assert.Equal(new[] { "EN_off", "JA_on", "CN_off" }, System.Array.ConvertAll(popup.modelLanguage, m => m.GetComponent<Image>().sprite.name));
+            bubble.OnPointerClick(null);
+            label.gameObject.SetActive(false);
+            label.gameObject.SetActive(true);
+            Assert.Equal(("デコレーションでコインが+15%。", "レベル"), (bonus.text, label.text));
+            NoExceptions();
         }
 
         // Offline the cloud button asks for a connection; online, signed out, the upload asks for sign-in only.
