@@ -18,7 +18,13 @@ public class PlayerController : MonoBehaviour
     public bool isHeart;
     public GameObject MenuOrder;
     public Image timeBar;
-    public Transform _target;
+    // GameManage.InitChar may take again a customer still walking out (SetActive does nothing then): it starts over.
+    public Transform _target
+    {
+        get { return target; }
+        set { DOTween.Kill(transform); OnEnable(); target = value; }
+    }
+    private Transform target;
     public int indexCustomer;
     public float timeMove = 1f;
 
@@ -84,8 +90,8 @@ public class PlayerController : MonoBehaviour
         isOrder = true;
     }
 
-    // Dishes are drawn from the level's menu without putting them back; an empty menu is filled again from its
-    // saved copy, as IndexFood*.ResetRandom does. A drink or side that the menu only announces by its max column
+    // Dishes are drawn from the level's menu without putting them back; an empty menu is filled again by its
+    // IndexFood*.ResetRandom. A drink or side that the menu only announces by its max column
     // (burger coke, sushi soups and tea) may take a free slot.
     private void CreateOrder()
     {
@@ -94,14 +100,14 @@ public class PlayerController : MonoBehaviour
             idFood[0] = 2;
             return;
         }
-        List<int> save;
-        List<int> menu = MenuFood(out save);
+        System.Action refill;
+        List<int> menu = MenuFood(out refill);
         int count = Random.Range(1, 4);
         for (int i = 0; i < count; i++)
         {
             if (menu.Count == 0)
             {
-                menu.AddRange(save);
+                refill();
             }
             if (menu.Count == 0)
             {
@@ -122,50 +128,50 @@ public class PlayerController : MonoBehaviour
         }
     }
 
-    private static List<int> MenuFood(out List<int> save)
+    private static List<int> MenuFood(out System.Action refill)
     {
         int level = GameSetting.Num_Levels;
         if (level < 16)
         {
-            save = IndexFood.listOrderFoodSave;
+            refill = () => IndexFood.instance.ResetRandom();
             return IndexFood.listOrderFood;
         }
         if (level < 41)
         {
-            save = IndexFood8.listOrderFoodSave;
+            refill = IndexFood8.ResetRandom;
             return IndexFood8.listOrderFood;
         }
         if (level < 71)
         {
-            save = IndexFood2.listOrderFoodSave;
+            refill = () => IndexFood2.instance.ResetRandom();
             return IndexFood2.listOrderFood;
         }
         if (level < 101)
         {
-            save = IndexFood3.listOrderFoodSave;
+            refill = () => IndexFood3.instance.ResetRandom();
             return IndexFood3.listOrderFood;
         }
         if (level < 131)
         {
-            save = IndexFood7.listOrderFoodSave;
+            refill = IndexFood7.ResetRandom;
             return IndexFood7.listOrderFood;
         }
         if (level < 161)
         {
-            save = IndexFood4.listOrderFoodSave;
+            refill = () => IndexFood4.instance.ResetRandom();
             return IndexFood4.listOrderFood;
         }
         if (level < 191)
         {
-            save = IndexFood6.listOrderFoodSave;
+            refill = IndexFood6.ResetRandom;
             return IndexFood6.listOrderFood;
         }
         if (level < 221)
         {
-            save = IndexFood1.listOrderFoodSave;
+            refill = IndexFood1.ResetRandom;
             return IndexFood1.listOrderFood;
         }
-        save = IndexFood9.listOrderFoodSave;
+        refill = IndexFood9.ResetRandom;
         return IndexFood9.listOrderFood;
     }
 

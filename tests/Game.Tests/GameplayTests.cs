@@ -87,6 +87,31 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        // The scene's customers are taken in turn (GameManage.InitChar); when the turn comes round to one still walking
+        // out after being served, it starts over: walks in, orders, and the level can end.
+        [Fact]
+        public void ACustomerTakenAgainWhileWalkingOutStartsOver()
+        {
+            Level(2, 1, isFinish: 1, customers: 2, goal: 10);
+            GameSetting.ListTimeCusRandom = new[] { 60f, 60f };   // the second turn comes when the test calls it
+            BuildScene();
+            PlayerController customer = ComeIn();
+            while (customer.idFood.Any(id => id != 0))
+                ServeBurger();
+            Assert.Empty(manage._List_Player);   // walking out
+
+            Set(manage, "_rand", Array.IndexOf(manage.Player, customer.gameObject));   // the turn has come round to it
+            manage.InitChar();
+            Assert.Same(customer, ComeIn());
+            while (customer.idFood.Any(id => id != 0))
+                ServeBurger();
+            EngineHost.Run(4f);
+
+            Assert.True(manage._gameWin.activeSelf);
+            Assert.Equal(2, GameManage.num_customer);
+            NoExceptions();
+        }
+
         // The Mexican restaurant (levels 41-70): tortilla on a dish, meat cooked on a pan and put in it, the burrito served.
         [Fact]
         public void TheMexicanKitchenServesBurritos()
@@ -497,9 +522,10 @@ namespace Game.Tests
             canvas.SetActive(true);
         }
 
-        // FoodManage, the meat tray, the pans with their clocks and the dishes.
+        // FoodManage, the menu's IndexFood, the meat tray, the pans with their clocks and the dishes.
         void BurgerKitchen(GameObject canvas)
         {
+            Child(canvas, "IndexFood").AddComponent<IndexFood>();
             var food = Wire(Child(canvas, "FoodManage").AddComponent<FoodManage>());
             food.List_Food_Order = Images(canvas, 8).Select(image => image.gameObject).ToArray();
             food.List_Food = new GameObject[6];
@@ -538,9 +564,11 @@ namespace Game.Tests
             }
         }
 
-        // FoodManage1 with the tortilla and burrito meat trays, two burrito pans with their clocks and two dishes.
+        // FoodManage1, the menu's IndexFood2, the tortilla and burrito meat trays, two burrito pans with their clocks
+        // and two dishes.
         protected void MexicanKitchen(GameObject canvas)
         {
+            Child(canvas, "IndexFood2").AddComponent<IndexFood2>();
             var food = Wire(Child(canvas, "FoodManage1", active: false).AddComponent<FoodManage1>());
             food.tacoFood = new Sprite[9];
             Set(food, "ListSodaMachine", Images(canvas, 3).Select(image => image.gameObject).ToArray());
