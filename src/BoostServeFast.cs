@@ -33,10 +33,12 @@ public class BoostServeFast : MonoBehaviour
             return;
         }
         bool served = false;
-        foreach (PlayerController player in GameManage.instance._List_Player)
+        // a copy: a customer served leaves the list
+        foreach (PlayerController player in GameManage.instance._List_Player.ToArray())
         {
             if (player != null && player.tag == "Player")
             {
+                int price = PriceController.PriceOder(player.idFood[0], player.idFood[1], player.idFood[2], player.isNoel);
                 for (int i = 0; i < 3; i++)
                 {
                     int idFood = player.idFood[i];
@@ -49,6 +51,10 @@ public class BoostServeFast : MonoBehaviour
                 }
                 player.OrderDone();
                 player.tag = "PlayerDone";
+                GameSetting.Current_Coins += price;
+                GameSetting.numCoinFood += GameConstan.doubleCoin ? price / 2 : price;
+                GameSetting.numDoubleCoin += GameConstan.doubleCoin ? price - price / 2 : 0;
+                TopBar.instance.updateProgressCoin();
                 served = true;
             }
         }

@@ -112,6 +112,34 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        // The Groceries boost (J15) serves every waiting customer's whole order at once; the dishes pay their price
+        // (x2 with the double-coin boost) and each customer a tip, and the level goes on to its end.
+        [Fact]
+        public void ServeFastServesEveryWaitingCustomerAndTheDishesPay()
+        {
+            PlayerPrefs.SetInt("TutorialBoostGroceries", 1);
+            GameConstan.doubleCoin = true;
+            Level(15, 1, isFinish: 1, customers: 3, goal: 10);
+            BuildScene();
+            var boost = Make<BoostServeFast>();
+            EngineHost.Run(12f);
+            Assert.Equal(3, manage._List_Player.Count(p => p.MenuOrder.activeSelf));
+            int dishes = manage._List_Player.Sum(p => p.idFood.Count(id => id != 0));
+
+            boost.ClickBoost();
+
+            Assert.Empty(manage._List_Player);
+            Assert.Equal(2, GameConstan.GetNumberBoostServeFast());
+            Assert.Equal("2", boost.txtNumber.text);
+            Assert.Equal(dishes * 20, GameSetting.Current_Coins);   // a burger: 5 + 5 coins, twice
+            Assert.Equal(dishes * 20 + "/10", TopBar.instance.txtCoins.text);
+            Assert.Equal(dishes * 10, GameSetting.numDoubleCoin);
+            EngineHost.Run(4f);
+            Assert.True(manage._gameWin.activeSelf);
+            Assert.Equal(dishes * 20 + GameSetting.numTip, GameSetting.Current_Coins);
+            NoExceptions();
+        }
+
         // The Mexican restaurant (levels 41-70): tortilla on a dish, meat cooked on a pan and put in it, the burrito served.
         [Fact]
         public void TheMexicanKitchenServesBurritos()
