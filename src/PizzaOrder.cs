@@ -23,7 +23,7 @@ public class PizzaOrder : MonoBehaviour
 
     public void SetImagePizza()
     {
-        int topping = toppingPizza[numPizza];
+        int topping = numPizza < 0 ? 0 : toppingPizza[numPizza];   // -1: toppings no menu pizza has (PizzaCook)
         sauce.gameObject.SetActive((topping & 1) != 0);
         mozarella.gameObject.SetActive((topping & 2) != 0);
         peppers.gameObject.SetActive((topping & 4) != 0);

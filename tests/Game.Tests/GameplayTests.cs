@@ -23,6 +23,8 @@ namespace Game.Tests
         protected DragButton1 tortillaTray, meatTray1;
         protected DragButton1[] pans1;
         protected DragOderFood1[] dishes1;
+        protected DragButton6 oven;
+        protected DragOrderFood6 pizzaDish;
 
         protected GameplayTest()
         {
@@ -168,6 +170,40 @@ namespace Game.Tests
             int price = MexicanData.PriceBurrito + MexicanData.PriceMeatBurrito;
             Assert.Equal(10, price);
             Assert.InRange(GameSetting.Current_Coins, served * price + 1, served * price + 3);
+            NoExceptions();
+        }
+
+        // The pizza restaurant (levels 161-190), level 170 as LoadData reads it: dough and toppings on the table, the
+        // pizza baked in the oven and put on a dish. One that no menu pizza has (dough and peppers) goes to the dish
+        // all the same and is binned there (tapped twice), which frees the oven and the dish.
+        [Fact]
+        public void ThePizzaKitchenBinsAPizzaNoMenuHas()
+        {
+            GameSetting.Num_Levels = 170;
+            Inert<LoadData>().LoadInfoGameplay(170);   // the map's loader, as the level is picked
+            PlayerPrefs.SetInt("TutorialPizzaDay1", 1);
+            GameSetting.Round_Pan_Num = 0;
+            GameSetting.Dish_Bugger_Num = GameSetting.Square_Pan_Num = GameSetting.Dish_Hotdog_Num = 1;
+            BuildScene(PizzaKitchen);
+            ComeIn();
+
+            PizzaStation(DragButton6.Function.BunPizza).OnPointerDown(null);
+            PizzaStation(DragButton6.Function.Peppers).OnPointerDown(null);
+            PizzaStation(DragButton6.Function.Table).OnPointerDown(null);
+            EngineHost.Run(GameSetting.TimePizzaMachine + 0.2f);
+            oven.OnPointerDown(null);
+            EngineHost.Run(0.1f);
+
+            PizzaOrder pizza = pizzaDish.transform.Find("Pizza").GetComponent<PizzaOrder>();
+            Assert.Equal(-1, pizzaDish.idFood);
+            Assert.True(pizza.gameObject.activeSelf);
+            Assert.Equal(0, manage.SetState_Square_Pan["Sausage0"]);
+            pizzaDish.OnPointerDown(null);
+            pizzaDish.OnPointerDown(null);
+
+            Assert.Equal(0, pizzaDish.idFood);
+            Assert.False(pizza.gameObject.activeSelf);
+            Assert.Equal(0, manage.SetState_ListDish_Hotdog["Hotdog0"]);
             NoExceptions();
         }
 
@@ -546,7 +582,7 @@ namespace Game.Tests
 
             (kitchen ?? BurgerKitchen)(canvas);
             manage.AllClockCook = manage.Clock_Round;
-            manage.Square_Pan = manage.Clock_Square = manage.ListDish_Hotdog = new GameObject[0];
+            if (manage.Square_Pan == null) manage.Square_Pan = manage.Clock_Square = manage.ListDish_Hotdog = new GameObject[0];
             canvas.SetActive(true);
         }
 
@@ -638,6 +674,44 @@ namespace Game.Tests
                 food.ListDishBurrito[i] = Child(dishes1[i].gameObject, "BurritoSpine", active: false).AddComponent<SkeletonGraphic>();
             }
             food.gameObject.SetActive(true);
+        }
+
+        // FoodManager6 (beside the canvas: GameManage asks for it as it starts), the dough and peppers stations, the
+        // table, one oven (its PizzaCook and clock) and one dish.
+        protected void PizzaKitchen(GameObject canvas)
+        {
+            var food = Make<FoodManager6>();
+            food.List_Food_Order = Images(canvas, 14).Select(image => image.gameObject).ToArray();
+            foreach (DragButton6.Function f in new[] { DragButton6.Function.BunPizza, DragButton6.Function.Peppers })
+                Child(canvas, f.ToString()).AddComponent<DragButton6>().FoodID = f;
+            var table = Make<TablePizza>(parent: canvas.transform);
+            table.gameObject.AddComponent<DragButton6>().FoodID = DragButton6.Function.Table;
+            manage.ListDish_Bugger = new[] { table.gameObject };
+            manage.Round_Pan = manage.Clock_Round = new GameObject[0];
+
+            oven = Child(canvas, "Oven0", active: false).AddComponent<DragButton6>();
+            oven.FoodID = DragButton6.Function.Oven;
+            oven.gameObject.AddComponent<DragOrderFood6>()._listFoodOrder = DragOrderFood6.ListFood.HotdogOrder;
+            var cook = Make<PizzaCook>(active: false, parent: oven.transform);
+            var clock = Make<TimeCooking6>(active: false, parent: oven.transform);
+            clock._foodOption = TimeCooking6.FoodOption.Sucsage;
+            clock.img = cook.pizza;
+            Set(clock, "listItemBurn", new Sprite[6]);
+            manage.Square_Pan = new[] { oven.gameObject };
+            manage.Sausage = new[] { cook.gameObject.AddComponent<Image>() };
+            manage.Clock_Square = new[] { clock.gameObject };
+
+            pizzaDish = Child(canvas, "DishPizza0", active: false).AddComponent<DragOrderFood6>();
+            pizzaDish._listFoodOrder = DragOrderFood6.ListFood.HotdogOrder;
+            var pizza = Make<PizzaOrder>(active: false, parent: pizzaDish.transform);
+            pizza.name = "Pizza";
+            pizza.gameObject.AddComponent<Image>();
+            manage.ListDish_Hotdog = new[] { pizzaDish.gameObject };
+        }
+
+        protected DragButton6 PizzaStation(DragButton6.Function f)
+        {
+            return manage.GetComponentsInChildren<DragButton6>().First(b => b.FoodID == f);
         }
 
         protected static void Set(object script, string field, object value)
