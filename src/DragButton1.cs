@@ -175,6 +175,7 @@ public class DragButton1 : MonoBehaviour, IPointerDownHandler
                         break;
                     }
                 }
+                NextTutorialStep(0);
                 break;
 
             // taco dish: 0 empty, 1 shell, 2 taco (idFood 3..9)
@@ -210,6 +211,7 @@ public class DragButton1 : MonoBehaviour, IPointerDownHandler
                         break;
                     }
                 }
+                NextTutorialStep(1);
                 break;
 
             case Function.MeatTaco:
@@ -247,6 +249,7 @@ public class DragButton1 : MonoBehaviour, IPointerDownHandler
                             Manage.Clock_Round[PanBurritoID].SetActive(false);
                             Manage.SetState_Round_Pan["Meat" + PanBurritoID] = 0;
                             FoodManage1.instance.ListMeatBurrito[PanBurritoID].gameObject.SetActive(false);
+                            NextTutorialStep(2);
                             break;
                         }
                     }
@@ -347,6 +350,15 @@ public class DragButton1 : MonoBehaviour, IPointerDownHandler
                 SoundManager.instance.Sound_Tomato();
                 break;
             }
+        }
+    }
+
+    // day 1 (TutorialRes2): tortilla, meat, the cooked meat into the tortilla; the served burrito ends it (DragOderFood1)
+    void NextTutorialStep(int step)
+    {
+        if (TutorialRes2.isTutorial && TutorialRes2.CurrentStep == step)
+        {
+            TutorialRes2.instance.SetStep(step + 1);
         }
     }
 

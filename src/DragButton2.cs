@@ -169,6 +169,7 @@ public class DragButton2 : MonoBehaviour, IPointerDownHandler
                         break;
                     }
                 }
+                NextTutorialStep(0);
                 break;
 
             case Function.Chocolate:
@@ -193,7 +194,11 @@ public class DragButton2 : MonoBehaviour, IPointerDownHandler
 
             // dish state = idFood of the donut on it: 1 vanilla, 6 chocolate, + toppings (PriceController)
             case Function.PanVanilla:
-                if (MeatCompletel == true)
+                // in a tutorial TimeCooking2 stops the clock and shows its hand (handB1) on the cooked donut instead
+                // of marking the pan
+                bool tutorialHand = TutorialRes3.isTutorial && TutorialRes3.instance.handB1.activeSelf
+                    && Manage.SetState_Round_Pan["Meat" + PanDonutID] == 1 && !Manage.Clock_Round[PanDonutID].activeSelf;
+                if (MeatCompletel == true || tutorialHand)
                 {
                     if (PutDonut(1))
                     {
@@ -201,6 +206,9 @@ public class DragButton2 : MonoBehaviour, IPointerDownHandler
                         Manage.Clock_Round[PanDonutID].SetActive(false);
                         Manage.SetState_Round_Pan["Meat" + PanDonutID] = 0;
                         FoodManage2.instance.SpineVanillaCook[PanDonutID].gameObject.SetActive(false);
+                        if (tutorialHand)
+                            TutorialRes3.instance.handB1.SetActive(false);
+                        NextTutorialStep(1);
                     }
                 }
                 else if (burn == true)
@@ -321,6 +329,15 @@ public class DragButton2 : MonoBehaviour, IPointerDownHandler
                 SoundManager.instance.Sound_Tomato();
                 break;
             }
+        }
+    }
+
+    // day 1 (TutorialRes3): vanilla dough, the cooked donut onto a dish; the served donut ends it (DragOderFood2)
+    void NextTutorialStep(int step)
+    {
+        if (TutorialRes3.isTutorial && TutorialRes3.CurrentStep == step)
+        {
+            TutorialRes3.instance.SetStep(step + 1);
         }
     }
 

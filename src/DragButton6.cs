@@ -161,6 +161,7 @@ public class DragButton6 : MonoBehaviour, IPointerDownHandler
                     Manage.SetState_ListDish_Bugger["Bugger0"] = 1;
                     Table.Pizza.SetActive(true);
                     SoundManager.instance.Sound_TapFood();
+                    NextTutorialStep(0);
                 }
                 break;
 
@@ -170,6 +171,7 @@ public class DragButton6 : MonoBehaviour, IPointerDownHandler
                     GameSetting.ActiveSauce = true;
                     Table.Sauce.SetActive(true);
                     SoundManager.instance.Sound_Tomato();
+                    NextTutorialStep(1);
                 }
                 break;
 
@@ -238,6 +240,7 @@ public class DragButton6 : MonoBehaviour, IPointerDownHandler
                             GameSetting.ActiveMushrooms = false;
                             GameSetting.ActivePepperoni = false;
                             SoundManager.instance.Sound_Meat();
+                            NextTutorialStep(2);
                             break;
                         }
                     }
@@ -313,6 +316,15 @@ public class DragButton6 : MonoBehaviour, IPointerDownHandler
         Manage.Clock_Square[PanPizzaID].SetActive(false);
         Manage.SetState_Square_Pan["Sausage" + PanPizzaID] = 0;
         Manage.Sausage[PanPizzaID].gameObject.SetActive(false);
+    }
+
+    // day 1 (TutorialRes6): dough, sauce, the pizza into the oven; baked (TimeCooking6) it is step 4, served step 7
+    void NextTutorialStep(int step)
+    {
+        if (TutorialRes6.isTutorial && TutorialRes6.CurrentStep == step)
+        {
+            TutorialRes6.instance.SetStep(step + 1);
+        }
     }
 
     void CokeUpgrade()

@@ -177,6 +177,7 @@ public class DragButton7 : MonoBehaviour, IPointerDownHandler
                         break;
                     }
                 }
+                NextTutorialStep(0);
                 break;
 
             case Function.Oven:
@@ -194,6 +195,7 @@ public class DragButton7 : MonoBehaviour, IPointerDownHandler
                             Manage.Clock_Round[PanBunID].SetActive(false);
                             Manage.SetState_Round_Pan["Meat" + PanBunID] = 0;
                             CheckTimeBread();
+                            NextTutorialStep(2);
                             break;
                         }
                     }
@@ -227,6 +229,8 @@ public class DragButton7 : MonoBehaviour, IPointerDownHandler
                         }
                     }
                 }
+                if (FoodID == Function.Meat)
+                    NextTutorialStep(3);
                 break;
 
             case Function.Donut:
@@ -293,6 +297,16 @@ public class DragButton7 : MonoBehaviour, IPointerDownHandler
                     SoundManager.instance.Sound_Meat();
                 }
                 break;
+        }
+    }
+
+    // day 1 (TutorialRes7): the bun into the oven, baked (TimeCooking7, step 2) onto a dish, the meat; the served
+    // sandwich ends it (DragOrderFood7)
+    void NextTutorialStep(int step)
+    {
+        if (TutorialRes7.isTutorial && TutorialRes7.CurrentStep == step)
+        {
+            TutorialRes7.instance.SetStep(step + 1);
         }
     }
 

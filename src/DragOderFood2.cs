@@ -185,6 +185,10 @@ public class DragOderFood2 : MonoBehaviour, IPointerDownHandler
                         case ListFood.DonutOrder:
                             ClearDish();
                             AchievementControl.AchievementServeDonut();
+                            if (TutorialRes3.isTutorial && GameSetting.Num_Levels == 71)
+                            {
+                                TutorialRes3.instance.FinishTutorial("TutorialDay1Res3");
+                            }
                             break;
                         case ListFood.Coffe:
                             idFood = 0;

@@ -264,6 +264,7 @@ public class DragOrderFood6 : MonoBehaviour, IPointerDownHandler
 									if (TutorialRes6.isTutorial)
 									{
 										TutorialRes6.instance.SetStep(7);
+										TutorialRes6.instance.FinishTutorial("TutorialPizzaDay1");
 									}
 									AchievementControl.AchievementServePizza();
 									break;

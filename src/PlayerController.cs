@@ -89,9 +89,12 @@ public class PlayerController : MonoBehaviour
     // (burger coke, sushi soups and tea) may take a free slot.
     private void CreateOrder()
     {
-        if (TutorialController.isTutorial && GameSetting.Num_Levels == 1)
+        // a restaurant's first-day tutorial (burger, cake, mexican, donut, deli, sushi, pizza, seafood, ice cream)
+        // teaches one dish: its customer orders that
+        int day1 = System.Array.IndexOf(new[] { 1, 16, 41, 71, 101, 131, 161, 191, 221 }, GameSetting.Num_Levels);
+        if (day1 >= 0 && GameSetting.isTutorial())
         {
-            idFood[0] = 2;
+            idFood[0] = new[] { 2, 11, 1, 1, 1, 2, 1, 1, 1 }[day1];
             return;
         }
         List<int> save;
