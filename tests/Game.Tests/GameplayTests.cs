@@ -491,9 +491,9 @@ namespace Game.Tests
             manage.popupPause = Child(canvas, "PopupPause", active: false);
             Wire(manage.popupPause.AddComponent<PauseGameControll>());
 
-            manage.Square_Pan = manage.Clock_Square = manage.ListDish_Hotdog = new GameObject[0];
             (kitchen ?? BurgerKitchen)(canvas);
             manage.AllClockCook = manage.Clock_Round;
+            if (manage.Square_Pan == null) manage.Square_Pan = manage.Clock_Square = manage.ListDish_Hotdog = new GameObject[0];
             canvas.SetActive(true);
         }
 
