@@ -678,20 +678,26 @@ namespace Game.Tests
             food.gameObject.SetActive(true);
         }
 
-        // FoodManager6 (beside the canvas: GameManage asks for it as it starts), the dough and peppers stations, the
-        // table, one oven (its PizzaCook and clock) and one dish.
+        // FoodManager6 (beside the canvas: GameManage asks for it as it starts), the dough, sauce and peppers
+        // stations, the table, one oven (its PizzaCook and clock) and one dish.
         protected void PizzaKitchen(GameObject canvas)
         {
             var food = Make<FoodManager6>();
             food.List_Food_Order = Images(canvas, 14).Select(image => image.gameObject).ToArray();
-            foreach (DragButton6.Function f in new[] { DragButton6.Function.BunPizza, DragButton6.Function.Peppers })
+            food.List_Food = new GameObject[3];
+            food.List_Food[2] = Prefab("Order6");
+            food.List_Food[2].AddComponent<Image>();
+            food.List_Food[2].AddComponent<Canvas>();
+            food.List_Food[2].AddComponent<MoveOrder6>();
+            Wire(food.List_Food[2].AddComponent<PizzaOrder>());
+            foreach (DragButton6.Function f in new[] { DragButton6.Function.BunPizza, DragButton6.Function.Sauce, DragButton6.Function.Peppers })
                 Child(canvas, f.ToString()).AddComponent<DragButton6>().FoodID = f;
             var table = Make<TablePizza>(parent: canvas.transform);
             table.gameObject.AddComponent<DragButton6>().FoodID = DragButton6.Function.Table;
             manage.ListDish_Bugger = new[] { table.gameObject };
             manage.Round_Pan = manage.Clock_Round = new GameObject[0];
 
-            oven = Child(canvas, "Oven0", active: false).AddComponent<DragButton6>();
+            oven = Child(Child(manage.Background, "Kitchen"), "Oven0", active: false).AddComponent<DragButton6>();
             oven.FoodID = DragButton6.Function.Oven;
             oven.gameObject.AddComponent<DragOrderFood6>()._listFoodOrder = DragOrderFood6.ListFood.HotdogOrder;
             var cook = Make<PizzaCook>(active: false, parent: oven.transform);

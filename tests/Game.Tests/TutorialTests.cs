@@ -214,7 +214,6 @@ namespace Game.Tests
         DragButton7 bunTray, meatTray7;
         DragButton7[] ovens;
         DragOrderFood7[] subwayDishes;
-        DragButton6 doughTray, sauceTray, pizzaTable, oven;
         DragButton4 sushiPan, seaweedTray, tunaTray;
         ItemFood mat;
         DragOderFood4[] sushiDishes;
@@ -275,14 +274,20 @@ namespace Game.Tests
                 case 161:
                     return new FirstDay
                     {
-                        Kitchen = PizzaKitchen,
+                        Kitchen = canvas =>
+                        {
+                            GameSetting.Round_Pan_Num = 0;
+                            GameSetting.Dish_Bugger_Num = GameSetting.Square_Pan_Num = GameSetting.Dish_Hotdog_Num = 1;
+                            PizzaKitchen(canvas);
+                            TutorialPrefab<TutorialRes6>(FoodManager6.instance.tutorialGamePlay, 8);
+                        },
                         Tutorial = typeof(TutorialRes6),
                         Food = 1,
                         Steps = new (Action, int, int)[]
                         {
-                            (() => doughTray.OnPointerDown(null), 1, 1),
-                            (() => sauceTray.OnPointerDown(null), 2, 2),
-                            (() => pizzaTable.OnPointerDown(null), 3, 3),
+                            (() => PizzaStation(DragButton6.Function.BunPizza).OnPointerDown(null), 1, 1),
+                            (() => PizzaStation(DragButton6.Function.Sauce).OnPointerDown(null), 2, 2),
+                            (() => PizzaStation(DragButton6.Function.Table).OnPointerDown(null), 3, 3),
                             (() => EngineHost.Run(GameSetting.TimePizzaMachine + 0.2f), 4, 4),
                         },
                         Serve = () => oven.GetComponent<DragOrderFood6>().OnPointerDown(null),
@@ -397,43 +402,6 @@ namespace Game.Tests
                 Child(subwayDishes[i].gameObject, "Plate");
                 Wire(Child(subwayDishes[i].gameObject, "Subway", active: false).AddComponent<ImageSW>()).ResetImageSubway();
             }
-            food.gameObject.SetActive(true);
-        }
-
-        // FoodManager6 with its tutorial, the dough and sauce trays, the table and an oven, which serves the pizza.
-        void PizzaKitchen(GameObject canvas)
-        {
-            GameSetting.Round_Pan_Num = GameSetting.Dish_Hotdog_Num = 0;
-            GameSetting.Dish_Bugger_Num = GameSetting.Square_Pan_Num = 1;
-            var food = Make<FoodManager6>(active: false);   // awake before GameManage, which asks for it
-            food.List_Food_Order = Images(canvas, 14).Select(image => image.gameObject).ToArray();
-            food.List_Food = new GameObject[3];
-            food.List_Food[2] = Prefab("Order6");
-            food.List_Food[2].AddComponent<Image>();
-            food.List_Food[2].AddComponent<Canvas>();
-            food.List_Food[2].AddComponent<MoveOrder6>();
-            Wire(food.List_Food[2].AddComponent<PizzaOrder>());
-            TutorialPrefab<TutorialRes6>(food.tutorialGamePlay, 8);
-            doughTray = Child(canvas, "DoughTray").AddComponent<DragButton6>();
-            sauceTray = Child(canvas, "SauceTray").AddComponent<DragButton6>();
-            sauceTray.FoodID = DragButton6.Function.Sauce;
-            pizzaTable = Wire(Child(canvas, "Table", active: false).AddComponent<TablePizza>()).gameObject.AddComponent<DragButton6>();
-            pizzaTable.FoodID = DragButton6.Function.Table;
-            manage.ListDish_Bugger = new[] { pizzaTable.gameObject };
-            manage.Round_Pan = manage.Clock_Round = new GameObject[0];
-
-            oven = Child(Child(manage.Background, "Kitchen"), "Oven0", active: false).AddComponent<DragButton6>();
-            oven.FoodID = DragButton6.Function.Oven;
-            oven.gameObject.AddComponent<DragOrderFood6>()._listFoodOrder = DragOrderFood6.ListFood.HotdogOrder;
-            var pizza = Wire(Child(oven.gameObject, "PizzaCook", active: false).AddComponent<PizzaCook>());
-            var clock = Wire(Child(oven.gameObject, "Clock", active: false).AddComponent<TimeCooking6>());
-            clock._foodOption = TimeCooking6.FoodOption.Sucsage;
-            clock.img = pizza.pizza;
-            Set(clock, "listItemBurn", new Sprite[6]);
-            manage.Square_Pan = new[] { oven.gameObject };
-            manage.Sausage = new[] { pizza.gameObject.AddComponent<Image>() };
-            manage.Clock_Square = new[] { clock.gameObject };
-            manage.ListDish_Hotdog = new GameObject[0];
             food.gameObject.SetActive(true);
         }
 
