@@ -18,4 +18,9 @@ public class DonutData : MonoBehaviour {
     {
         PlayerPrefs.SetInt("Donut" + playerPrefName, value);
     }
+
+    public static int GetTime(string playerPrefName)
+    {
+        return PlayerPrefsX.GetInt("Donut" + playerPrefName, 7);
+    }
 }

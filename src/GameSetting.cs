@@ -49,8 +49,8 @@ public static class GameSetting
     public static int MeatUp = 1, BaconUp = 1, BurgerUp = 1, TomatoUp = 1, CokeUp = 1, LettuceUp = 1, CheeseUp = 1, SodaUp = 1;
     public static int SausageUp = 1, HotdogUp = 1, FriedUp = 1, MachineUp = 1, ChetkupUp = 1;
     public static int TimeMeat = 4, TimeSoda = 4, TimeBurger, TimeHotdog, TimeFried, TimeSausage;
-    // Donut coffee machine (the saved level is DonutData.CoffeMachineUp)
-    public static int CoffeMachineUp = 1;
+    // Donut coffee machine: the level SetData.InitValue loads and SetInfoProduct2 raises
+    public static int CoffeMachineUp { get { return DonutData.CoffeMachineUp; } }
     // Sushi
     public static int RiceUp = 1, SeaweedUp = 1, AvocadoUp = 1, TunaUp = 1, SalmonUp = 1, GingerUp = 1, WasabiUp = 1, OnionUp = 1;
     public static int TeaUp = 1, TeaMachineUp = 1, SoupUp = 1, PanSushiUp = 1, PanSoupUp = 1;

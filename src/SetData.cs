@@ -59,6 +59,9 @@ public class SetData : MonoBehaviour
         DonutData.SugarUp = DonutData.GetValues("SugarUp");
         DonutData.SwirlUp = DonutData.GetValues("SwirlUp");
         DonutData.VanillaUp = DonutData.GetValues("VanillaUp");
+        DonutData.TimeDonutPan = DonutData.GetTime("TimeDonut");
+        DonutData.TimeHole = DonutData.GetTime("TimeHole");
+        DonutData.TimeCoffe = DonutData.GetTime("TimeCoffe");
         GameSetting.RiceUp = PlayerPrefsX.GetInt("RiceUp", 1);
         GameSetting.SeaweedUp = PlayerPrefsX.GetInt("SeaweedUp", 1);
         GameSetting.AvocadoUp = PlayerPrefsX.GetInt("AvocadoUp", 1);

@@ -20,15 +20,19 @@ namespace Game.Tests
             GameConstan.gemChoose = false;
         }
 
-        // Burger pan (IdProduct 1): at 2 pans rank 2 costs 600 coins and cooks in 4 s; cake pan at 1: rank 2, 1200 coins.
+        // Burger pan (IdProduct 1): at 2 pans rank 2 costs 600 coins and cooks in 4 s; cake pan at 1: rank 2, 1200 coins;
+        // donut coffee machine (12) at 1: rank 2, 2400 coins. Rank 3, the last, costs 1.5 times that and 10 gems and
+        // cooks in 3 s; the next start reads the donut machine's level and time back (SetData.InitValue).
         [Theory]
-        [InlineData(false, "Pan1", 2, 600, "TimeMeat")]
-        [InlineData(true, "CakeShopPanVanillaUp", 1, 1200, "CakeShopTimeVanilla")]
-        public void BuyingAPanPaysItsCoinsAndSavesItsLevelAndCookTime(bool cake, string key, int level, int price, string timeKey)
+        [InlineData("Burger", "Pan1", 2, 600, "TimeMeat")]
+        [InlineData("Cake", "CakeShopPanVanillaUp", 1, 1200, "CakeShopTimeVanilla")]
+        [InlineData("Donut", "DonutCoffeMachineUp", 1, 2400, "DonutTimeCoffe")]
+        public void BuyingAPanPaysItsCoinsAndSavesItsLevelAndCookTime(string restaurant, string key, int level, int price, string timeKey)
         {
             PlayerPrefs.SetInt(key, level);
-            PlayerPrefs.SetInt("Coin", 2000);
-            var shop = cake ? UpgradeShop.Cake() : UpgradeShop.Burger();
+            PlayerPrefs.SetInt("Coin", 10000);
+            PlayerPrefs.SetInt("Gem", 10);
+            var shop = (UpgradeShop)typeof(UpgradeShop).GetMethod(restaurant).Invoke(null, null);
             EngineHost.Run(1f);
             Assert.Equal(price.ToString(), shop.Price.text);
 
@@ -37,13 +41,31 @@ namespace Game.Tests
             shop.Buy();
             EngineHost.Run(2f);
 
-            Assert.Equal(2000 - price, GameConstan.GetCoin());
-            Assert.Equal((2000 - price).ToString(), TopBarMap.instance.txtCoins.text);
+            Assert.Equal(10000 - price, GameConstan.GetCoin());
+            Assert.Equal((10000 - price).ToString(), TopBarMap.instance.txtCoins.text);
             Assert.Equal(level + 1, PlayerPrefs.GetInt(key));
             Assert.Equal(4, PlayerPrefs.GetInt(timeKey));
-            Assert.Equal((price * 3 / 2).ToString(), shop.Price.text); // the tile now offers rank 3
             Assert.False(shop.Popup.activeSelf);
             Assert.False(UpgradeManage.isEffectUpgrade);
+
+            Assert.True(UpgradeShop.Field<GameObject>(shop.Tile<Component>(), "objPriceAll").activeSelf);
+            Assert.Equal((price * 3 / 2).ToString(), UpgradeShop.Field<Text>(shop.Tile<Component>(), "txtPriceCoin").text);
+            Assert.Equal("10", UpgradeShop.Field<Text>(shop.Tile<Component>(), "txtPriceGem").text);
+            shop.Click();
+            shop.Buy();
+            EngineHost.Run(2f);
+
+            Assert.Equal(10000 - price * 5 / 2, GameConstan.GetCoin());
+            Assert.Equal(0, GameConstan.GetGem());
+            Assert.Equal(level + 2, PlayerPrefs.GetInt(key));
+            Assert.Equal(3, PlayerPrefs.GetInt(timeKey));
+            if (restaurant == "Donut")
+            {
+                DonutData.TimeCoffe = 7;   // a new start
+                SetData.InitValue();
+                Assert.Equal(3, DonutData.TimeCoffe);
+                Assert.Equal(3, GameSetting.CoffeMachineUp);
+            }
             NoExceptions();
         }
 
@@ -162,6 +184,15 @@ namespace Game.Tests
             PlayerPrefs.SetInt("Levels", 25);
             GameSetting.Num_Levels = 25;
             return Build<DragProductUpgrade8, SetInforProduct8>("productUpgrade8", "_type8", Product_Type8.PanCake, "PanCake");
+        }
+
+        public static UpgradeShop Donut()
+        {
+            PlayerPrefs.SetInt("Levels", 80);
+            GameSetting.Num_Levels = 80;
+            var shop = Build<DragProductUpgrade2, SetInfoProduct2>("productUpgrade2", "_type", Product_Type2.CoffeMachine, "CoffeMachineLv");
+            shop.Tile<DragProductUpgrade2>().idProduct = 12;
+            return shop;
         }
 
         private static UpgradeShop Build<TTile, TPopup>(string list, string typeField, object type, string levels)
