@@ -663,6 +663,8 @@ public class LevelScreen : MonoBehaviour, IPointerDownHandler
     {
         GameSetting.endScaleGift = true;
         GameSetting.isDecorate = true;
+        // the map's level-7 step leads here: the decorate tutorial runs in the decorate scene
+        TutorialDecorate.isTutorial = TutorialMap.isTutorialMap && TutorialMap.currentStep == StepMap.STEP_LEVEL7;
 
         if (GameSetting.Num_Levels < 16)
         {

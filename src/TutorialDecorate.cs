@@ -15,6 +15,10 @@ using UnityEngine;
 	void Start ()
     {
 	
+        if (isTutorial)
+        {
+            SetStep(0);
+        }
 	}
     public void SetStep(int step)
     {

@@ -192,6 +192,62 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        // Level 7 (J20): the level popup's map step (STEP_LEVEL7) leads to its decorate button; in the decorate scene the
+        // tutorial's hand shows the car slot (step 0), its first item (1), the item building (3, whose tap opens the
+        // skip popup, 4), and the skip is free; the built car ends the tutorial and the map's level-7 step.
+        [Fact]
+        public void TheLevelSevenMapStepLeadsIntoTheDecorateTutorial()
+        {
+            PlayerPrefs.SetInt("Levels", 7);
+            PlayerPrefs.SetInt("Coin", 1000);
+            GameSetting.isDecorate = TutorialMap.isTutorialMap = false;
+            GameSetting.Num_Levels = 7;
+            Scene<SoundManager>();
+            Scene<ResourceMapHandle>();
+            AutoWire.Inert<LoadData>().LoadInfoGameplay(7);   // level 7's button
+            var map = Scene<TutorialMap>(t => t.Tutorial = Steps(t, 42));
+            var screen = Scene<LevelScreen>();
+            Assert.True(map.Tutorial[StepMap.STEP_LEVEL7].activeSelf);
+
+            screen.LoadDecorateScene();
+            EngineHost.Step();
+            Assert.Equal(3, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+            Burger();
+            var tutorial = Scene<TutorialDecorate>(t => t.Tutorial = Steps(t, 5));
+            EngineHost.Run(0.5f);
+            Assert.True(TutorialDecorate.isTutorial);
+            Assert.True(tutorial.Tutorial[0].activeSelf);
+
+            slots[(int)Decorate_Type.LeftCounter].OnPointerClick(null);
+            Assert.True(tutorial.Tutorial[1].activeSelf);
+            popup.ClickBuyItem(1);
+            Assert.True(tutorial.Tutorial[3].activeSelf);
+            tutorial.ClickCarTutorial();
+            Assert.True(tutorial.Tutorial[4].activeSelf);
+            Assert.True(buyTime.gameObject.activeSelf);
+            tutorial.ClickBuyTime();
+            EngineHost.Run(2f);
+
+            Assert.False(TutorialDecorate.isTutorial);
+            Assert.False(tutorial.gameObject.activeSelf);
+            Assert.Equal(1, PlayerPrefs.GetInt("TutorialDecorate"));
+            Assert.Equal(1, PlayerPrefs.GetInt("TutorialLevel7"));
+            Assert.Equal(500, GameConstan.GetCoin());
+            Assert.Equal(1, DecorateBurgerData.GetImageUse("car"));
+            NoExceptions();
+        }
+
+        private static GameObject[] Steps(Component tutorial, int count)
+        {
+            return Enumerable.Range(0, count).Select(i =>
+            {
+                var step = new GameObject("Step" + i);
+                step.SetActive(false);
+                step.transform.SetParent(tutorial.transform, false);
+                return step;
+            }).ToArray();
+        }
+
         // The burger game scene in decorate mode: its food manager, the decorate HUD, the slots (each an image with
         // its button and build timer) and their shared buy and skip popups.
         private void Burger()
