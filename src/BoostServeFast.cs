@@ -36,7 +36,8 @@ public class BoostServeFast : MonoBehaviour
         // a copy: a customer served leaves the list
         foreach (PlayerController player in GameManage.instance._List_Player.ToArray())
         {
-            if (player != null && player.tag == "Player")
+            // waiting: its order shows (one still walking in has ordered nothing yet)
+            if (player != null && player.tag == "Player" && player.MenuOrder.activeSelf)
             {
                 int price = PriceController.PriceOder(player.idFood[0], player.idFood[1], player.idFood[2], player.isNoel);
                 for (int i = 0; i < 3; i++)

@@ -124,6 +124,10 @@ namespace Game.Tests
             Level(15, 1, isFinish: 1, customers: 3, goal: 10);
             BuildScene();
             var boost = Make<BoostServeFast>();
+            for (int i = 0; i < 600 && !manage._List_Player.Any(p => !p.MenuOrder.activeSelf); i++) EngineHost.Step();
+            PlayerController walking = manage._List_Player.Single(p => !p.MenuOrder.activeSelf);
+            boost.ClickBoost();   // the first customer, still walking in, has not ordered yet: nobody is served
+            Assert.Equal(walking, manage._List_Player.Single());
             EngineHost.Run(12f);
             Assert.Equal(3, manage._List_Player.Count(p => p.MenuOrder.activeSelf));
             int dishes = manage._List_Player.Sum(p => p.idFood.Count(id => id != 0));
