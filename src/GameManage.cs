@@ -563,6 +563,7 @@ public class GameManage : MonoBehaviour
                         {
                             if (!ListOrders[idListOrder].GetComponent<ListOrder>().checkCus)
                             {
+                                _rand = FreeCustomer();
                                 GameObject customer = Player[_rand];
                                 if (HasCharacterVip())
                                 {
@@ -648,6 +649,7 @@ public class GameManage : MonoBehaviour
                     {
                         if (!ListOrders[idListOrder].GetComponent<ListOrder>().checkCus)
                         {
+                            _rand = FreeCustomer();
                             GameObject gameObject = Player[_rand];
                             gameObject.SetActive(true);
                             PlayerController component2 = gameObject.GetComponent<PlayerController>();
@@ -736,6 +738,7 @@ public class GameManage : MonoBehaviour
                             {
                                 if (!ListOrders[idListOrder].GetComponent<ListOrder>().checkCus)
                                 {
+                                    _rand = FreeCustomer();
                                     GameObject gameObject = Player[_rand];
                                     gameObject.SetActive(true);
                                     PlayerController component = gameObject.GetComponent<PlayerController>();
@@ -795,6 +798,7 @@ public class GameManage : MonoBehaviour
                         {
                             if (!ListOrders[idListOrder].GetComponent<ListOrder>().checkCus)
                             {
+                                _rand = FreeCustomer();
                                 GameObject gameObject = Player[_rand];
                                 gameObject.SetActive(true);
                                 PlayerController component2 = gameObject.GetComponent<PlayerController>();
@@ -1016,6 +1020,10 @@ public class GameManage : MonoBehaviour
 
     private bool CheckOutInitCustomer()
     {
+        if (FreeCustomer() < 0)
+        {
+            return true;
+        }
         if (NeedBuyCus.intance != null && NeedBuyCus.intance.gameObject.active)
         {
             return true;
@@ -1719,6 +1727,20 @@ public class GameManage : MonoBehaviour
             return true;
         }
         return false;
+    }
+
+    // The next of the scene's customers, from _rand on, that is not in the restaurant (neither waiting nor walking
+    // out); -1 when all are.
+    private int FreeCustomer()
+    {
+        for (int i = 0; i < Player.Length; i++)
+        {
+            if (!Player[(_rand + i) % Player.Length].activeSelf)
+            {
+                return (_rand + i) % Player.Length;
+            }
+        }
+        return -1;
     }
 
     public static List<GameObject> _listCus = null;

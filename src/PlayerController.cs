@@ -18,13 +18,7 @@ public class PlayerController : MonoBehaviour
     public bool isHeart;
     public GameObject MenuOrder;
     public Image timeBar;
-    // GameManage.InitChar may take again a customer still walking out (SetActive does nothing then): it starts over.
-    public Transform _target
-    {
-        get { return target; }
-        set { DOTween.Kill(transform); OnEnable(); target = value; }
-    }
-    private Transform target;
+    public Transform _target;
     public int indexCustomer;
     public float timeMove = 1f;
 

@@ -67,6 +67,10 @@ public class PopupGoalEndless : MonoBehaviour
         GameSetting.Num_Levels = SupportEndless.lastLevels[indexRestaurant];
         LevelScreen.SetData();
         LoadData.instance.LoadInfoGameplay(GameSetting.Num_Levels);
+        // A run has no customer count, timer or rule of the level: customers come, stage after stage, until a mistake
+        // ends it (TopBar.CallGameLostEndless), and no level is won.
+        GameSetting.isFinish = 1;
+        GameSetting.CUS_NUM = int.MaxValue;
         loadingDay(transform.root, 0, 3 + 2 * indexRestaurant);
     }
 

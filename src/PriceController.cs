@@ -468,26 +468,26 @@ public class PriceController : MonoBehaviour
                             AchievementControl.AchievementAndDailyGoalTopping();
                             break;
                         case 8:
-                            totalPrice += GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.PeppersUp + GameSetting.PriceMushrooms + GameSetting.PriceMozarella;
+                            totalPrice += GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.PricePeppers + GameSetting.PriceMushrooms + GameSetting.PriceMozarella;
                             AchievementControl.AchievementServePizza();
                             AchievementControl.AchievementAndDailyGoalTopping();
                             break;
                         case 9:
-                            totalPrice += GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.MozarellaUp + GameSetting.PricePepperoni;
+                            totalPrice += GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.PriceMozarella + GameSetting.PricePepperoni;
                             AchievementControl.AchievementServePizza();
                             break;
                         case 10:
-                            totalPrice += GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.MozarellaUp + GameSetting.PricePepperoni + GameSetting.PeppersUp;
+                            totalPrice += GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.PriceMozarella + GameSetting.PricePepperoni + GameSetting.PricePeppers;
                             AchievementControl.AchievementServePizza();
                             AchievementControl.AchievementAndDailyGoalTopping();
                             break;
                         case 11:
-                            totalPrice += GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.MozarellaUp + GameSetting.PricePepperoni + GameSetting.PriceMushrooms;
+                            totalPrice += GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.PriceMozarella + GameSetting.PricePepperoni + GameSetting.PriceMushrooms;
                             AchievementControl.AchievementServePizza();
                             AchievementControl.AchievementAndDailyGoalTopping();
                             break;
                         case 12:
-                            totalPrice += GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.MozarellaUp + GameSetting.PricePepperoni + GameSetting.PriceMushrooms + GameSetting.PricePeppers;
+                            totalPrice += GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.PriceMozarella + GameSetting.PricePepperoni + GameSetting.PriceMushrooms + GameSetting.PricePeppers;
                             AchievementControl.AchievementServePizza();
                             AchievementControl.AchievementAndDailyGoalTopping();
                             break;

@@ -65,7 +65,6 @@ namespace Game.Tests
             Assert.True(GameSetting.isEndlessLv);
             Assert.Equal(9, SceneManager.GetActiveScene().buildIndex);
             Assert.Equal(100, GameSetting.Num_Levels);
-            Assert.Equal(20, GameSetting.CUS_NUM);
 
             Scene();
             Make<AchievementData>();

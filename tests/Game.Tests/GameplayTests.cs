@@ -89,21 +89,21 @@ namespace Game.Tests
             NoExceptions();
         }
 
-        // The scene's customers are taken in turn (GameManage.InitChar); when the turn comes round to one still walking
-        // out after being served, it starts over: walks in, orders, and the level can end.
+        // GameManage.InitChar takes the next of the scene's customers that is not in the restaurant: with one customer,
+        // the second turn waits while it waits and walks out, and comes once it is gone; the level then ends.
         [Fact]
-        public void ACustomerTakenAgainWhileWalkingOutStartsOver()
+        public void ACustomerStillInTheRestaurantIsNotTakenAgain()
         {
             Level(2, 1, isFinish: 1, customers: 2, goal: 10);
-            GameSetting.ListTimeCusRandom = new[] { 60f, 60f };   // the second turn comes when the test calls it
             BuildScene();
+            manage.Player = new[] { manage.Player[0] };
             PlayerController customer = ComeIn();
+            EngineHost.Run(6f);   // the second turn (2-5 s) has come
+            Assert.Same(customer, manage._List_Player.Single());
             while (customer.idFood.Any(id => id != 0))
                 ServeBurger();
-            Assert.Empty(manage._List_Player);   // walking out
+            EngineHost.Run(2.5f);   // walked out, then taken again
 
-            Set(manage, "_rand", Array.IndexOf(manage.Player, customer.gameObject));   // the turn has come round to it
-            manage.InitChar();
             Assert.Same(customer, ComeIn());
             while (customer.idFood.Any(id => id != 0))
                 ServeBurger();
@@ -146,6 +146,45 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        // An endless run started from its popup (J13) on the burger's last level (12 customers): customers keep coming
+        // past the level's count and no level is won; a customer left angry ends the run, which pays its coins once.
+        [Fact]
+        public void AnEndlessRunGoesPastTheLevelsCustomersUntilAMistake()
+        {
+            SupportEndless.SetKeyUnlockEndless(0);
+            SupportEndless.AddTicketEndless(1);
+            PlayerPrefs.SetInt("TutorialBoostGroceries", 1);
+            Inert<LoadData>();
+            Make<PopupGoalEndless>().ClickBtnPlay();
+            EngineHost.Step();
+            Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
+            GameConstan.AddNumberBoostServeFast(20);
+            BuildScene();
+            Make<AchievementData>();
+            Make<DailyData>();
+            var endless = Make<EndlessManager>();
+            endless.FxError.SetActive(false);
+            var boost = Make<BoostServeFast>();
+            Wire(Resources.Load<GameObject>("Prefab/gamePlay/FinishEndless").AddComponent<FinishEndless>());
+            for (int i = 0; i < 30 && GameManage.num_customer <= 12; i++)
+            {
+                EngineHost.Run(6f);
+                boost.ClickBoost();
+            }
+            Assert.InRange(GameManage.num_customer, 13, 20);
+            EngineHost.Run(4f);
+            Assert.False(manage._gameWin.activeSelf);
+
+            EngineHost.Run(GameSetting.TIME_CUS + 6);
+            Assert.True(endless.FxError.activeSelf);
+            endless.ShowPopupFinish();   // FxError's button (ShowPopupFinishEndless)
+            Assert.Equal(GameSetting.Current_Coins, GameConstan.GetCoin());
+            Assert.Equal(0, PlayerPrefs.GetInt("LevelUp15"));
+            Popup("FinishEndless").GetComponent<FinishEndless>().ClickBtnOke();
+            Assert.False(GameSetting.isEndlessLv);
+            NoExceptions();
+        }
+
         // The Mexican restaurant (levels 41-70): tortilla on a dish, meat cooked on a pan and put in it, the burrito served.
         [Fact]
         public void TheMexicanKitchenServesBurritos()
@@ -179,7 +218,7 @@ namespace Game.Tests
 
         // The pizza restaurant (levels 161-190), level 170 as LoadData reads it: dough and toppings on the table, the
         // pizza baked in the oven and put on a dish. One that no menu pizza has (dough and peppers) goes to the dish
-        // all the same and is binned there (tapped twice), which frees the oven and the dish.
+        // all the same and is binned there (tapped twice), which frees the oven and the dish; the customer still waits.
         [Fact]
         public void ThePizzaKitchenBinsAPizzaNoMenuHas()
         {
@@ -208,6 +247,13 @@ namespace Game.Tests
             Assert.Equal(0, pizzaDish.idFood);
             Assert.False(pizza.gameObject.activeSelf);
             Assert.Equal(0, manage.SetState_ListDish_Hotdog["Hotdog0"]);
+
+            // The Groceries boost (J15) pays each pizza its toppings' prices, as the dish does by hand.
+            PlayerController[] waiting = manage._List_Player.Where(p => p.MenuOrder.activeSelf).ToArray();
+            foreach (PlayerController customer in waiting) customer.idFood = new[] { 8, 10, 12 };
+            Make<BoostServeFast>().ClickBoost();
+            Assert.Equal(waiting.Length * 3 * (GameSetting.PriceSauce + GameSetting.PriceBunPizza + GameSetting.PriceMozarella + GameSetting.PricePeppers)
+                + waiting.Length * 2 * (GameSetting.PriceMushrooms + GameSetting.PricePepperoni), GameSetting.Current_Coins);
             NoExceptions();
         }
 
@@ -694,7 +740,8 @@ namespace Game.Tests
             food.List_Food[2].AddComponent<Canvas>();
             food.List_Food[2].AddComponent<MoveOrder6>();
             Wire(food.List_Food[2].AddComponent<PizzaOrder>());
-            foreach (DragButton6.Function f in new[] { DragButton6.Function.BunPizza, DragButton6.Function.Sauce, DragButton6.Function.Peppers })
+            foreach (DragButton6.Function f in new[] { DragButton6.Function.BunPizza, DragButton6.Function.Sauce, DragButton6.Function.Peppers,
+                DragButton6.Function.Mozarella, DragButton6.Function.Pepperoni, DragButton6.Function.Mushrooms })
                 Child(canvas, f.ToString()).AddComponent<DragButton6>().FoodID = f;
             var table = Make<TablePizza>(parent: canvas.transform);
             table.gameObject.AddComponent<DragButton6>().FoodID = DragButton6.Function.Table;
