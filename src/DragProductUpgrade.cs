@@ -887,7 +887,7 @@ public class DragProductUpgrade : MonoBehaviour
     public void ShowConvertPopup()
     {
         Debug.LogError("ShowConvertPopup");
-        int playerCoin = GameConstan.GetCoin();
+        int playerCoin = System.Math.Min(GameConstan.GetCoin(), price);
         int gemToCoin = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
         int gemQuantity = (price - playerCoin) / GameConstan.exchangeRate;
         if ((playerCoin + gemToCoin >= price))

@@ -1027,7 +1027,7 @@ public class DragProductUpgrade1 : MonoBehaviour
 
 	public void ShowConvertPopup()
     {
-        int coinCheck = GameConstan.GetCoin();
+        int coinCheck = System.Math.Min(GameConstan.GetCoin(), price);
         int gemCheck = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
         int gemQuantity = (price - coinCheck) / GameConstan.exchangeRate;
         if (coinCheck + gemCheck >= price)

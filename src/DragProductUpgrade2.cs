@@ -836,7 +836,7 @@ public class DragProductUpgrade2 : MonoBehaviour
 
     public void ShowConvertPopup()
     {
-        int curCoin = GameConstan.GetCoin();
+        int curCoin = System.Math.Min(GameConstan.GetCoin(), price);
         int gemRemain = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
         int gemQuantity = (price - curCoin) / GameConstan.exchangeRate;
         if (curCoin + gemRemain >= price)

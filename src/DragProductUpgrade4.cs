@@ -825,7 +825,7 @@ public class DragProductUpgrade4 : MonoBehaviour
     }
     public void ShowConvertPopup()
     {
-        int coinMoney = GameConstan.GetCoin();
+        int coinMoney = System.Math.Min(GameConstan.GetCoin(), price);
         int coinByGem = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
         int gemByMoney = (price - coinMoney) / GameConstan.exchangeRate;
 

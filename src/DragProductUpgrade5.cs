@@ -1145,7 +1145,7 @@ public class DragProductUpgrade5 : MonoBehaviour
 
     public void ShowConvertPopup()
     {
-        int coin = GameConstan.GetCoin();
+        int coin = System.Math.Min(GameConstan.GetCoin(), price);
         int gemAsCoin = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
         int gemQuantity = (price - coin) / GameConstan.exchangeRate;
         if (coin + gemAsCoin >= price)

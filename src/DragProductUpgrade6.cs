@@ -733,7 +733,7 @@ public class DragProductUpgrade6 : MonoBehaviour
     }
     public void ShowConvertPopup()
     {
-        int coin = GameConstan.GetCoin();
+        int coin = System.Math.Min(GameConstan.GetCoin(), price);
         int tmp = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
         int tmp1 = (price - coin) / GameConstan.exchangeRate;
         if ((coin + tmp) >= price)

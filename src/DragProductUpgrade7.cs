@@ -1097,7 +1097,7 @@ public class DragProductUpgrade7 : MonoBehaviour
     }
     public void ShowConvertPopup()
     {
-        var coinRev = GameConstan.GetCoin();
+        var coinRev = System.Math.Min(GameConstan.GetCoin(), price);
         var gemToCoin = (GameConstan.GetGem() - priceGem)*GameConstan.exchangeRate;
         var gemNeeded = (price - coinRev)/GameConstan.exchangeRate;
         if (coinRev + gemToCoin >= price)

@@ -919,7 +919,7 @@ public class DragProductUpgrade8 : MonoBehaviour
     
     public void ShowConvertPopup()
     {
-        int coin = GameConstan.GetCoin();
+        int coin = System.Math.Min(GameConstan.GetCoin(), price);
         int gemToCoin = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
         int coinRemain = price - coin;
         int gemQuantity = coinRemain / GameConstan.exchangeRate;

@@ -775,7 +775,7 @@ public class DragProductUpgrade9 : MonoBehaviour {
 
     public void ShowConvertPopup()
     {
-        int coin = GameConstan.GetCoin();
+        int coin = System.Math.Min(GameConstan.GetCoin(), price);
         int giftGem = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
         int gemConvert = (price - coin) / GameConstan.exchangeRate;
         if (coin + giftGem >= price)

@@ -319,7 +319,7 @@ FROM Lvl WHERE R = 9 ORDER BY Level, Class;
 --  (becomes TimeMeat, TimeSoda, ... through SetInfoProduct*.setNew), 6 - Rank. Kind D = dish: Value = Rank
 --  (the dish count). Kind I = ingredient: Value = its coin price (DragButton9 LoadPrice), 0 at rank 0, else
 --  3 + 2*Rank. PriceCoin = Rank * 300 * R (T, D) or Rank * 100 * R (I). PriceGem = 10 at rank 3, the
---  last rank a tile sells (DragProductUpgrade*.Start), else 0.
+--  last rank a tile sells (DragProductUpgrade*.Start), else 0; 0 for IceCream, whose tiles show no gem price.
 --  LevelUnlock = first level of the restaurant + 3*(Rank-1). Recoment = 1 for product 1 rank 2 only.
 -- ===================================================================================================
 CREATE TEMP TABLE Product (R INTEGER, IdProduct INTEGER, Kind TEXT, Name TEXT);
@@ -358,7 +358,7 @@ SELECT p.R, p.IdProduct, k.N AS Rank,
  r.FirstLevel + 3*(max(k.N, 1) - 1) AS LevelUnlock,
  p.Name,
  k.N * CASE p.Kind WHEN 'I' THEN 100 ELSE 300 END * p.R AS PriceCoin,
- 10*(k.N = 3) AS PriceGem,
+ 10*(k.N = 3 AND p.R <> 9) AS PriceGem,
  (p.IdProduct = 1 AND k.N = 2) AS Recoment
 FROM Product p JOIN Restaurant r ON r.R = p.R JOIN Seq k ON k.N BETWEEN 0 AND 4
 ORDER BY p.R, p.IdProduct, k.N;

@@ -22,15 +22,18 @@ namespace Game.Tests
 
         // Burger pan (IdProduct 1): at 2 pans rank 2 costs 600 coins and cooks in 4 s; cake pan at 1: rank 2, 1200 coins;
         // donut coffee machine (12) at 1: rank 2, 2400 coins. Rank 3, the last, costs 1.5 times that and 10 gems and
-        // cooks in 3 s; the next start reads the donut machine's level and time back (SetData.InitValue).
+        // cooks in 3 s; the next start reads the donut machine's level and time back (SetData.InitValue). The ice
+        // cream waffle pan at 1: rank 2, 5400 coins; its tiles show no gem price, so its rank 3 takes only coins.
         [Theory]
         [InlineData("Burger", "Pan1", 2, 600, "TimeMeat")]
         [InlineData("Cake", "CakeShopPanVanillaUp", 1, 1200, "CakeShopTimeVanilla")]
         [InlineData("Donut", "DonutCoffeMachineUp", 1, 2400, "DonutTimeCoffe")]
+        [InlineData("IceCream", "IceCreamPanWaffle", 1, 5400, "IceCreamTimeWaffle")]
         public void BuyingAPanPaysItsCoinsAndSavesItsLevelAndCookTime(string restaurant, string key, int level, int price, string timeKey)
         {
+            bool iceCream = restaurant == "IceCream";
             PlayerPrefs.SetInt(key, level);
-            PlayerPrefs.SetInt("Coin", 10000);
+            PlayerPrefs.SetInt("Coin", 20000);
             PlayerPrefs.SetInt("Gem", 10);
             var shop = (UpgradeShop)typeof(UpgradeShop).GetMethod(restaurant).Invoke(null, null);
             EngineHost.Run(1f);
@@ -41,23 +44,26 @@ namespace Game.Tests
             shop.Buy();
             EngineHost.Run(2f);
 
-            Assert.Equal(10000 - price, GameConstan.GetCoin());
-            Assert.Equal((10000 - price).ToString(), TopBarMap.instance.txtCoins.text);
+            Assert.Equal(20000 - price, GameConstan.GetCoin());
+            Assert.Equal((20000 - price).ToString(), TopBarMap.instance.txtCoins.text);
             Assert.Equal(level + 1, PlayerPrefs.GetInt(key));
             Assert.Equal(4, PlayerPrefs.GetInt(timeKey));
             Assert.Equal((1, 1), (DailyTaskControl.GetScoreDaily(DailyType.Type3), DailyTaskControl.GetScoreDaily(DailyType.Type12)));
             Assert.False(shop.Popup.activeSelf);
             Assert.False(UpgradeManage.isEffectUpgrade);
 
-            Assert.True(UpgradeShop.Field<GameObject>(shop.Tile<Component>(), "objPriceAll").activeSelf);
-            Assert.Equal((price * 3 / 2).ToString(), UpgradeShop.Field<Text>(shop.Tile<Component>(), "txtPriceCoin").text);
-            Assert.Equal("10", UpgradeShop.Field<Text>(shop.Tile<Component>(), "txtPriceGem").text);
+            if (!iceCream)
+            {
+                Assert.True(UpgradeShop.Field<GameObject>(shop.Tile<Component>(), "objPriceAll").activeSelf);
+                Assert.Equal("10", UpgradeShop.Field<Text>(shop.Tile<Component>(), "txtPriceGem").text);
+            }
+            Assert.Equal((price * 3 / 2).ToString(), (iceCream ? shop.Price : UpgradeShop.Field<Text>(shop.Tile<Component>(), "txtPriceCoin")).text);
             shop.Click();
             shop.Buy();
             EngineHost.Run(2f);
 
-            Assert.Equal(10000 - price * 5 / 2, GameConstan.GetCoin());
-            Assert.Equal(0, GameConstan.GetGem());
+            Assert.Equal(20000 - price * 5 / 2, GameConstan.GetCoin());
+            Assert.Equal(iceCream ? 10 : 0, GameConstan.GetGem());
             Assert.Equal(level + 2, PlayerPrefs.GetInt(key));
             Assert.Equal(3, PlayerPrefs.GetInt(timeKey));
             if (restaurant == "Donut")
@@ -71,14 +77,17 @@ namespace Game.Tests
         }
 
         // 600 coins short by 300: 10 gems pay it with all the coins and 3 gems; 2 gems (200 coins) can't, so the
-        // popup's button opens the gem shop and nothing is bought.
+        // popup's button opens the gem shop and nothing is bought. Rank 3 (900 coins and 10 gems) short by 300 coins
+        // takes 13 gems; with the coins but 4 gems, the popup asks for the 10 gems and opens the gem shop.
         [Theory]
-        [InlineData(10, 0, 7, 3)]
-        [InlineData(2, 300, 2, 2)]
-        public void ShortOfCoinsTheTileConvertsGemsOrOpensTheGemShop(int gems, int coinsAfter, int gemsAfter, int panAfter)
+        [InlineData(2, 300, 10, 3, 0, 7)]
+        [InlineData(2, 300, 2, 3, 300, 2)]
+        [InlineData(3, 600, 13, 13, 0, 0)]
+        [InlineData(3, 6000, 4, 10, 6000, 4)]
+        public void ShortOfCoinsTheTileConvertsGemsOrOpensTheGemShop(int pan, int coins, int gems, int gemsShown, int coinsAfter, int gemsAfter)
         {
-            PlayerPrefs.SetInt("Pan1", 2);
-            PlayerPrefs.SetInt("Coin", 300);
+            PlayerPrefs.SetInt("Pan1", pan);
+            PlayerPrefs.SetInt("Coin", coins);
             PlayerPrefs.SetInt("Gem", gems);
             var shop = UpgradeShop.Burger();
             var notEnough = shop.Tile<DragProductUpgrade>().uiPopupNotEnough;
@@ -87,17 +96,17 @@ namespace Game.Tests
             shop.Click();
             shop.Buy();
             Assert.True(notEnough.gameObject.activeSelf);
-            Assert.Equal("600", UpgradeShop.Field<Text>(notEnough, "txtCoin").text);
-            Assert.Equal("3", UpgradeShop.Field<Text>(notEnough, "txtGem").text);
+            Assert.Equal((pan * 300).ToString(), UpgradeShop.Field<Text>(notEnough, "txtCoin").text);
+            Assert.Equal(gemsShown.ToString(), UpgradeShop.Field<Text>(notEnough, "txtGem").text);
             UpgradeShop.Field<Button>(notEnough, "btnBuy").onClick.Invoke();
             EngineHost.Run(2f);
 
             Assert.False(notEnough.gameObject.activeSelf);
             Assert.Equal(coinsAfter, GameConstan.GetCoin());
             Assert.Equal(gemsAfter, GameConstan.GetGem());
-            Assert.Equal(panAfter, PlayerPrefs.GetInt("Pan1"));
+            bool bought = coinsAfter != coins;
+            Assert.Equal(bought ? pan + 1 : pan, PlayerPrefs.GetInt("Pan1"));
             Assert.False(shop.Tile<DragProductUpgrade>().isBuyConvert);
-            bool bought = panAfter == 3;
             Assert.Equal(!bought, GameConstan.gemChoose);
             Assert.Equal(!bought, GameObject.Find("Canvas").transform.Cast<Transform>().Any(t => t.name.StartsWith("IAPScreen")));
             NoExceptions();
@@ -185,6 +194,13 @@ namespace Game.Tests
             PlayerPrefs.SetInt("Levels", 25);
             GameSetting.Num_Levels = 25;
             return Build<DragProductUpgrade8, SetInforProduct8>("productUpgrade8", "_type8", Product_Type8.PanCake, "PanCake");
+        }
+
+        public static UpgradeShop IceCream()
+        {
+            PlayerPrefs.SetInt("Levels", 230);
+            GameSetting.Num_Levels = 230;
+            return Build<DragProductUpgrade9, SetInforProduct9>("productUpgrade9", "_type9", Product_Type9.WafflePan, "WafflePan");
         }
 
         public static UpgradeShop Donut()
