@@ -461,7 +461,8 @@ WHERE a.N BETWEEN 1 AND 61 ORDER BY a.N;
 --   IDs 27..59: kind (ID-27) mod 11, tier (ID-27)/11 (27..37 easy, 38..48 normal, 49..59 hard),
 --    kind 0 = finish levels without failing, kind 1 = reach endless stage Level1 (DailyTaskControl.cs:640-656),
 --    kinds 2..10 = serve dishes in endless mode (IsEndless = 1 for kinds 1..10).
---  Level2 (goal count) = 5, 10, 20 by tier, 1 for the stage tasks, 1..3 for the no-fail tasks.
+--  Level2 (goal count) = 5, 10, 20 by tier, 1 for the stage tasks, 1..3 for the no-fail tasks, 1 for task 8
+--  (spin the wheel: only the day's video spin counts it, WheelScene.OnStartSpinWheel).
 --  Level1 = the stage (2, 4, 6) for the stage tasks, else Level2.
 --  Rewards by tier: gems 1/2/3, coins 100/200/300, boost 0/1/1, tickets 0/0/1.
 --  ExcludeID: an easy task excludes the same kind in the normal and hard tiers, a normal task the same kind
@@ -487,6 +488,7 @@ SELECT ID, 'DailyGoalType' || ID,
  CASE WHEN ID IN (6, 9, 15, 18, 26) THEN 251 ELSE 1 END,
  (Fam2 AND Kind >= 1)
 FROM Daily ORDER BY ID;
+UPDATE DailyTask SET Level1 = 1, Level2 = 1 WHERE ID = 8;
 
 -- ===================================================================================================
 -- 8. DailyBonus: DailyBonus.cs:70 (where LEVEL ='1'). Day 1..7 rewards as the code's defaults

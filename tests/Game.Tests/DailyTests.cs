@@ -190,6 +190,7 @@ namespace Game.Tests
         [Fact]
         public void AWatchedVideoGivesASpinThatCountsForTheAchievementAndTheDailyTask()
         {
+            TodaysTasks(8, 13, 22); // spin the wheel once
             SkeletonIRVExample.online = true;
             AdsController.rewardedAdWatched = true;
             WheelScene wheel = Wheel();
@@ -207,6 +208,9 @@ namespace Game.Tests
             Assert.Equal(1, DailyTaskControl.GetScoreDaily(DailyType.Type8));
             Assert.Equal(2, PlayerPrefs.GetInt("SpinTime"));
             Assert.True(wheel.spinWheel.spinning);
+            PopupScene();
+            EngineHost.Run(0.5f);
+            Assert.True(DailyRow(8).btnClaim.gameObject.activeSelf); // the day's wheel task is done
             NoExceptions();
         }
 
