@@ -463,7 +463,7 @@ WHERE a.N BETWEEN 1 AND 61 ORDER BY a.N;
 --    kinds 2..10 = serve dishes in endless mode (IsEndless = 1 for kinds 1..10).
 --  Level2 (goal count) = 5, 10, 20 by tier, 1 for the stage tasks, 1..3 for the no-fail tasks, 1 for task 8
 --  (spin the wheel: only the day's video spin counts it, WheelScene.OnStartSpinWheel).
---  Level1 = the stage (2, 4, 6) for the stage tasks, else Level2.
+--  Level1 = the stage (2, 4, 6) for the stage tasks, else Level2 (1 for task 8).
 --  Rewards by tier: gems 1/2/3, coins 100/200/300, boost 0/1/1, tickets 0/0/1.
 --  ExcludeID: an easy task excludes the same kind in the normal and hard tiers, a normal task the same kind
 --  in the hard tier, a hard task nothing ("0"). UnlockAt = 1, except 251 (past the last level, so never drawn)
@@ -481,14 +481,13 @@ CREATE TABLE DailyTask (ID INTEGER PRIMARY KEY, Name TEXT, Level1 INTEGER, Rewar
  RewardBoost INTEGER, RewardTicket INTEGER, Level2 INTEGER, ExcludeID TEXT, UnlockAt INTEGER, IsEndless INTEGER);
 INSERT INTO DailyTask
 SELECT ID, 'DailyGoalType' || ID,
- CASE WHEN Fam2 AND Kind = 1 THEN 2 + 2*Tier WHEN Fam2 AND Kind = 0 THEN 1 + Tier ELSE CASE Tier WHEN 0 THEN 5 WHEN 1 THEN 10 ELSE 20 END END,
+ CASE WHEN ID = 8 THEN 1 WHEN Fam2 AND Kind = 1 THEN 2 + 2*Tier WHEN Fam2 AND Kind = 0 THEN 1 + Tier ELSE CASE Tier WHEN 0 THEN 5 WHEN 1 THEN 10 ELSE 20 END END,
  1 + Tier, 100 * (1 + Tier), (Tier >= 1), (Tier = 2),
- CASE WHEN Fam2 AND Kind = 1 THEN 1 WHEN Fam2 AND Kind = 0 THEN 1 + Tier ELSE CASE Tier WHEN 0 THEN 5 WHEN 1 THEN 10 ELSE 20 END END,
+ CASE WHEN ID = 8 OR (Fam2 AND Kind = 1) THEN 1 WHEN Fam2 AND Kind = 0 THEN 1 + Tier ELSE CASE Tier WHEN 0 THEN 5 WHEN 1 THEN 10 ELSE 20 END END,
  CASE Tier WHEN 0 THEN (ID + Step) || ',' || (ID + 2*Step) WHEN 1 THEN CAST(ID + Step AS TEXT) ELSE '0' END,
  CASE WHEN ID IN (6, 9, 15, 18, 26) THEN 251 ELSE 1 END,
  (Fam2 AND Kind >= 1)
 FROM Daily ORDER BY ID;
-UPDATE DailyTask SET Level1 = 1, Level2 = 1 WHERE ID = 8;
 
 -- ===================================================================================================
 -- 8. DailyBonus: DailyBonus.cs:70 (where LEVEL ='1'). Day 1..7 rewards as the code's defaults
