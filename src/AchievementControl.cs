@@ -350,35 +350,35 @@ public class AchievementControl : MonoBehaviour
                 }
                 break;
             case 4:
-                for (int i = 71; i < 250; i++)
+                for (int i = 71; i < 101; i++)
                 {
                     totalStar += PlayerPrefsX.GetInt("LevelUp" + i, 0);
                 }
                 break;
 
             case 5:
-                for (int i = 101; i < 250; i++)
+                for (int i = 101; i < 131; i++)
                 {
                     totalStar += PlayerPrefsX.GetInt("LevelUp" + i, 0);
                 }
                 break;
 
             case 6:
-                for (int i = 131; i < 250; i++)
+                for (int i = 131; i < 161; i++)
                 {
                     totalStar += PlayerPrefsX.GetInt("LevelUp" + i, 0);
                 }
                 break;
 
             case 7:
-                for (int i = 161; i < 250; i++)
+                for (int i = 161; i < 191; i++)
                 {
                     totalStar += PlayerPrefsX.GetInt("LevelUp" + i, 0);
                 }
                 break;
 
             case 8:
-                for (int i = 191; i < 250; i++)
+                for (int i = 191; i < 221; i++)
                 {
                     totalStar += PlayerPrefsX.GetInt("LevelUp" + i, 0);
                 }
