@@ -39,7 +39,7 @@ public class ClickDecorateCream : MonoBehaviour, IPointerClickHandler
     {
         try
         {
-            if (Application.platform != RuntimePlatform.IPhonePlayer)
+            if (Application.platform != RuntimePlatform.IPhonePlayer && Application.platform != RuntimePlatform.Android)
             {
                 path = Application.dataPath + "/" + GameConstan.dataName;
             }
