@@ -271,7 +271,7 @@ public class ClickDecorateMexican : MonoBehaviour, IPointerClickHandler
         }
         if (num > 0)
         {
-            if (_type == Decorate_Type.Chair || _type == Decorate_Type.RightCounter)
+            if (_type == Decorate_Type.Chair || _type == Decorate_Type.RightCounter || _type == Decorate_Type.LeftCounter)
             {
                 GameSetting.PercentTotalWisk += GameSetting.PercentWisk1;
                 GameSetting.PercentTotalCoin += GameSetting.PercentCoinItem1;
@@ -285,7 +285,7 @@ public class ClickDecorateMexican : MonoBehaviour, IPointerClickHandler
         }
         if (num >= 3)
         {
-            if (_type == Decorate_Type.Chair || _type == Decorate_Type.RightCounter)
+            if (_type == Decorate_Type.Chair || _type == Decorate_Type.RightCounter || _type == Decorate_Type.LeftCounter)
             {
                 GameSetting.PercentTotalCoin += GameSetting.PercentCoinAll1;
             }
