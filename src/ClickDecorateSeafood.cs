@@ -32,7 +32,7 @@ public class ClickDecorateSeafood : MonoBehaviour, IPointerClickHandler
 	private void ConnectDB ()
 	{
 		try {
-			if (Application.platform != RuntimePlatform.IPhonePlayer) {
+			if (Application.platform != RuntimePlatform.IPhonePlayer && Application.platform != RuntimePlatform.Android) {
 				path = Application.dataPath + "/" + GameConstan.dataName;
 			} else {
 				path = Application.persistentDataPath + "/" + GameConstan.dataName;
