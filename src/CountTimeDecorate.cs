@@ -117,9 +117,9 @@ public class CountTimeDecorate : MonoBehaviour {
 		} else {
 			txtTime.text = minu +":" + seco;
 		}
-		if (restTime.Hours == 0 && restTime.Minutes == 0 && restTime.Seconds == 0) {
+		if (restTime.Days == 0 && restTime.Hours == 0 && restTime.Minutes == 0 && restTime.Seconds == 0) {
 			FinishCountTime ();
-		}else if (restTime.Hours < 0 || restTime.Minutes < 0 || restTime.Seconds < 0) {
+		}else if (restTime.Days < 0 || restTime.Hours < 0 || restTime.Minutes < 0 || restTime.Seconds < 0) {
 			FinishCountTime ();
 		}
 	}
