@@ -50,6 +50,7 @@ public class DailyBonus : MonoBehaviour
             this.gameObject.transform.localScale = new Vector3(0.88f, 0.88f, 0.0f);
 
         }
+        btnClaim.onClick.RemoveAllListeners();
         btnClaim.onClick.AddListener(() => ClaimButton(CurDay));
         for (int i = 0; i < txtDay.Length; i++)
         {
