@@ -473,11 +473,11 @@ public class DailyTaskControl : MonoBehaviour
     {
         string taskTypeByDailyType;
         int dailyType = (int)type;
-        if (dailyType < 10)
+        if (dailyType < 10 || (dailyType >= 28 && dailyType <= 37))
         {
             taskTypeByDailyType = "TaskEasyType";
         }
-        else if (dailyType < 19)
+        else if (dailyType < 19 || (dailyType >= 38 && dailyType <= 48))
         {
             taskTypeByDailyType = "TaskNormalType";
         }
