@@ -42,6 +42,7 @@ public class DownloadAudio : MonoBehaviour
 
         AudioClip videoCLip = www.GetAudioClip();
         videoCLip.name = "videoMenu";
+        menuClip = videoCLip;
 
         if (!isDownloadDoneAudio)
             SavWav.Save("videoMenu", videoCLip);
