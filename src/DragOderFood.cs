@@ -127,6 +127,7 @@ public void ClickButton()
         PriceFood = PriceFood * id;
 
         idCus = 0;
+        min = 0;
         for (int i = 0; i < Manage._List_Player.Count; i++)
         {
             for (int j = 0; j < 3; j++)
