@@ -145,6 +145,7 @@ public class DragOrderFood6 : MonoBehaviour, IPointerDownHandler
 			}
 			this.PriceFood *= Exchage;
 			this.idCus = 0;
+			this.min = 0f;
 			for (int i = 0; i < this.Manage._List_Player.Count; i++)
 			{
 				for (int j = 0; j < 3; j++)
