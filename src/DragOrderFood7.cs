@@ -142,6 +142,7 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
 		}
 		this.PriceFood = this.PriceFood * num;
 		this.idCus = 0;
+		this.min = 0f;
 		for (int i = 0; i < this.Manage._List_Player.Count; i++)
 		{
 			for (int j = 0; j < 3; j++)
