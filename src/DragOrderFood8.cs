@@ -153,6 +153,7 @@ public class DragOrderFood8 : MonoBehaviour, IPointerDownHandler
 		}
 		PriceFood *= num;
 		idCus = 0;
+		min = 0f;
 		for (int i = 0; i < Manage._List_Player.Count; i++)
 		{
 			for (int j = 0; j < 3; j++)
