@@ -139,6 +139,7 @@ public class DragOrderFood9 : MonoBehaviour, IPointerDownHandler
 		}
 		PriceFood *= num;
 		idCus = 0;
+		min = float.MinValue;
 		for (int i = 0; i < Manage._List_Player.Count; i++)
 		{
 			for (int j = 0; j < 3; j++)
