@@ -43,7 +43,7 @@ public class DragProductUpgrade : MonoBehaviour
     {
         try
         {
-            if (Application.platform != RuntimePlatform.IPhonePlayer)
+            if (Application.platform != RuntimePlatform.IPhonePlayer && Application.platform != RuntimePlatform.Android)
             {
                 path = Application.dataPath + "/" + GameConstan.dataName;
             }
