@@ -735,7 +735,7 @@ public class DragProductUpgrade6 : MonoBehaviour
     {
         int coin = System.Math.Min(GameConstan.GetCoin(), price);
         int tmp = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
-        int tmp1 = (price - coin) / GameConstan.exchangeRate;
+        int tmp1 = (price - coin + GameConstan.exchangeRate - 1) / GameConstan.exchangeRate;
         if ((coin + tmp) >= price)
         {
             uiPopupNotEnough.onSetData(price, tmp1+priceGem);
