@@ -69,7 +69,7 @@ public class DragProductUpgrade8 : MonoBehaviour
     {
         try
         {
-            if (Application.platform != RuntimePlatform.IPhonePlayer)
+            if (Application.platform != RuntimePlatform.IPhonePlayer && Application.platform != RuntimePlatform.Android)
             {
                 path = Application.dataPath + "/" + GameConstan.dataName;
             }
@@ -922,7 +922,7 @@ public class DragProductUpgrade8 : MonoBehaviour
         int coin = System.Math.Min(GameConstan.GetCoin(), price);
         int gemToCoin = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
         int coinRemain = price - coin;
-        int gemQuantity = coinRemain / GameConstan.exchangeRate;
+        int gemQuantity = (coinRemain + GameConstan.exchangeRate - 1) / GameConstan.exchangeRate;
         if (coin + gemToCoin >= price)
         {
             uiPopupNotEnough.onSetData(price, gemQuantity + priceGem);
