@@ -732,7 +732,7 @@ public class GameManage : MonoBehaviour
                                 break;
                             }
                         }
-                        if (_checkInitCus && !_CusBuyTime.activeInHierarchy)
+                        if (_checkInitCus && !_CusBuyTime.activeInHierarchy && FreeCustomer() >= 0)
                         {
                             while (true)
                             {
@@ -792,7 +792,7 @@ public class GameManage : MonoBehaviour
                             break;
                         }
                     }
-                    if (_checkInitCus && !_CusBuyTime.activeInHierarchy)
+                    if (_checkInitCus && !_CusBuyTime.activeInHierarchy && FreeCustomer() >= 0)
                     {
                         while (true)
                         {
