@@ -684,7 +684,7 @@ public class ItemBoostShop : MonoBehaviour
                 }
                 break;
             case KindBoost.BoostCake:
-                if (PlayerPrefs.HasKey("TutorialUseCake"))
+                if (PlayerPrefs.HasKey("TutorialLevel8"))
                 {
                     ShowPopUpBuy();
                 }
