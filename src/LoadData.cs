@@ -1102,7 +1102,7 @@ public class LoadData : MonoBehaviour {
 
     private void LoadValueForPromoFromDB(string deviceId)
     {
-        if (!PlayerPrefs.HasKey("PATH_DATABASE_PROMOTE"))
+        if (!PlayerPrefs.HasKey("PATH_DATABASE_PROMOTE") || !System.IO.File.Exists(PlayerPrefs.GetString("PATH_DATABASE_PROMOTE")))
             return;
         if (deviceId == string.Empty && PlayerPrefs.HasKey("KeyPromocode"))
         {
