@@ -1040,10 +1040,16 @@ public class MapController : MonoBehaviour {
 	
 	}
 	private void ClearRequests (List<string> idsList) {
-		for (int i = 0; i < idsList.Count; i++) {
-			PlayerPrefs.DeleteKey("FBInvites" + i);	
+		List<string> remaining = GetListFromPrefs();
+		int oldCount = remaining.Count;
+		remaining.RemoveAll(x => idsList.Contains(x));
+		for (int i = 0; i < oldCount; i++) {
+			if (i < remaining.Count)
+				PlayerPrefs.SetString("FBInvites" + i, remaining[i]);
+			else
+				PlayerPrefs.DeleteKey("FBInvites" + i);	
 		}
-		PlayerPrefs.SetInt("FacebookInvitesSent",idsList.Count);
+		PlayerPrefs.SetInt("FacebookInvitesSent",remaining.Count);
 	}
 	private List<string> GetListFromPrefs() {
 		int inviteCount = PlayerPrefs.GetInt("FacebookInvitesSent");
