@@ -24,7 +24,8 @@ public class PopupCloudSynNull : MonoBehaviour
         PlayerPrefs.SetInt("keyUpCloudSyn", 1);
         PlayerGameData.UpDataToCloud();
         Destroy(gameObject);
-        SettingControler.intance.btnCloudData.SetActive(false);
+        if (SettingControler.intance != null)
+            SettingControler.intance.btnCloudData.SetActive(false);
         LoadData.instance.CheckTutorial();
         }
         else
