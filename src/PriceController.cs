@@ -111,7 +111,7 @@ public class PriceController : MonoBehaviour
                             AchievementControl.AchievementAndDailyGoalTopping();
                             break;
                         case 4:
-                            totalPrice += CakeShopData.PriceVanilla + CakeShopData.PriceStrawBerry + CakeShopData.PriceChocolateIcing;
+                            totalPrice += CakeShopData.PriceVanilla + CakeShopData.PriceChocolateFlake + CakeShopData.PriceChocolateIcing;
                             AchievementControl.AchievementServeCakes();
                             AchievementControl.AchievementAndDailyGoalTopping();
                             break;
@@ -211,7 +211,8 @@ public class PriceController : MonoBehaviour
                             AchievementControl.AchievementServeRolls();
                             break;
                         case 11:
-                            totalPrice += GameSetting.PriceRice + GameSetting.PriceSalmon;
+                            totalPrice += GameSetting.PriceRice + GameSetting.PriceSalmon + GameSetting.PriceWasabi;
+                            AchievementControl.AchievementAndDailyGoalTopping();
                             AchievementControl.AchievementServeRolls();
                             break;
                         case 12:
