@@ -41,7 +41,7 @@ public class SetInfoProduct4 : MonoBehaviour
         switch (_typeName)
         {
             case Product_Type4.PanSushi:
-                if (GameSetting.Dish_Bugger_Num == 3)
+                if (GameSetting.PanSushiUp == 3)
                     return;
                 if ((GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem) || dragProduct.isBuyConvert)
                 {
@@ -67,14 +67,14 @@ public class SetInfoProduct4 : MonoBehaviour
                 }
                 break;
             case Product_Type4.PanSoup:
-                if (GameSetting.Dish_Bugger_Num == 3)
+                if (GameSetting.PanSoupUp == 3)
                     return;
 
                 if ((GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem) || dragProduct.isBuyConvert)
                 {
                     GameSetting.PanSoupUp++;
                     PlayerPrefs.SetInt("PanSoupUp", GameSetting.PanSoupUp);
-                    PlayerPrefs.SetInt("SoupUp", GameSetting.PanSoupUp);
+                    PlayerPrefs.SetInt("SoupUp", GameSetting.SoupUp);
                     PlayerPrefs.SetInt("TimeSoup", setNew);
                     GameSetting.TimeSoup = setNew;
 
