@@ -153,6 +153,7 @@ public class StarterPackControler : MonoBehaviour
             if (PlayerPrefs.GetString("HasOffer") == "true")
             {
                 hasOffer = true;
+                CancelInvoke();
                 updateState();
                 SetInfor();
             }
