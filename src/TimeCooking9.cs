@@ -269,7 +269,6 @@ public class TimeCooking9 : MonoBehaviour
 				return;
 			}
 			_timeNum /= 2f;
-			_timeNum /= 2f;
 			break;
 		}
 		imgClock.sprite = UIGamePlay.instance.clock3;
