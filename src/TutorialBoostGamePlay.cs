@@ -20,6 +20,7 @@ public class TutorialBoostGamePlay : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        isTutorial = false;
         if (!GameSetting.isDecorate) {
             if (GameSetting.Num_Levels == 8 && HasTutorial("TutorialUseCake"))
             {
