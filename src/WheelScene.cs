@@ -403,6 +403,10 @@ public class WheelScene : MonoBehaviour
                 AdsController.instance.AdMobLoadRewarded();
                 this.Invoke("OnLoadAndShowAd", 0.2f);
             }
+            else
+            {
+                this.onSetLoadingAds(false);
+            }
         }
     }
 
