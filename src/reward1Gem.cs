@@ -116,6 +116,7 @@ public class reward1Gem : MonoBehaviour
     public void ClosedPopup()
     {
       
+        _checkReward = false;
         rewardGem();
         if (GameConstan.isGemReward)
         {
@@ -338,6 +339,10 @@ public class reward1Gem : MonoBehaviour
             if (coutNumberLoadAds <12)
             {
                 Invoke("LoadAndShowAds", 0.5f);
+            }
+            else
+            {
+                loadAdBlue.SetActive(false);
             }
         }
     }
