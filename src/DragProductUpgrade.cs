@@ -889,7 +889,7 @@ public class DragProductUpgrade : MonoBehaviour
         Debug.LogError("ShowConvertPopup");
         int playerCoin = System.Math.Min(GameConstan.GetCoin(), price);
         int gemToCoin = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
-        int gemQuantity = (price - playerCoin) / GameConstan.exchangeRate;
+        int gemQuantity = (price - playerCoin + GameConstan.exchangeRate - 1) / GameConstan.exchangeRate;
         if ((playerCoin + gemToCoin >= price))
         {
             uiPopupNotEnough.onSetData(price, gemQuantity + priceGem);
