@@ -1029,7 +1029,7 @@ public class DragProductUpgrade1 : MonoBehaviour
     {
         int coinCheck = System.Math.Min(GameConstan.GetCoin(), price);
         int gemCheck = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
-        int gemQuantity = (price - coinCheck) / GameConstan.exchangeRate;
+        int gemQuantity = (price - coinCheck + GameConstan.exchangeRate - 1) / GameConstan.exchangeRate;
         if (coinCheck + gemCheck >= price)
         {
             uiPopupNotEnough.onSetData(price, (gemQuantity + priceGem));
