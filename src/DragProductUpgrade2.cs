@@ -838,7 +838,7 @@ public class DragProductUpgrade2 : MonoBehaviour
     {
         int curCoin = System.Math.Min(GameConstan.GetCoin(), price);
         int gemRemain = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
-        int gemQuantity = (price - curCoin) / GameConstan.exchangeRate;
+        int gemQuantity = (price - curCoin + GameConstan.exchangeRate - 1) / GameConstan.exchangeRate;
         if (curCoin + gemRemain >= price)
         {
             uiPopupNotEnough.onSetData(price, gemQuantity + priceGem);
