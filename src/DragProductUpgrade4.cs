@@ -827,7 +827,7 @@ public class DragProductUpgrade4 : MonoBehaviour
     {
         int coinMoney = System.Math.Min(GameConstan.GetCoin(), price);
         int coinByGem = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
-        int gemByMoney = (price - coinMoney) / GameConstan.exchangeRate;
+        int gemByMoney = (price - coinMoney + GameConstan.exchangeRate - 1) / GameConstan.exchangeRate;
 
         if ((coinMoney + coinByGem) >= price)
         {
