@@ -1147,7 +1147,7 @@ public class DragProductUpgrade5 : MonoBehaviour
     {
         int coin = System.Math.Min(GameConstan.GetCoin(), price);
         int gemAsCoin = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
-        int gemQuantity = (price - coin) / GameConstan.exchangeRate;
+        int gemQuantity = (price - coin + GameConstan.exchangeRate - 1) / GameConstan.exchangeRate;
         if (coin + gemAsCoin >= price)
         {
             uiPopupNotEnough.onSetData(price, gemQuantity + priceGem);
