@@ -1099,7 +1099,7 @@ public class DragProductUpgrade7 : MonoBehaviour
     {
         var coinRev = System.Math.Min(GameConstan.GetCoin(), price);
         var gemToCoin = (GameConstan.GetGem() - priceGem)*GameConstan.exchangeRate;
-        var gemNeeded = (price - coinRev)/GameConstan.exchangeRate;
+        var gemNeeded = (price - coinRev + GameConstan.exchangeRate - 1)/GameConstan.exchangeRate;
         if (coinRev + gemToCoin >= price)
         {
             uiPopupNotEnough.onSetData(price, gemNeeded + priceGem);
