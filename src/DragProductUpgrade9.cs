@@ -777,7 +777,7 @@ public class DragProductUpgrade9 : MonoBehaviour {
     {
         int coin = System.Math.Min(GameConstan.GetCoin(), price);
         int giftGem = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
-        int gemConvert = (price - coin) / GameConstan.exchangeRate;
+        int gemConvert = (price - coin + GameConstan.exchangeRate - 1) / GameConstan.exchangeRate;
         if (coin + giftGem >= price)
         {
             uiPopupNotEnough.onSetData(price, gemConvert + priceGem);
