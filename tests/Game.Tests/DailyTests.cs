@@ -272,6 +272,14 @@ namespace Game.Tests
             Assert.Equal(after, AchievementControl.GetScoreAchiment(AchievementType.Type10));
         }
 
+        // A restaurant's stars are those of its own levels (the fourth: 71-100), not of the restaurants after it too.
+        [Fact]
+        public void ARestaurantsStarsCountOnlyItsOwnLevels()
+        {
+            for (int i = 71; i <= 160; i++) PlayerPrefs.SetInt("LevelUp" + i, 3);
+            Assert.Equal(90, AchievementControl.TotalStar(4));
+        }
+
         [Theory]
         [InlineData(AchievementType.Type11, "TIME_ACHIEVEMENT", -1, 0)]
         [InlineData(AchievementType.Type11, "TIME_ACHIEVEMENT", 1, 2)]
