@@ -78,9 +78,11 @@ namespace Game.Tests
 
         // 600 coins short by 300: 10 gems pay it with all the coins and 3 gems; 2 gems (200 coins) can't, so the
         // popup's button opens the gem shop and nothing is bought. Rank 3 (900 coins and 10 gems) short by 300 coins
-        // takes 13 gems; with the coins but 4 gems, the popup asks for the 10 gems and opens the gem shop.
+        // takes 13 gems; with the coins but 4 gems, the popup asks for the 10 gems and opens the gem shop. Short by 350
+        // coins, it takes 4 gems.
         [Theory]
         [InlineData(2, 300, 10, 3, 0, 7)]
+        [InlineData(2, 250, 10, 4, 0, 6)]
         [InlineData(2, 300, 2, 3, 300, 2)]
         [InlineData(3, 600, 13, 13, 0, 0)]
         [InlineData(3, 6000, 4, 10, 6000, 4)]
