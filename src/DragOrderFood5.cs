@@ -141,6 +141,7 @@ public class DragOrderFood5 : MonoBehaviour, IPointerDownHandler
 
 
 		idCus = 0;
+		min = 0;
 		for (int i = 0; i < Manage._List_Player.Count; i++) {   
 			for (int j = 0; j < 3; j++) {  
 
