@@ -114,6 +114,32 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        // A dish goes to the customer who has waited longest, at every serve.
+        [Fact]
+        public void ABurgerGoesToTheCustomerWhoWaitedLongest()
+        {
+            Level(2, 1, isFinish: 1, customers: 2, goal: 100);
+            BuildScene();
+            ComeIn();
+            EngineHost.Run(6f);
+            PlayerController[] customers = manage._List_Player.ToArray();
+            Assert.True(customers.Length == 2 && customers[1].MenuOrder.activeSelf);
+            foreach (PlayerController customer in customers) customer.idFood = new[] { 1, 1, 0 };
+
+            foreach (float[] waited in new[] { new[] { 15f, 5f }, new[] { 1f, 10f } })
+            {
+                meatTray.OnPointerDown(null);
+                EngineHost.Run(GameSetting.TimeMeat + 0.2f);
+                pans.First(p => p.MeatCompletel).OnPointerDown(null);
+                customers[0]._timeLeft = waited[0];
+                customers[1]._timeLeft = waited[1];
+                dishes.First(d => d.idFood == 1).OnPointerDown(null);
+            }
+
+            Assert.Equal(new[] { 1, 1 }, customers.Select(c => c.idFood.Count(id => id != 0)));
+            NoExceptions();
+        }
+
         // The Groceries boost (J15) serves every waiting customer's whole order at once; the dishes pay their price
         // (x2 with the double-coin boost) and each customer a tip, and the level goes on to its end.
         [Fact]
