@@ -172,6 +172,19 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        // In the cake shop the boost prices a cake as its dish does: vanilla, chocolate flake and chocolate icing (4).
+        [Fact]
+        public void ServeFastPricesTheChocolateFlakeCake()
+        {
+            Inert<FoodManager8>();
+            CakeShopData.PriceVanilla = 1;
+            CakeShopData.PriceStrawBerry = 2;
+            CakeShopData.PriceChocolateFlake = 4;
+            CakeShopData.PriceChocolateIcing = 8;
+
+            Assert.Equal(13, PriceController.PriceOder(4, 0, 0, false));
+        }
+
         // An endless run started from its popup (J13) on the burger's last level (12 customers): customers keep coming
         // past the level's count and no level is won; a customer left angry ends the run, which pays its coins once.
         [Fact]
