@@ -58,6 +58,20 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        [Fact]
+        public void TheBonusShownAgainStillClaimsWithOneTap()
+        {
+            DailyBonus bonus = BonusScene();
+            LoadData.instance.CheckTutorial();
+            bonus.gameObject.SetActive(false);
+            bonus.gameObject.SetActive(true);
+            EngineHost.Run(0.1f);
+            Get<Button>(bonus, "btnClaim").onClick.Invoke();
+            EngineHost.Run(0.5f);
+            Assert.True(bonus.gameObject.activeSelf);
+            Assert.Equal(250, GameConstan.GetCoin());
+        }
+
         [Theory]
         [InlineData(1, 1, 2)] // the next day
         [InlineData(0, 1, 0)] // the same day: nothing
