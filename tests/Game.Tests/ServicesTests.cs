@@ -188,6 +188,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ClosingTheFreeGemPopupGivesNoSecondGem()
+        {
+            var popup = Make<reward1Gem>();
+            EngineHost.Run(1f);
+            popup.ClosedPopup();
+            EngineHost.Run(1f);
+            Assert.Equal(1, GameConstan.GetGem());
+        }
+
+        [Fact]
         public void AnAdNotWatchedGivesNothing()
         {
             SkeletonIRVExample.online = true;
