@@ -289,5 +289,17 @@ namespace Game.Tests
             Assert.Equal(300, GameConstan.GetCoin());
             NoExceptions();
         }
+
+        // A promo database that is no longer on the device is passed over and the map goes on to its checks.
+        [Fact]
+        public void APromoDatabaseThatIsGoneIsPassedOver()
+        {
+            UseDatabase();
+            PlayerPrefs.SetString("PATH_DATABASE_PROMOTE", Path.Combine(saves, "promo.db"));
+            PlayerPrefs.SetInt("rewardChangeRestaurant", 1);
+            Map();
+            EngineHost.Run(1.1f);
+            NoExceptions();
+        }
     }
 }
