@@ -325,7 +325,6 @@ public class TimeCooking1 : MonoBehaviour
 			if (!this.ClickButton.BurritoComplete)
 			{
 				this._timeNum /= 2f;
-				this._timeNum /= 2f;
 				this.imgClock.sprite = UIGamePlay.instance.clock3;
 				this.imgClockEmpty.sprite = UIGamePlay.instance.clock3_empty;
 				this.imgClockFull.sprite = UIGamePlay.instance.clock3_full;
