@@ -344,7 +344,6 @@ public class TimeCooking6 : MonoBehaviour
                 if (!ClickButton.SucsageComplete)
                 {
                     _timeNum /= 2;
-                    _timeNum /= 2;
                     imgClock.sprite = UIGamePlay.instance.clock3;
                     imgClockEmpty.sprite = UIGamePlay.instance.clock3_empty;
                     imgClockFull.sprite = UIGamePlay.instance.clock3_full;
