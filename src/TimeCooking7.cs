@@ -448,7 +448,6 @@ public class TimeCooking7 : MonoBehaviour {
                 if (!ClickButton.SucsageComplete)
                 {
                     _timeNum = _timeNum / 2;
-                    _timeNum = _timeNum / 2;
                     imgClock.sprite = UIGamePlay.instance.clock3;
                     imgClockEmpty.sprite = UIGamePlay.instance.clock3_empty;
                     imgClockFull.sprite = UIGamePlay.instance.clock3_full;
