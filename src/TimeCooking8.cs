@@ -351,7 +351,6 @@ public class TimeCooking8 : MonoBehaviour
 			if (!ClickButton.SucsageComplete)
 			{
 				_timeNum /= 2f;
-				_timeNum /= 2f;
 				imgClock.sprite = UIGamePlay.instance.clock3;
 				imgClockEmpty.sprite = UIGamePlay.instance.clock3_empty;
 				imgClockFull.sprite = UIGamePlay.instance.clock3_full;
