@@ -153,6 +153,22 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        // Happy Hour's three customers at once from a scene that holds two: both come in, the third turn waits.
+        [Fact]
+        public void HappyHoursThreeCustomersFromASceneOfTwo()
+        {
+            Level(10, 1, isFinish: 1, customers: 5, goal: 100, time: 30);
+            BuildScene();
+            manage.Player = manage.Player.Take(2).ToArray();
+            var go = Child(manage.gameObject, "TutorialBoost", active: false);
+            go.AddComponent<TutorialBoostGamePlay>().Tutorial = Enumerable.Range(0, 9).Select(i => Child(go, "Step" + i, active: false)).ToArray();
+            go.SetActive(true);
+            EngineHost.Run(8f);
+
+            Assert.Equal(2, manage._List_Player.Count);
+            NoExceptions();
+        }
+
         // The first burnt meat, hungry customer and thrown-away burger each pop their tutorial once (prefab
         // Prefab/Tutorial/<key>): the level pauses, the customers wait; its end saves the key and play goes on.
         [Theory]
