@@ -169,6 +169,23 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        // A boost tutorial left unfinished on an earlier level is over on the next: its clock runs.
+        [Fact]
+        public void ABoostTutorialLeftOnAnEarlierLevelIsOverOnTheNext()
+        {
+            TutorialBoostGamePlay.isTutorial = true;
+            Level(9, 1, isFinish: 1, customers: 5, goal: 100, time: 30);
+            BuildScene();
+            var go = Child(manage.gameObject, "TutorialBoost", active: false);
+            go.AddComponent<TutorialBoostGamePlay>().Tutorial = Enumerable.Range(0, 9).Select(i => Child(go, "Step" + i, active: false)).ToArray();
+            go.SetActive(true);
+            EngineHost.Run(8f);
+
+            Assert.False(GameSetting.isTutorial());
+            Assert.True(GameSetting.TIME_LEVEL < 30);
+            NoExceptions();
+        }
+
         // The first burnt meat, hungry customer and thrown-away burger each pop their tutorial once (prefab
         // Prefab/Tutorial/<key>): the level pauses, the customers wait; its end saves the key and play goes on.
         [Theory]
