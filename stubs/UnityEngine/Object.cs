@@ -61,7 +61,9 @@ namespace UnityEngine
                 foreach (Component c in go.components)
                     if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) found.Add(c);
             }
-            return found.ToArray();
+            var typed = Array.CreateInstance(type, found.Count);   // an array of that type, as Unity's (so `as T[]` works)
+            Array.Copy(found.ToArray(), typed, found.Count);
+            return (Object[])typed;
         }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null, null); }
