@@ -76,6 +76,26 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        // The sushi soup pan (IdProduct 2) at 1: rank 2 for 3600 coins; the soup's own level stays as it was.
+        [Fact]
+        public void BuyingTheSoupPanKeepsTheSoupsLevel()
+        {
+            PlayerPrefs.SetInt("PanSoupUp", GameSetting.PanSoupUp = 1);
+            PlayerPrefs.SetInt("SoupUp", GameSetting.SoupUp = 3);
+            PlayerPrefs.SetInt("Coin", 4000);
+            var shop = UpgradeShop.Sushi();
+            EngineHost.Run(1f);
+
+            shop.Click();
+            shop.Buy();
+            EngineHost.Run(2f);
+
+            Assert.Equal(400, GameConstan.GetCoin());
+            Assert.Equal(2, PlayerPrefs.GetInt("PanSoupUp"));
+            Assert.Equal(3, PlayerPrefs.GetInt("SoupUp"));
+            NoExceptions();
+        }
+
         // 600 coins short by 300: 10 gems pay it with all the coins and 3 gems; 2 gems (200 coins) can't, so the
         // popup's button opens the gem shop and nothing is bought. Rank 3 (900 coins and 10 gems) short by 300 coins
         // takes 13 gems; with the coins but 4 gems, the popup asks for the 10 gems and opens the gem shop. Short by 350
@@ -211,6 +231,15 @@ namespace Game.Tests
             GameSetting.Num_Levels = 80;
             var shop = Build<DragProductUpgrade2, SetInfoProduct2>("productUpgrade2", "_type", Product_Type2.CoffeMachine, "CoffeMachineLv");
             shop.Tile<DragProductUpgrade2>().idProduct = 12;
+            return shop;
+        }
+
+        public static UpgradeShop Sushi()
+        {
+            PlayerPrefs.SetInt("Levels", 140);
+            GameSetting.Num_Levels = 140;
+            var shop = Build<DragProductUpgrade4, SetInfoProduct4>("productUpgrade4", "_type", Product_Type4.PanSoup, "PanSoup");
+            shop.Tile<DragProductUpgrade4>().idProduct = 2;
             return shop;
         }
 
