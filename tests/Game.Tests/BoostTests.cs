@@ -104,6 +104,23 @@ namespace Game.Tests
             Assert.EndsWith(" 12", item.infoBoost.GetComponent<InfoBoost>().textContent.text);
         }
 
+        // The lollipop opens with the map's level-8 tutorial (TutorialLevel8), as its tile shows: its button sells three.
+        [Fact]
+        public void AnOpenLollipopTileSellsThree()
+        {
+            GameConstan.AddGem(50);
+            PlayerPrefs.SetInt("TutorialLevel8", 1);
+            int cupcakes = GameConstan.GetNumberCupcake();
+            var item = ShopItem(KindBoost.BoostCake, null);
+            item.OnInitData();
+
+            item.ClickBoostBtn();
+
+            Assert.Equal(cupcakes + 3, GameConstan.GetNumberCupcake());
+            Assert.Equal(50 - GameSetting.PriceBoostCakeX3, GameConstan.GetGem());
+            Assert.False(item.infoBoost.activeSelf);
+        }
+
         [Fact]
         public void ABoostBoughtAndPickedBeforeALevelIsSpentWhenItStarts()
         {
