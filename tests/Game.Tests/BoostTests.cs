@@ -5,7 +5,7 @@ using static Game.Tests.AutoWire;
 
 namespace Game.Tests
 {
-    // J15: boosts are bought for gems (the boost shop, the level-start buy popup, the in-game cupcake popup) and
+    // Boosts are bought for gems (the boost shop, the level-start buy popup, the in-game cupcake popup) and
     // spent in a level: the ones picked before it when it starts, the ones picked in the pause menu on resume.
     public class BoostTests : GameTest
     {

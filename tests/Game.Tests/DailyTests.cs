@@ -8,8 +8,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The map's daily and progress jobs: the daily bonus (J7), the spin wheel (J8), achievements (J9), daily tasks
-    // (J10), the weekend quest (J11) and daily happiness (J26). Days are set through the dates the game stores.
+    // The map's daily and progress jobs: the daily bonus, the spin wheel, achievements, daily tasks,
+    // the weekend quest and daily happiness. Days are set through the dates the game stores.
     public class DailyTests : GameTest
     {
         public DailyTests()
@@ -31,7 +31,7 @@ namespace Game.Tests
             base.Dispose();
         }
 
-        // ---- J7 daily bonus ----
+        // ---- daily bonus ----
 
         [Fact]
         public void TheFirstDailyBonusPaysDayOneOnce()
@@ -108,7 +108,7 @@ namespace Game.Tests
             Assert.Equal(day, PlayerPrefs.GetInt("DailyBonus"));
         }
 
-        // ---- J8 spin wheel ----
+        // ---- spin wheel ----
 
         [Fact]
         public void TheDailyFreeSpinPaysItsSegmentThenSpinsCostGems()
@@ -247,7 +247,7 @@ namespace Game.Tests
             Assert.Equal(value, PlayerPrefs.GetInt(key));
         }
 
-        // ---- J9 achievements ----
+        // ---- achievements ----
 
         [Fact]
         public void ClaimingAnAchievementTierPaysItsGemsAndShowsTheNextTier()
@@ -307,7 +307,7 @@ namespace Game.Tests
             Assert.Equal(after, AchievementControl.GetScoreAchiment(type));
         }
 
-        // ---- J10 daily tasks ----
+        // ---- daily tasks ----
 
         [Fact]
         public void TheDailyTasksAreClaimedEasyThenNormalThenHard()
@@ -398,7 +398,7 @@ namespace Game.Tests
             NoExceptions();
         }
 
-        // ---- J11 weekend quest ----
+        // ---- weekend quest ----
 
         [Fact]
         public void TwelveWeekendWinsPayBothGiftsOnce()
@@ -453,7 +453,7 @@ namespace Game.Tests
             if (!over) Assert.StartsWith("04:59:", map.txtTimerQuestWeekend.text);
         }
 
-        // ---- J26 daily happiness ----
+        // ---- daily happiness ----
 
         [Fact]
         public void EachHappinessGoalPaysOnceForTheDaysWins()

@@ -8,7 +8,7 @@ using static Game.Tests.UpgradeShop;
 
 namespace Game.Tests
 {
-    // J6: decorating a restaurant in its game scene (GameSetting.isDecorate). A slot (ClickDecorate*) opens its
+    // Decorating a restaurant in its game scene (GameSetting.isDecorate). A slot (ClickDecorate*) opens its
     // popup (Decorate*), which buys an item with coins or gems; the item builds for TimeWait hours (CountTimeDecorate)
     // unless the build is paid off with gems (BuyTimeDecorate); finished items give the level's bonus percentages;
     // a fully decorated restaurant gives its gift box once (UIDecorateControl).
@@ -192,7 +192,7 @@ namespace Game.Tests
             NoExceptions();
         }
 
-        // Level 7 (J20): the level popup's map step (STEP_LEVEL7) leads to its decorate button; in the decorate scene the
+        // Level 7: the level popup's map step (STEP_LEVEL7) leads to its decorate button; in the decorate scene the
         // tutorial's hand shows the car slot (step 0), its first item (1), the item building (3, whose tap opens the
         // skip popup, 4), and the skip is free; the built car ends the tutorial and the map's level-7 step.
         [Fact]

@@ -6,7 +6,7 @@ using static Game.Tests.AutoWire;
 
 namespace Game.Tests
 {
-    // J13: an endless run climbs stages by its coins; ending it banks the coins and leaves the stage's reward on the
+    // An endless run climbs stages by its coins; ending it banks the coins and leaves the stage's reward on the
     // map (RewardEndlessMap, from EndlessReward<Name>); tickets cost gems; a lost run can be continued for coins.
     public class EndlessTests : GameTest
     {

@@ -140,7 +140,7 @@ namespace Game.Tests
             NoExceptions();
         }
 
-        // The Groceries boost (J15) serves every waiting customer's whole order at once; the dishes pay their price
+        // The Groceries boost serves every waiting customer's whole order at once; the dishes pay their price
         // (x2 with the double-coin boost) and each customer a tip, and the level goes on to its end.
         [Fact]
         public void ServeFastServesEveryWaitingCustomerAndTheDishesPay()
@@ -185,7 +185,7 @@ namespace Game.Tests
             Assert.Equal(13, PriceController.PriceOder(4, 0, 0, false));
         }
 
-        // An endless run started from its popup (J13) on the burger's last level (12 customers): customers keep coming
+        // An endless run started from its popup on the burger's last level (12 customers): customers keep coming
         // past the level's count and no level is won; a customer left angry ends the run, which pays its coins once.
         [Fact]
         public void AnEndlessRunGoesPastTheLevelsCustomersUntilAMistake()
@@ -287,7 +287,7 @@ namespace Game.Tests
             Assert.False(pizza.gameObject.activeSelf);
             Assert.Equal(0, manage.SetState_ListDish_Hotdog["Hotdog0"]);
 
-            // The Groceries boost (J15) pays each pizza its toppings' prices, as the dish does by hand.
+            // The Groceries boost pays each pizza its toppings' prices, as the dish does by hand.
             PlayerController[] waiting = manage._List_Player.Where(p => p.MenuOrder.activeSelf).ToArray();
             foreach (PlayerController customer in waiting) customer.idFood = new[] { 8, 10, 12 };
             Make<BoostServeFast>().ClickBoost();
@@ -565,7 +565,7 @@ namespace Game.Tests
             NoExceptions();
         }
 
-        // Restart reads the level again from the database (J1's LoadData, left from the map) and reloads its scene
+        // Restart reads the level again from the database (LoadData, left from the map) and reloads its scene
         // without the boosts.
         [Fact]
         public void RestartReloadsTheLevelWithoutItsBoosts()

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // J12: hearts. Every day 17:00-18:00 (HeartManager) hearts are free too; these tests don't rest on the hour:
+    // Hearts. Every day 17:00-18:00 (HeartManager) hearts are free too; these tests don't rest on the hour:
     // they set TimerHeart.heartInfinite as the map's timer leaves it outside that hour, or read the hour's rule.
     public class HeartTests : MapTest
     {

@@ -123,7 +123,7 @@ namespace Game.Tests
         }
     }
 
-    // J1 (map & level select), J25 (restaurant unlock by stars), J27 (version popup, coming soon), J29 (reset).
+    // The map and level select, restaurant unlock by stars, the version popup (coming soon) and the reset.
     public class MapTests : MapTest
     {
         [Fact]

@@ -8,7 +8,7 @@ using static Game.Tests.AutoWire;
 
 namespace Game.Tests
 {
-    // J16 rating, J17 settings, J18 language, J19 cloud save, J21 rewarded ads, J22 Facebook, J23 promo reward.
+    // Rating, settings, language, cloud save, rewarded ads, Facebook, promo reward.
     // The outside services answer as stand-ins: no ad is watched, sign-in stays signed out, unless a test says.
     public class ServicesTests : GameTest
     {

@@ -4,7 +4,7 @@ using static Game.Tests.AutoWire;
 
 namespace Game.Tests
 {
-    // J14: the shop's buttons (IAPItem) and the starter pack ask the store through IAPControler, which answers
+    // The shop's buttons (IAPItem) and the starter pack ask the store through IAPControler, which answers
     // unpaid unless a test says paid; a paid pack is granted.
     public class ShopTests : GameTest
     {

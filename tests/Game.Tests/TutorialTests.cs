@@ -10,7 +10,7 @@ using static Game.Tests.AutoWire;
 
 namespace Game.Tests
 {
-    // J20: the burger restaurant's first-day tutorial (TutorialController), the map's first steps (TutorialMap) and
+    // The burger restaurant's first-day tutorial (TutorialController), the map's first steps (TutorialMap) and
     // the boost tutorials (TutorialBoostGamePlay), in the gameplay scene of GameplayTest and the map of MapTest.
     public class TutorialTests : GameplayTest
     {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // J5: the upgrade scene. A tile (DragProductUpgrade*) opens the confirm popup (SetInfoProduct*), whose Upgrade pays
+    // The upgrade scene. A tile (DragProductUpgrade*) opens the confirm popup (SetInfoProduct*), whose Upgrade pays
     // and saves the item's level; short of coins the tile's ShowConvertPopup offers gems for the rest, or the gem shop.
     public class UpgradeTests : GameTest
     {
