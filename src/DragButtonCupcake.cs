@@ -53,7 +53,7 @@ public class DragButtonCupcake : MonoBehaviour, IPointerDownHandler
                 playerList[playerIndex].isHeart = true;
             }
             Vector3 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            GameObject food_cupcake = Instantiate(UIGamePlay.instance.food_cupcake, new Vector3(pos.x, pos.y, 0), Quaternion.identity) as GameObject;
+            GameObject food_cupcake = Instantiate(UIGamePlay.instance.food_cupcake, new Vector3(pos.x, pos.y, 0), Quaternion.identity);
             food_cupcake.transform.SetParent(this.transform);
             food_cupcake.GetComponent<MoveFoodCupCake>()._target = playerList[playerIndex].transform;
 

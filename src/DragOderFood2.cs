@@ -168,7 +168,7 @@ public class DragOderFood2 : MonoBehaviour, IPointerDownHandler
                     if (p.isNoel) { PriceFood = PriceFood * 2; }
 
                     Vector3 posInstan = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-                    GameObject order = Instantiate(FoodManage2.instance.List_Food[0], new Vector3(posInstan.x, posInstan.y, 0), Quaternion.identity) as GameObject;
+                    GameObject order = Instantiate(FoodManage2.instance.List_Food[0], new Vector3(posInstan.x, posInstan.y, 0), Quaternion.identity);
                     order.transform.SetParent(transform);
                     order.transform.localScale = Vector3.one;
                     order.GetComponent<MoveOrder3>().idFood = idFood;

@@ -155,7 +155,7 @@ public class DragOderFood4 : MonoBehaviour, IPointerDownHandler
 
                     Vector3 posInstan = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                     // List_Food: 0 a roll, 1 soup, 2 onion soup, 3 tea
-                    GameObject order = Instantiate(FoodManage4.instance.List_Food[idFood > 32 ? idFood - 32 : 0], new Vector3(posInstan.x, posInstan.y, 0), Quaternion.identity) as GameObject;
+                    GameObject order = Instantiate(FoodManage4.instance.List_Food[idFood > 32 ? idFood - 32 : 0], new Vector3(posInstan.x, posInstan.y, 0), Quaternion.identity);
                     order.transform.SetParent(transform);
                     order.transform.localScale = Vector3.one;
                     if (idFood <= 32)
