@@ -64,14 +64,14 @@ public class TimeCooking9 : MonoBehaviour
 		imgClockFull.fillAmount = 0f;
 		if (GameConstan.fastCooking)
 		{
-			if ((bool)UIGamePlay.instance)
+			if (UIGamePlay.instance)
 			{
 				imgClock.sprite = UIGamePlay.instance.clock3;
 				imgClockEmpty.sprite = UIGamePlay.instance.clock3_empty;
 				imgClockFull.sprite = UIGamePlay.instance.clock3_full;
 			}
 		}
-		else if ((bool)UIGamePlay.instance)
+		else if (UIGamePlay.instance)
 		{
 			imgClock.sprite = UIGamePlay.instance.clock1;
 			imgClockEmpty.sprite = UIGamePlay.instance.clock1_empty;
@@ -114,12 +114,12 @@ public class TimeCooking9 : MonoBehaviour
 			return;
 		}
 		_timeCook += Time.deltaTime;
-		if ((double)imgClockFull.fillAmount < 0.75)
+		if (imgClockFull.fillAmount < 0.75f)
 		{
 			imgClockFull.color = Color.white;
 		}
 		imgClockFull.fillAmount += 1f / _timeNum * Time.deltaTime;
-		if ((double)imgClockFull.fillAmount >= 0.75 && isComplete && (double)imgClockFull.fillAmount < 1.0)
+		if (imgClockFull.fillAmount >= 0.75f && isComplete && imgClockFull.fillAmount < 1f)
 		{
 			imgClockFull.DOColor(Color.red, 0.1f);
 			if (completeScale)
