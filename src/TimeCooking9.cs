@@ -101,7 +101,7 @@ public class TimeCooking9 : MonoBehaviour
 
 	private void Update()
 	{
-		if (GameSetting._gameState != 0)
+		if (GameSetting._gameState != GameSetting.GameState.isPlaying)
 		{
 			audio.Pause();
 		}
@@ -109,7 +109,7 @@ public class TimeCooking9 : MonoBehaviour
 		{
 			audio.UnPause();
 		}
-		if (GameSetting._gameState != 0 || TutorialNoel.isTutorial || TutorialVipEndless.isTutorial)
+		if (GameSetting._gameState != GameSetting.GameState.isPlaying || TutorialNoel.isTutorial || TutorialVipEndless.isTutorial)
 		{
 			return;
 		}
@@ -168,7 +168,7 @@ public class TimeCooking9 : MonoBehaviour
 			case FoodOption.Meat:
 				if (ClickButton.MeatCompletel)
 				{
-					if (TutorialRes9.isTutorial || GameSetting._gameState != 0)
+					if (TutorialRes9.isTutorial || GameSetting._gameState != GameSetting.GameState.isPlaying)
 					{
 						base.gameObject.SetActive(false);
 						break;
@@ -185,7 +185,7 @@ public class TimeCooking9 : MonoBehaviour
 			case FoodOption.Sucsage:
 				if (ClickButton.SucsageComplete)
 				{
-					if (GameSetting._gameState != 0)
+					if (GameSetting._gameState != GameSetting.GameState.isPlaying)
 					{
 						base.gameObject.SetActive(false);
 						break;
