@@ -82,8 +82,7 @@ public class DragButton1 : MonoBehaviour, IPointerDownHandler
     protected void LoadPrice(int id, int index)
     {
         ConnectDB();
-        string a = "select * from UpgradeMexican where IdProduct=@id and Rank=@rank";
-        _cmd = new SqliteCommand(a, _conn);
+        _cmd = new SqliteCommand("select * from UpgradeMexican where IdProduct=@id and Rank=@rank", _conn);
         _cmd.Parameters.AddWithValue("@id", id.ToString());
         _cmd.Parameters.AddWithValue("@rank", index.ToString());
         _reader = _cmd.ExecuteReader();

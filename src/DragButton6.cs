@@ -77,8 +77,7 @@ public class DragButton6 : MonoBehaviour, IPointerDownHandler
     protected void LoadPrice(int id, int index)
     {
         ConnectDB();
-        string a = "select * from UpgradePizza where IdProduct=@id and Rank=@rank";
-        _cmd = new SqliteCommand(a, _conn);
+        _cmd = new SqliteCommand("select * from UpgradePizza where IdProduct=@id and Rank=@rank", _conn);
         _cmd.Parameters.AddWithValue("@id", id.ToString());
         _cmd.Parameters.AddWithValue("@rank", index.ToString());
         _reader = _cmd.ExecuteReader();
