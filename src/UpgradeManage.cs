@@ -140,30 +140,30 @@ public class UpgradeManage : MonoBehaviour
 
 	public void updateRecomentShow()
 	{
-		int num = 0;
+		int recomentIndex = 0;
 		if (GameSetting.Num_Levels < 16)
 		{
 			for (int i = 0; i < productUpgrade.Length; i++)
 			{
 				if (productUpgrade[i].indexRecoment > 0 && productUpgrade[i].unlock && !productUpgrade[i].iconBest.active)
 				{
-					num = i;
+					recomentIndex = i;
 					break;
 				}
 			}
 			for (int j = 0; j < productUpgrade.Length; j++)
 			{
-				if (productUpgrade[j].indexRecoment < productUpgrade[num].indexRecoment && productUpgrade[j].indexRecoment > 0 && productUpgrade[j].unlock && !productUpgrade[j].iconBest.active)
+				if (productUpgrade[j].indexRecoment < productUpgrade[recomentIndex].indexRecoment && productUpgrade[j].indexRecoment > 0 && productUpgrade[j].unlock && !productUpgrade[j].iconBest.active)
 				{
-					num = j;
+					recomentIndex = j;
 				}
 			}
-			if (productUpgrade[num].indexRecoment > 0 && !productUpgrade[num].iconBest.active)
+			if (productUpgrade[recomentIndex].indexRecoment > 0 && !productUpgrade[recomentIndex].iconBest.active)
 			{
-				productUpgrade[num].recoment.SetActive(true);
-				productUpgrade[num].txtPrice.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
-				productUpgrade[num].txtPriceCoin.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
-				productUpgrade[num].SetStatusRecoment();
+				productUpgrade[recomentIndex].recoment.SetActive(true);
+				productUpgrade[recomentIndex].txtPrice.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
+				productUpgrade[recomentIndex].txtPriceCoin.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
+				productUpgrade[recomentIndex].SetStatusRecoment();
 			}
 		}
 		else if (GameSetting.Num_Levels < 41)
@@ -172,23 +172,23 @@ public class UpgradeManage : MonoBehaviour
 			{
 				if (productUpgrade8[k].indexRecoment > 0 && productUpgrade8[k].unlock && !productUpgrade8[k].iconBest.active)
 				{
-					num = k;
+					recomentIndex = k;
 					break;
 				}
 			}
 			for (int l = 0; l < productUpgrade8.Length; l++)
 			{
-				if (productUpgrade8[l].indexRecoment < productUpgrade8[num].indexRecoment && productUpgrade8[l].indexRecoment > 0 && productUpgrade8[l].unlock && !productUpgrade8[l].iconBest.active)
+				if (productUpgrade8[l].indexRecoment < productUpgrade8[recomentIndex].indexRecoment && productUpgrade8[l].indexRecoment > 0 && productUpgrade8[l].unlock && !productUpgrade8[l].iconBest.active)
 				{
-					num = l;
+					recomentIndex = l;
 				}
 			}
-			if (productUpgrade8[num].indexRecoment > 0 && !productUpgrade8[num].iconBest.active)
+			if (productUpgrade8[recomentIndex].indexRecoment > 0 && !productUpgrade8[recomentIndex].iconBest.active)
 			{
-				productUpgrade8[num].recoment.SetActive(true);
-				productUpgrade8[num].txtPrice.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
-				productUpgrade8[num].txtPriceCoin.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
-				productUpgrade8[num].SetStatusRecoment();
+				productUpgrade8[recomentIndex].recoment.SetActive(true);
+				productUpgrade8[recomentIndex].txtPrice.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
+				productUpgrade8[recomentIndex].txtPriceCoin.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
+				productUpgrade8[recomentIndex].SetStatusRecoment();
 			}
 		}
 		else if (GameSetting.Num_Levels < 71)
@@ -197,172 +197,172 @@ public class UpgradeManage : MonoBehaviour
 			{
 				if (productUpgrade1[m].indexRecoment > 0 && productUpgrade1[m].unlock && !productUpgrade1[m].iconBest.active)
 				{
-					num = m;
+					recomentIndex = m;
 					break;
 				}
 			}
 			for (int n = 0; n < productUpgrade1.Length; n++)
 			{
-				if (productUpgrade1[n].indexRecoment < productUpgrade1[num].indexRecoment && productUpgrade1[n].indexRecoment > 0 && productUpgrade1[n].unlock && !productUpgrade1[n].iconBest.active)
+				if (productUpgrade1[n].indexRecoment < productUpgrade1[recomentIndex].indexRecoment && productUpgrade1[n].indexRecoment > 0 && productUpgrade1[n].unlock && !productUpgrade1[n].iconBest.active)
 				{
-					num = n;
+					recomentIndex = n;
 				}
 			}
-			if (productUpgrade1[num].indexRecoment > 0 && !productUpgrade1[num].iconBest.active)
+			if (productUpgrade1[recomentIndex].indexRecoment > 0 && !productUpgrade1[recomentIndex].iconBest.active)
 			{
-				productUpgrade1[num].recoment.SetActive(true);
-				productUpgrade1[num].txtPrice.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
-				productUpgrade1[num].txtPriceCoin.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
-				productUpgrade1[num].SetStatusRecoment();
+				productUpgrade1[recomentIndex].recoment.SetActive(true);
+				productUpgrade1[recomentIndex].txtPrice.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
+				productUpgrade1[recomentIndex].txtPriceCoin.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
+				productUpgrade1[recomentIndex].SetStatusRecoment();
 			}
 		}
 		else if (GameSetting.Num_Levels < 101)
 		{
-			for (int num2 = 0; num2 < productUpgrade2.Length; num2++)
+			for (int i = 0; i < productUpgrade2.Length; i++)
 			{
-				if (productUpgrade2[num2].indexRecoment > 0 && productUpgrade2[num2].unlock && !productUpgrade2[num2].iconBest.active)
+				if (productUpgrade2[i].indexRecoment > 0 && productUpgrade2[i].unlock && !productUpgrade2[i].iconBest.active)
 				{
-					num = num2;
+					recomentIndex = i;
 					break;
 				}
 			}
-			for (int num3 = 0; num3 < productUpgrade2.Length; num3++)
+			for (int j = 0; j < productUpgrade2.Length; j++)
 			{
-				if (productUpgrade2[num3].indexRecoment < productUpgrade2[num].indexRecoment && productUpgrade2[num3].indexRecoment > 0 && productUpgrade2[num3].unlock && !productUpgrade2[num3].iconBest.active)
+				if (productUpgrade2[j].indexRecoment < productUpgrade2[recomentIndex].indexRecoment && productUpgrade2[j].indexRecoment > 0 && productUpgrade2[j].unlock && !productUpgrade2[j].iconBest.active)
 				{
-					num = num3;
+					recomentIndex = j;
 				}
 			}
-			if (productUpgrade2[num].indexRecoment > 0 && !productUpgrade2[num].iconBest.active)
+			if (productUpgrade2[recomentIndex].indexRecoment > 0 && !productUpgrade2[recomentIndex].iconBest.active)
 			{
-				productUpgrade2[num].recoment.SetActive(true);
-				productUpgrade2[num].txtPrice.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
-				productUpgrade2[num].txtPriceCoin.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
-				productUpgrade2[num].SetStatusRecoment();
+				productUpgrade2[recomentIndex].recoment.SetActive(true);
+				productUpgrade2[recomentIndex].txtPrice.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
+				productUpgrade2[recomentIndex].txtPriceCoin.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
+				productUpgrade2[recomentIndex].SetStatusRecoment();
 			}
 		}
 		else if (GameSetting.Num_Levels < 131)
 		{
-			for (int num4 = 0; num4 < productUpgrade7.Length; num4++)
+			for (int i = 0; i < productUpgrade7.Length; i++)
 			{
-				if (productUpgrade7[num4].indexRecoment > 0 && productUpgrade7[num4].unlock && !productUpgrade7[num4].iconBest.active)
+				if (productUpgrade7[i].indexRecoment > 0 && productUpgrade7[i].unlock && !productUpgrade7[i].iconBest.active)
 				{
-					num = num4;
+					recomentIndex = i;
 					break;
 				}
 			}
-			for (int num5 = 0; num5 < productUpgrade7.Length; num5++)
+			for (int j = 0; j < productUpgrade7.Length; j++)
 			{
-				if (productUpgrade7[num5].indexRecoment < productUpgrade7[num].indexRecoment && productUpgrade7[num5].indexRecoment > 0 && productUpgrade7[num5].unlock && !productUpgrade7[num5].iconBest.active)
+				if (productUpgrade7[j].indexRecoment < productUpgrade7[recomentIndex].indexRecoment && productUpgrade7[j].indexRecoment > 0 && productUpgrade7[j].unlock && !productUpgrade7[j].iconBest.active)
 				{
-					num = num5;
+					recomentIndex = j;
 				}
 			}
-			if (productUpgrade7[num].indexRecoment > 0 && !productUpgrade7[num].iconBest.active)
+			if (productUpgrade7[recomentIndex].indexRecoment > 0 && !productUpgrade7[recomentIndex].iconBest.active)
 			{
-				productUpgrade7[num].recoment.SetActive(true);
-				productUpgrade7[num].txtPrice.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
-				productUpgrade7[num].txtPriceCoin.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
-				productUpgrade7[num].SetStatusRecoment();
+				productUpgrade7[recomentIndex].recoment.SetActive(true);
+				productUpgrade7[recomentIndex].txtPrice.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
+				productUpgrade7[recomentIndex].txtPriceCoin.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
+				productUpgrade7[recomentIndex].SetStatusRecoment();
 			}
 		}
 		else if (GameSetting.Num_Levels < 161)
 		{
-			for (int num6 = 0; num6 < productUpgrade4.Length; num6++)
+			for (int i = 0; i < productUpgrade4.Length; i++)
 			{
-				if (productUpgrade4[num6].indexRecoment > 0 && productUpgrade4[num6].unlock && !productUpgrade4[num6].iconBest.active)
+				if (productUpgrade4[i].indexRecoment > 0 && productUpgrade4[i].unlock && !productUpgrade4[i].iconBest.active)
 				{
-					num = num6;
+					recomentIndex = i;
 					break;
 				}
 			}
-			for (int num7 = 0; num7 < productUpgrade4.Length; num7++)
+			for (int j = 0; j < productUpgrade4.Length; j++)
 			{
-				if (productUpgrade4[num7].indexRecoment < productUpgrade4[num].indexRecoment && productUpgrade4[num7].indexRecoment > 0 && productUpgrade4[num7].unlock && !productUpgrade4[num7].iconBest.active)
+				if (productUpgrade4[j].indexRecoment < productUpgrade4[recomentIndex].indexRecoment && productUpgrade4[j].indexRecoment > 0 && productUpgrade4[j].unlock && !productUpgrade4[j].iconBest.active)
 				{
-					num = num7;
+					recomentIndex = j;
 				}
 			}
-			if (productUpgrade4[num].indexRecoment > 0 && !productUpgrade4[num].iconBest.active)
+			if (productUpgrade4[recomentIndex].indexRecoment > 0 && !productUpgrade4[recomentIndex].iconBest.active)
 			{
-				productUpgrade4[num].recoment.SetActive(true);
-				productUpgrade4[num].txtPrice.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
-				productUpgrade4[num].txtPriceCoin.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
-				productUpgrade4[num].SetStatusRecoment();
+				productUpgrade4[recomentIndex].recoment.SetActive(true);
+				productUpgrade4[recomentIndex].txtPrice.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
+				productUpgrade4[recomentIndex].txtPriceCoin.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
+				productUpgrade4[recomentIndex].SetStatusRecoment();
 			}
 		}
 		else if (GameSetting.Num_Levels < 191)
 		{
-			for (int num8 = 0; num8 < productUpgrade6.Length; num8++)
+			for (int i = 0; i < productUpgrade6.Length; i++)
 			{
-				if (productUpgrade6[num8].indexRecoment > 0 && productUpgrade6[num8].unlock && !productUpgrade6[num8].iconBest.active)
+				if (productUpgrade6[i].indexRecoment > 0 && productUpgrade6[i].unlock && !productUpgrade6[i].iconBest.active)
 				{
-					num = num8;
+					recomentIndex = i;
 					break;
 				}
 			}
-			for (int num9 = 0; num9 < productUpgrade6.Length; num9++)
+			for (int j = 0; j < productUpgrade6.Length; j++)
 			{
-				if (productUpgrade6[num9].indexRecoment < productUpgrade6[num].indexRecoment && productUpgrade6[num9].indexRecoment > 0 && productUpgrade6[num9].unlock && !productUpgrade6[num9].iconBest.gameObject.active)
+				if (productUpgrade6[j].indexRecoment < productUpgrade6[recomentIndex].indexRecoment && productUpgrade6[j].indexRecoment > 0 && productUpgrade6[j].unlock && !productUpgrade6[j].iconBest.gameObject.active)
 				{
-					num = num9;
+					recomentIndex = j;
 				}
 			}
-			if (productUpgrade6[num].indexRecoment > 0 && !productUpgrade6[num].iconBest.active)
+			if (productUpgrade6[recomentIndex].indexRecoment > 0 && !productUpgrade6[recomentIndex].iconBest.active)
 			{
-				productUpgrade6[num].recoment.SetActive(true);
-				productUpgrade6[num].txtPrice.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
-				productUpgrade6[num].txtPriceCoin.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
-				productUpgrade6[num].SetStatusRecoment();
+				productUpgrade6[recomentIndex].recoment.SetActive(true);
+				productUpgrade6[recomentIndex].txtPrice.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
+				productUpgrade6[recomentIndex].txtPriceCoin.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
+				productUpgrade6[recomentIndex].SetStatusRecoment();
 			}
 		}
 		else if (GameSetting.Num_Levels < 221)
 		{
-			for (int num10 = 0; num10 < productUpgrade5.Length; num10++)
+			for (int i = 0; i < productUpgrade5.Length; i++)
 			{
-				if (productUpgrade5[num10].indexRecoment > 0 && productUpgrade5[num10].unlock && !productUpgrade5[num10].iconBest.active)
+				if (productUpgrade5[i].indexRecoment > 0 && productUpgrade5[i].unlock && !productUpgrade5[i].iconBest.active)
 				{
-					num = num10;
+					recomentIndex = i;
 					break;
 				}
 			}
-			for (int num11 = 0; num11 < productUpgrade5.Length; num11++)
+			for (int j = 0; j < productUpgrade5.Length; j++)
 			{
-				if (productUpgrade5[num11].indexRecoment < productUpgrade5[num].indexRecoment && productUpgrade5[num11].indexRecoment > 0 && productUpgrade5[num11].unlock && !productUpgrade5[num11].iconBest.active)
+				if (productUpgrade5[j].indexRecoment < productUpgrade5[recomentIndex].indexRecoment && productUpgrade5[j].indexRecoment > 0 && productUpgrade5[j].unlock && !productUpgrade5[j].iconBest.active)
 				{
-					num = num11;
+					recomentIndex = j;
 				}
 			}
-			if (productUpgrade5[num].indexRecoment > 0 && !productUpgrade5[num].iconBest.active)
+			if (productUpgrade5[recomentIndex].indexRecoment > 0 && !productUpgrade5[recomentIndex].iconBest.active)
 			{
-				productUpgrade5[num].recoment.SetActive(true);
-				productUpgrade5[num].txtPrice.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
-				productUpgrade5[num].txtPriceCoin.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
-				productUpgrade5[num].SetStatusRecoment();
+				productUpgrade5[recomentIndex].recoment.SetActive(true);
+				productUpgrade5[recomentIndex].txtPrice.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
+				productUpgrade5[recomentIndex].txtPriceCoin.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
+				productUpgrade5[recomentIndex].SetStatusRecoment();
 			}
 		}
 		else
 		{
-			for (int num12 = 0; num12 < productUpgrade9.Length; num12++)
+			for (int i = 0; i < productUpgrade9.Length; i++)
 			{
-				if (productUpgrade9[num12].indexRecoment > 0 && productUpgrade9[num12].unlock && !productUpgrade9[num12].iconBest.active)
+				if (productUpgrade9[i].indexRecoment > 0 && productUpgrade9[i].unlock && !productUpgrade9[i].iconBest.active)
 				{
-					num = num12;
+					recomentIndex = i;
 					break;
 				}
 			}
-			for (int num13 = 0; num13 < productUpgrade9.Length; num13++)
+			for (int j = 0; j < productUpgrade9.Length; j++)
 			{
-				if (productUpgrade9[num13].indexRecoment < productUpgrade9[num].indexRecoment && productUpgrade9[num13].indexRecoment > 0 && productUpgrade9[num13].unlock && !productUpgrade9[num13].iconBest.active)
+				if (productUpgrade9[j].indexRecoment < productUpgrade9[recomentIndex].indexRecoment && productUpgrade9[j].indexRecoment > 0 && productUpgrade9[j].unlock && !productUpgrade9[j].iconBest.active)
 				{
-					num = num13;
+					recomentIndex = j;
 				}
 			}
-			if (productUpgrade9[num].indexRecoment > 0 && !productUpgrade9[num].iconBest.active)
+			if (productUpgrade9[recomentIndex].indexRecoment > 0 && !productUpgrade9[recomentIndex].iconBest.active)
 			{
-				productUpgrade9[num].recoment.SetActive(true);
-				productUpgrade9[num].txtPrice.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
-				productUpgrade9[num].SetStatusRecoment();
+				productUpgrade9[recomentIndex].recoment.SetActive(true);
+				productUpgrade9[recomentIndex].txtPrice.transform.parent.GetComponent<Image>().sprite = UIUpgrade.instance.sprRecoment;
+				productUpgrade9[recomentIndex].SetStatusRecoment();
 			}
 		}
 		PlayerGameData.UpDataToCloud();
