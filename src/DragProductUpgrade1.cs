@@ -370,16 +370,16 @@ public class DragProductUpgrade1 : MonoBehaviour
             break;
 		case Product_Type1.MeatBurrito:
 			MexicanData.MeatBurritoUp = MexicanData.GetValues("MeatBurritoUp");
-			for (int num = 0; num < 3; num++)
+			for (int i = 0; i < 3; i++)
             {
-				if (num == MexicanData.MeatBurritoUp - 1)
+				if (i == MexicanData.MeatBurritoUp - 1)
 				{
-					MeatBurrito[num].SetActive(true);
-					MeatBurrito[num].GetComponent<Image>().sprite = LoadImage("meat-burrito" + MexicanData.MeatBurritoUp);
+					MeatBurrito[i].SetActive(true);
+					MeatBurrito[i].GetComponent<Image>().sprite = LoadImage("meat-burrito" + MexicanData.MeatBurritoUp);
 				}
 				else
 				{
-					MeatBurrito[num].SetActive(false);
+					MeatBurrito[i].SetActive(false);
 				}
 			}
             if (MexicanData.MeatBurritoUp < 3)
@@ -406,16 +406,16 @@ public class DragProductUpgrade1 : MonoBehaviour
             break;
 		case Product_Type1.MeatTaco:
 			MexicanData.MeatTacoUp = MexicanData.GetValues("MeatTacoUp");
-			for (int num2 = 0; num2 < 3; num2++)
+			for (int i = 0; i < 3; i++)
 			{
-				if (num2 == MexicanData.MeatTacoUp - 1)
+				if (i == MexicanData.MeatTacoUp - 1)
 				{
-					MeatTaco[num2].SetActive(true);
-					MeatTaco[num2].GetComponent<Image>().sprite = LoadImage("meat-taco" + MexicanData.MeatTacoUp);
+					MeatTaco[i].SetActive(true);
+					MeatTaco[i].GetComponent<Image>().sprite = LoadImage("meat-taco" + MexicanData.MeatTacoUp);
 				}
 				else
 				{
-					MeatTaco[num2].SetActive(false);
+					MeatTaco[i].SetActive(false);
 				}
 			}
             if (MexicanData.MeatTacoUp < 3)
@@ -442,16 +442,16 @@ public class DragProductUpgrade1 : MonoBehaviour
             break;
 		case Product_Type1.Salad:
 			MexicanData.SaladUp = MexicanData.GetValues("SaladUp");
-			for (int num3 = 0; num3 < 3; num3++)
+			for (int i = 0; i < 3; i++)
 			{
-				if (num3 == MexicanData.SaladUp - 1)
+				if (i == MexicanData.SaladUp - 1)
 				{
-					Salad[num3].SetActive(true);
-					Salad[num3].GetComponent<Image>().sprite = LoadImage("salad" + MexicanData.SaladUp);
+					Salad[i].SetActive(true);
+					Salad[i].GetComponent<Image>().sprite = LoadImage("salad" + MexicanData.SaladUp);
 				}
 				else
 				{
-					Salad[num3].SetActive(false);
+					Salad[i].SetActive(false);
 				}
 			}
             if (MexicanData.SaladUp < 3)
@@ -478,16 +478,16 @@ public class DragProductUpgrade1 : MonoBehaviour
             break;
 		case Product_Type1.Cheese:
 			MexicanData.CheeseUp = MexicanData.GetValues("CheeseUp");
-			for (int num4 = 0; num4 < 3; num4++)
+			for (int i = 0; i < 3; i++)
 			{
-				if (num4 == MexicanData.CheeseUp - 1)
+				if (i == MexicanData.CheeseUp - 1)
 				{
-					Cheese[num4].SetActive(true);
-					Cheese[num4].GetComponent<Image>().sprite = LoadImage("btnCheese" + MexicanData.CheeseUp);
+					Cheese[i].SetActive(true);
+					Cheese[i].GetComponent<Image>().sprite = LoadImage("btnCheese" + MexicanData.CheeseUp);
 				}
 				else
 				{
-					Cheese[num4].SetActive(false);
+					Cheese[i].SetActive(false);
 				}
 			}
             if (MexicanData.CheeseUp < 3)
@@ -514,16 +514,16 @@ public class DragProductUpgrade1 : MonoBehaviour
             break;
 		case Product_Type1.Soda:
 			MexicanData.SodaUp = MexicanData.GetValues("SodaUp");
-			for (int num5 = 0; num5 < 3; num5++)
+			for (int i = 0; i < 3; i++)
 			{
-				if (num5 == MexicanData.SodaUp - 1)
+				if (i == MexicanData.SodaUp - 1)
 				{
-					Soda[num5].SetActive(true);
-					Soda[num5].GetComponent<Image>().sprite = LoadImage("soda" + MexicanData.SodaUp);
+					Soda[i].SetActive(true);
+					Soda[i].GetComponent<Image>().sprite = LoadImage("soda" + MexicanData.SodaUp);
 				}
 				else
 				{
-					Soda[num5].SetActive(false);
+					Soda[i].SetActive(false);
 				}
 			}
             if (MexicanData.SodaUp < 3)
@@ -550,16 +550,16 @@ public class DragProductUpgrade1 : MonoBehaviour
             break;
 		case Product_Type1.Rice:
 			MexicanData.RiceUp = MexicanData.GetValues("RiceUp");
-			for (int num6 = 0; num6 < 3; num6++)
+			for (int i = 0; i < 3; i++)
 			{
-				if (num6 == MexicanData.RiceUp - 1)
+				if (i == MexicanData.RiceUp - 1)
 				{
-					Rice[num6].SetActive(true);
-					Rice[num6].GetComponent<Image>().sprite = LoadImage("rice" + MexicanData.RiceUp);
+					Rice[i].SetActive(true);
+					Rice[i].GetComponent<Image>().sprite = LoadImage("rice" + MexicanData.RiceUp);
 				}
 				else
 				{
-					Rice[num6].SetActive(false);
+					Rice[i].SetActive(false);
 				}
 			}
             if (MexicanData.RiceUp < 3)
@@ -586,16 +586,16 @@ public class DragProductUpgrade1 : MonoBehaviour
             break;
 		case Product_Type1.Tomato:
 			MexicanData.TomatoUp = MexicanData.GetValues("TomatoUp");
-			for (int num7 = 0; num7 < 3; num7++)
+			for (int i = 0; i < 3; i++)
 			{
-				if (num7 == MexicanData.TomatoUp - 1)
+				if (i == MexicanData.TomatoUp - 1)
 				{
-					Tomato[num7].SetActive(true);
-					Tomato[num7].GetComponent<Image>().sprite = LoadImage("tomato" + MexicanData.TomatoUp);
+					Tomato[i].SetActive(true);
+					Tomato[i].GetComponent<Image>().sprite = LoadImage("tomato" + MexicanData.TomatoUp);
 				}
 				else
 				{
-					Tomato[num7].SetActive(false);
+					Tomato[i].SetActive(false);
 				}
 			}
             if (MexicanData.TomatoUp < 3)
@@ -622,16 +622,16 @@ public class DragProductUpgrade1 : MonoBehaviour
             break;
 		case Product_Type1.Guacamole:
 			MexicanData.GuacamolUp = MexicanData.GetValues("GuacamolUp");
-			for (int num8 = 0; num8 < 3; num8++)
+			for (int i = 0; i < 3; i++)
 			{
-				if (num8 == MexicanData.GuacamolUp - 1)
+				if (i == MexicanData.GuacamolUp - 1)
 				{
-					Guacamole[num8].SetActive(true);
-					Guacamole[num8].GetComponent<Image>().sprite = LoadImage("guacamol" + MexicanData.GuacamolUp);
+					Guacamole[i].SetActive(true);
+					Guacamole[i].GetComponent<Image>().sprite = LoadImage("guacamol" + MexicanData.GuacamolUp);
 				}
 				else
 				{
-					Guacamole[num8].SetActive(false);
+					Guacamole[i].SetActive(false);
 				}
 			}
             if (MexicanData.GuacamolUp < 3)
@@ -658,16 +658,16 @@ public class DragProductUpgrade1 : MonoBehaviour
             break;
 		case Product_Type1.SodaMachine:
 			MexicanData.SodaMachineUp = MexicanData.GetValues("SodaMachineUp");
-			for (int num9 = 0; num9 < 3; num9++)
+			for (int i = 0; i < 3; i++)
 			{
-				if (num9 == MexicanData.SodaMachineUp - 1)
+				if (i == MexicanData.SodaMachineUp - 1)
                 {
-                    SodaMachine[num9].SetActive(true);
-					SodaMachine[num9].GetComponent<Image>().sprite = LoadImage("cola-machine" + MexicanData.SodaMachineUp);
+                    SodaMachine[i].SetActive(true);
+					SodaMachine[i].GetComponent<Image>().sprite = LoadImage("cola-machine" + MexicanData.SodaMachineUp);
 				}
 				else
 				{
-					SodaMachine[num9].SetActive(false);
+					SodaMachine[i].SetActive(false);
 				}
 			}
             if (MexicanData.SodaMachineUp < 3)
@@ -696,16 +696,16 @@ public class DragProductUpgrade1 : MonoBehaviour
             break;
 		case Product_Type1.GuacamoleMachine:
 			MexicanData.GuacamolMachineUp = MexicanData.GetValues("GuacamolMachineUp");
-			for (int num10 = 0; num10 < 3; num10++)
+			for (int i = 0; i < 3; i++)
 			{
-				if (num10 == MexicanData.GuacamolMachineUp - 1)
+				if (i == MexicanData.GuacamolMachineUp - 1)
 				{
-					GuacamoleMachine[num10].SetActive(true);
-					GuacamoleMachine[num10].GetComponent<Image>().sprite = LoadImage("btnGuacamole" + MexicanData.GuacamolMachineUp);
+					GuacamoleMachine[i].SetActive(true);
+					GuacamoleMachine[i].GetComponent<Image>().sprite = LoadImage("btnGuacamole" + MexicanData.GuacamolMachineUp);
 				}
 				else
 				{
-					GuacamoleMachine[num10].SetActive(false);
+					GuacamoleMachine[i].SetActive(false);
 				}
 			}
             if (MexicanData.GuacamolMachineUp < 3)
