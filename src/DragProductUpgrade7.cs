@@ -121,14 +121,14 @@ public class DragProductUpgrade7 : MonoBehaviour
         switch (_type7)
         {
             case Product_Type7.SubwayPan:
-                int num = GameSetting.Round_Pan_Num;
-                if (num == 4)
+                int panLevel = GameSetting.Round_Pan_Num;
+                if (panLevel == 4)
                 {
-                    num = 3;
+                    panLevel = 3;
                 }
                 for (int j = 0; j < 3; j++)
                 {
-                    if (j == num - 1)
+                    if (j == panLevel - 1)
                     {
                         SubwayPan[j].SetActive(true);
                         SubwayPan[j].GetComponent<Image>().sprite = LoadImage("oven" + (j + 1));
@@ -208,14 +208,14 @@ public class DragProductUpgrade7 : MonoBehaviour
                 _nameItem = LocalizationText.GetText("972");
                 break;
             case Product_Type7.SubwayDish:
-                int num2 = GameSetting.Dish_Bugger_Num;
-                if (num2 == 4)
+                int dishLevel = GameSetting.Dish_Bugger_Num;
+                if (dishLevel == 4)
                 {
-                    num2 = 3;
+                    dishLevel = 3;
                 }
                 for (int l = 0; l < 3; l++)
                 {
-                    if (l == num2 - 1)
+                    if (l == dishLevel - 1)
                     {
                         SubwayDish[l].SetActive(true);
                         for (int m = 0; m < SubwayDish[l].transform.childCount; m++)
@@ -306,16 +306,16 @@ public class DragProductUpgrade7 : MonoBehaviour
                 {
                     GameSetting.Bun7Up = PlayerPrefs.GetInt("Bun7Up");
                 }
-                for (int num3 = 0; num3 < 3; num3++)
+                for (int i = 0; i < 3; i++)
                 {
-                    if (num3 == GameSetting.Bun7Up - 1)
+                    if (i == GameSetting.Bun7Up - 1)
                     {
-                        Bun[num3].SetActive(true);
-                        Bun[num3].GetComponent<Image>().sprite = LoadImage("btnBun" + GameSetting.Bun7Up);
+                        Bun[i].SetActive(true);
+                        Bun[i].GetComponent<Image>().sprite = LoadImage("btnBun" + GameSetting.Bun7Up);
                     }
                     else
                     {
-                        Bun[num3].SetActive(false);
+                        Bun[i].SetActive(false);
                     }
                 }
                 if (GameSetting.Bun7Up < 3)
@@ -351,16 +351,16 @@ public class DragProductUpgrade7 : MonoBehaviour
                 {
                     GameSetting.Donut7Up = PlayerPrefs.GetInt("Donut7Up");
                 }
-                for (int num4 = 0; num4 < 3; num4++)
+                for (int i = 0; i < 3; i++)
                 {
-                    if (num4 == GameSetting.Donut7Up - 1)
+                    if (i == GameSetting.Donut7Up - 1)
                     {
-                        Donut[num4].SetActive(true);
-                        Donut[num4].GetComponent<Image>().sprite = LoadImage("btnDonut" + GameSetting.Donut7Up);
+                        Donut[i].SetActive(true);
+                        Donut[i].GetComponent<Image>().sprite = LoadImage("btnDonut" + GameSetting.Donut7Up);
                     }
                     else
                     {
-                        Donut[num4].SetActive(false);
+                        Donut[i].SetActive(false);
                     }
                 }
                 if (GameSetting.Donut7Up < 3)
@@ -396,16 +396,16 @@ public class DragProductUpgrade7 : MonoBehaviour
                 {
                     GameSetting.Salad7Up = PlayerPrefs.GetInt("Salad7Up");
                 }
-                for (int num5 = 0; num5 < 3; num5++)
+                for (int i = 0; i < 3; i++)
                 {
-                    if (num5 == GameSetting.Salad7Up - 1)
+                    if (i == GameSetting.Salad7Up - 1)
                     {
-                        Salads[num5].SetActive(true);
-                        Salads[num5].GetComponent<Image>().sprite = LoadImage("btnSalad" + GameSetting.Salad7Up);
+                        Salads[i].SetActive(true);
+                        Salads[i].GetComponent<Image>().sprite = LoadImage("btnSalad" + GameSetting.Salad7Up);
                     }
                     else
                     {
-                        Salads[num5].SetActive(false);
+                        Salads[i].SetActive(false);
                     }
                 }
                 if (GameSetting.Salad7Up < 3)
@@ -441,16 +441,16 @@ public class DragProductUpgrade7 : MonoBehaviour
                 {
                     GameSetting.Meat7Up = PlayerPrefs.GetInt("Meat7Up");
                 }
-                for (int num6 = 0; num6 < 3; num6++)
+                for (int i = 0; i < 3; i++)
                 {
-                    if (num6 == GameSetting.Meat7Up - 1)
+                    if (i == GameSetting.Meat7Up - 1)
                     {
-                        Meat[num6].SetActive(true);
-                        Meat[num6].GetComponent<Image>().sprite = LoadImage("btnMeat" + GameSetting.Meat7Up);
+                        Meat[i].SetActive(true);
+                        Meat[i].GetComponent<Image>().sprite = LoadImage("btnMeat" + GameSetting.Meat7Up);
                     }
                     else
                     {
-                        Meat[num6].SetActive(false);
+                        Meat[i].SetActive(false);
                     }
                 }
                 if (GameSetting.Meat7Up < 3)
@@ -486,16 +486,16 @@ public class DragProductUpgrade7 : MonoBehaviour
                 {
                     GameSetting.Soda7Up = PlayerPrefs.GetInt("Soda7Up");
                 }
-                for (int num7 = 0; num7 < 3; num7++)
+                for (int i = 0; i < 3; i++)
                 {
-                    if (num7 == GameSetting.Soda7Up - 1)
+                    if (i == GameSetting.Soda7Up - 1)
                     {
-                        Coke[num7].SetActive(true);
-                        Coke[num7].GetComponent<Image>().sprite = LoadImage("soda" + GameSetting.Soda7Up);
+                        Coke[i].SetActive(true);
+                        Coke[i].GetComponent<Image>().sprite = LoadImage("soda" + GameSetting.Soda7Up);
                     }
                     else
                     {
-                        Coke[num7].SetActive(false);
+                        Coke[i].SetActive(false);
                     }
                 }
                 if (GameSetting.Soda7Up < 3)
@@ -531,16 +531,16 @@ public class DragProductUpgrade7 : MonoBehaviour
                 {
                     GameSetting.MachineSoda7Up = PlayerPrefs.GetInt("MachineSoda7Up");
                 }
-                for (int num8 = 0; num8 < 3; num8++)
+                for (int i = 0; i < 3; i++)
                 {
-                    if (num8 == GameSetting.MachineSoda7Up - 1)
+                    if (i == GameSetting.MachineSoda7Up - 1)
                     {
-                        ColaMachine[num8].SetActive(true);
-                        ColaMachine[num8].GetComponent<Image>().sprite = LoadImage("sodaMachine" + GameSetting.MachineSoda7Up);
+                        ColaMachine[i].SetActive(true);
+                        ColaMachine[i].GetComponent<Image>().sprite = LoadImage("sodaMachine" + GameSetting.MachineSoda7Up);
                     }
                     else
                     {
-                        ColaMachine[num8].SetActive(false);
+                        ColaMachine[i].SetActive(false);
                     }
                 }
                 if (GameSetting.MachineSoda7Up < 3)
@@ -576,16 +576,16 @@ public class DragProductUpgrade7 : MonoBehaviour
                 {
                     GameSetting.Cheese7Up = PlayerPrefs.GetInt("Cheese7Up");
                 }
-                for (int num9 = 0; num9 < 3; num9++)
+                for (int i = 0; i < 3; i++)
                 {
-                    if (num9 == GameSetting.Cheese7Up - 1)
+                    if (i == GameSetting.Cheese7Up - 1)
                     {
-                        Cheese[num9].SetActive(true);
-                        Cheese[num9].GetComponent<Image>().sprite = LoadImage("btnCheese" + GameSetting.Cheese7Up);
+                        Cheese[i].SetActive(true);
+                        Cheese[i].GetComponent<Image>().sprite = LoadImage("btnCheese" + GameSetting.Cheese7Up);
                     }
                     else
                     {
-                        Cheese[num9].SetActive(false);
+                        Cheese[i].SetActive(false);
                     }
                 }
                 if (GameSetting.Cheese7Up < 3)
@@ -621,16 +621,16 @@ public class DragProductUpgrade7 : MonoBehaviour
                 {
                     GameSetting.Tomato7Up = PlayerPrefs.GetInt("Tomato7Up");
                 }
-                for (int num10 = 0; num10 < 3; num10++)
+                for (int i = 0; i < 3; i++)
                 {
-                    if (num10 == GameSetting.Tomato7Up - 1)
+                    if (i == GameSetting.Tomato7Up - 1)
                     {
-                        TomatoLv[num10].SetActive(true);
-                        TomatoLv[num10].GetComponent<Image>().sprite = LoadImage("btnTomato" + GameSetting.Tomato7Up);
+                        TomatoLv[i].SetActive(true);
+                        TomatoLv[i].GetComponent<Image>().sprite = LoadImage("btnTomato" + GameSetting.Tomato7Up);
                     }
                     else
                     {
-                        TomatoLv[num10].SetActive(false);
+                        TomatoLv[i].SetActive(false);
                     }
                 }
                 if (GameSetting.Tomato7Up < 3)
@@ -666,16 +666,16 @@ public class DragProductUpgrade7 : MonoBehaviour
                 {
                     GameSetting.MachineSoup7Up = PlayerPrefs.GetInt("MachineSoup7Up");
                 }
-                for (int num11 = 0; num11 < 3; num11++)
+                for (int i = 0; i < 3; i++)
                 {
-                    if (num11 == GameSetting.MachineSoup7Up - 1)
+                    if (i == GameSetting.MachineSoup7Up - 1)
                     {
-                        SoupMachine[num11].SetActive(true);
-                        SoupMachine[num11].GetComponent<Image>().sprite = LoadImage("soupMachine" + GameSetting.MachineSoup7Up);
+                        SoupMachine[i].SetActive(true);
+                        SoupMachine[i].GetComponent<Image>().sprite = LoadImage("soupMachine" + GameSetting.MachineSoup7Up);
                     }
                     else
                     {
-                        SoupMachine[num11].SetActive(false);
+                        SoupMachine[i].SetActive(false);
                     }
                 }
                 if (GameSetting.MachineSoup7Up < 3)
@@ -711,16 +711,16 @@ public class DragProductUpgrade7 : MonoBehaviour
                 {
                     GameSetting.Soup7Up = PlayerPrefs.GetInt("Soup7Up");
                 }
-                for (int num12 = 0; num12 < 3; num12++)
+                for (int i = 0; i < 3; i++)
                 {
-                    if (num12 == GameSetting.Soup7Up - 1)
+                    if (i == GameSetting.Soup7Up - 1)
                     {
-                        Soup[num12].SetActive(true);
-                        Soup[num12].GetComponent<Image>().sprite = LoadImage("soup" + GameSetting.Soup7Up);
+                        Soup[i].SetActive(true);
+                        Soup[i].GetComponent<Image>().sprite = LoadImage("soup" + GameSetting.Soup7Up);
                     }
                     else
                     {
-                        Soup[num12].SetActive(false);
+                        Soup[i].SetActive(false);
                     }
                 }
                 if (GameSetting.Soup7Up < 3)
@@ -837,9 +837,9 @@ public class DragProductUpgrade7 : MonoBehaviour
         {
             case Product_Type7.SubwayPan:
                 infoProduct._typeName = _type7;
-                int num = GameSetting.Round_Pan_Num + 1;
-                txt1.text = num.ToString();
-                txt2.text = (num + 1).ToString();
+                int panLevel = GameSetting.Round_Pan_Num + 1;
+                txt1.text = panLevel.ToString();
+                txt2.text = (panLevel + 1).ToString();
                 ShowInfo(idProduct, GameSetting.Round_Pan_Num, txt3);
                 ShowInfo(idProduct, GameSetting.Round_Pan_Num + 1, txt4);
                 infoProduct.setNew = int.Parse(txt4.text);
