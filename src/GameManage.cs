@@ -289,17 +289,17 @@ public class GameManage : MonoBehaviour
     private void OnEnable()
     {
 
-        int num5;
-        int num6;
+        int buggerDishCount;
+        int roundPanCount;
         if (GameSetting.Num_Levels < 131 && GameSetting.Num_Levels >= 101)
         {
-            num5 = GameSetting.Dish_Bugger_Num + 1;
-            num6 = GameSetting.Round_Pan_Num + 1;
+            buggerDishCount = GameSetting.Dish_Bugger_Num + 1;
+            roundPanCount = GameSetting.Round_Pan_Num + 1;
         }
         else
         {
-            num5 = GameSetting.Dish_Bugger_Num;
-            num6 = GameSetting.Round_Pan_Num;
+            buggerDishCount = GameSetting.Dish_Bugger_Num;
+            roundPanCount = GameSetting.Round_Pan_Num;
         }
         if (instance != null)
         {
@@ -329,12 +329,12 @@ public class GameManage : MonoBehaviour
         StateMachine.Add("Machine", 0);
         if (!FoodManager6.instance && (GameSetting.FoodID2 > 0 || GameSetting.Num_Levels == 0))
         {
-            for (int num4 = 0; num4 < GameSetting.Square_Pan_Num; num4++)
+            for (int i = 0; i < GameSetting.Square_Pan_Num; i++)
             {
-                if ((bool)Square_Pan[num4])
+                if ((bool)Square_Pan[i])
                 {
-                    Square_Pan[num4].SetActive(true);
-                    SetState_Square_Pan.Add("Sausage" + num4, 0);
+                    Square_Pan[i].SetActive(true);
+                    SetState_Square_Pan.Add("Sausage" + i, 0);
                 }
             }
         }
@@ -342,7 +342,7 @@ public class GameManage : MonoBehaviour
         {
             List_Fried.Add("Fried" + n, 0);
         }
-        for (int i = 0; i < num6; i++)
+        for (int i = 0; i < roundPanCount; i++)
         {
             if ((bool)Round_Pan[i])
             {
@@ -350,7 +350,7 @@ public class GameManage : MonoBehaviour
             }
             SetState_Round_Pan.Add("Meat" + i, 0);
         }
-        for (int j = 0; j < num5; j++)
+        for (int j = 0; j < buggerDishCount; j++)
         {
             ListDish_Bugger[j].SetActive(true);
             SetState_ListDish_Bugger.Add("Bugger" + j, 0);
@@ -573,8 +573,8 @@ public class GameManage : MonoBehaviour
                                     numberChacterVip++;
                                 }
                                 customer.SetActive(true);
-                                PlayerController component = customer.GetComponent<PlayerController>();
-                                _List_Player.Add(component);
+                                PlayerController playerController = customer.GetComponent<PlayerController>();
+                                _List_Player.Add(playerController);
                                 if (idListOrder < 2)
                                 {
                                     idSpawnpoint = 1;
@@ -585,8 +585,8 @@ public class GameManage : MonoBehaviour
                                 }
                                 customer.transform.localPosition = Spawnpoints[idSpawnpoint].localPosition;
                                 customer.transform.SetSiblingIndex(0);
-                                component._target = ListOrders[idListOrder].transform;
-                                component.indexCustomer = _rand + 1;
+                                playerController._target = ListOrders[idListOrder].transform;
+                                playerController.indexCustomer = _rand + 1;
                                 idSpawnpoint++;
                                 _rand++;
                                 if (CountCus < GameSetting.CUS_NUM)
@@ -650,10 +650,10 @@ public class GameManage : MonoBehaviour
                         if (!ListOrders[idListOrder].GetComponent<ListOrder>().checkCus)
                         {
                             _rand = FreeCustomer();
-                            GameObject gameObject = Player[_rand];
-                            gameObject.SetActive(true);
-                            PlayerController component2 = gameObject.GetComponent<PlayerController>();
-                            _List_Player.Add(component2);
+                            GameObject customer = Player[_rand];
+                            customer.SetActive(true);
+                            PlayerController playerController = customer.GetComponent<PlayerController>();
+                            _List_Player.Add(playerController);
                             if (idListOrder < 2)
                             {
                                 idSpawnpoint = 1;
@@ -662,10 +662,10 @@ public class GameManage : MonoBehaviour
                             {
                                 idSpawnpoint = 0;
                             }
-                            gameObject.transform.localPosition = Spawnpoints[idSpawnpoint].localPosition;
-                            gameObject.transform.SetSiblingIndex(0);
-                            component2._target = ListOrders[idListOrder].transform;
-                            component2.indexCustomer = _rand + 1;
+                            customer.transform.localPosition = Spawnpoints[idSpawnpoint].localPosition;
+                            customer.transform.SetSiblingIndex(0);
+                            playerController._target = ListOrders[idListOrder].transform;
+                            playerController.indexCustomer = _rand + 1;
                             idSpawnpoint++;
                             _rand++;
                             Invoke("InitChar", UnityEngine.Random.Range(GameSetting.ListTimeCusRandom[0], GameSetting.ListTimeCusRandom[1]));
@@ -739,14 +739,14 @@ public class GameManage : MonoBehaviour
                                 if (!ListOrders[idListOrder].GetComponent<ListOrder>().checkCus)
                                 {
                                     _rand = FreeCustomer();
-                                    GameObject gameObject = Player[_rand];
-                                    gameObject.SetActive(true);
-                                    PlayerController component = gameObject.GetComponent<PlayerController>();
-                                    _List_Player.Add(component);
-                                    gameObject.transform.localPosition = Spawnpoints[idSpawnpoint].localPosition;
-                                    gameObject.transform.SetSiblingIndex(0);
-                                    component._target = ListOrders[idListOrder].transform;
-                                    component.indexCustomer = _rand + 1;
+                                    GameObject customer = Player[_rand];
+                                    customer.SetActive(true);
+                                    PlayerController playerController = customer.GetComponent<PlayerController>();
+                                    _List_Player.Add(playerController);
+                                    customer.transform.localPosition = Spawnpoints[idSpawnpoint].localPosition;
+                                    customer.transform.SetSiblingIndex(0);
+                                    playerController._target = ListOrders[idListOrder].transform;
+                                    playerController.indexCustomer = _rand + 1;
                                     idSpawnpoint++;
                                     _rand++;
                                     GameSetting._gameState = GameSetting.GameState.isPlaying;
@@ -799,14 +799,14 @@ public class GameManage : MonoBehaviour
                             if (!ListOrders[idListOrder].GetComponent<ListOrder>().checkCus)
                             {
                                 _rand = FreeCustomer();
-                                GameObject gameObject = Player[_rand];
-                                gameObject.SetActive(true);
-                                PlayerController component2 = gameObject.GetComponent<PlayerController>();
-                                _List_Player.Add(component2);
-                                gameObject.transform.localPosition = Spawnpoints[idSpawnpoint].localPosition;
-                                gameObject.transform.SetSiblingIndex(0);
-                                component2._target = ListOrders[idListOrder].transform;
-                                component2.indexCustomer = _rand + 1;
+                                GameObject customer = Player[_rand];
+                                customer.SetActive(true);
+                                PlayerController playerController = customer.GetComponent<PlayerController>();
+                                _List_Player.Add(playerController);
+                                customer.transform.localPosition = Spawnpoints[idSpawnpoint].localPosition;
+                                customer.transform.SetSiblingIndex(0);
+                                playerController._target = ListOrders[idListOrder].transform;
+                                playerController.indexCustomer = _rand + 1;
                                 idSpawnpoint++;
                                 _rand++;
                                 GameSetting._gameState = GameSetting.GameState.isPlaying;
@@ -1176,28 +1176,28 @@ public class GameManage : MonoBehaviour
 
     private void UpgradeCoke()
     {
-        int num = GameSetting.CokeUp;
+        int machineLevel = GameSetting.CokeUp;
         if ((bool)FoodManager7.intance)
         {
-            num = GameSetting.MachineSoda7Up;
+            machineLevel = GameSetting.MachineSoda7Up;
         }
         else if ((bool)FoodManager6.instance)
         {
-            num = GameSetting.MSodaPizzaUp;
+            machineLevel = GameSetting.MSodaPizzaUp;
         }
         else if ((bool)FoodManager5.instance)
         {
-            num = GameSetting.CokeMachineUp;
+            machineLevel = GameSetting.CokeMachineUp;
         }
         else if ((bool)FoodManage4.instance)
         {
-            num = GameSetting.TeaMachineUp;
+            machineLevel = GameSetting.TeaMachineUp;
         }
         else if ((bool)FoodManage2.instance)
         {
-            num = GameSetting.CoffeMachineUp;
+            machineLevel = GameSetting.CoffeMachineUp;
         }
-        if (num == 1)
+        if (machineLevel == 1)
         {
             Coke1.SetActive(true);
             Coke2.SetActive(false);
@@ -1207,7 +1207,7 @@ public class GameManage : MonoBehaviour
                 Coke1.GetComponent<Image>().sprite = FoodManager7.intance.sodaMachine;
             }
         }
-        else if (num == 2)
+        else if (machineLevel == 2)
         {
             Coke1.SetActive(false);
             Coke2.SetActive(true);
@@ -1377,16 +1377,16 @@ public class GameManage : MonoBehaviour
 
     public void UseBoostNotFire()
     {
-        string empty = string.Empty;
+        string booster = string.Empty;
         if (GameConstan.notFire)
         {
-            empty = "TEFLON,";
+            booster = "TEFLON,";
             if (GameSetting.useBoost1)
             {
                 GameConstan.AddNumberNotFire(-1);
                 AchievementControl.AddScoreAchiment(AchievementType.Type1, 1, false);
                 GameSetting.useBoost1 = false;
-                EventUseBoost(empty);
+                EventUseBoost(booster);
             }
             if (!FoodManager6.instance)
             {
@@ -1410,16 +1410,16 @@ public class GameManage : MonoBehaviour
 
     public void UseBoostDoubleCoin()
     {
-        string empty = string.Empty;
+        string booster = string.Empty;
         if (GameConstan.doubleCoin)
         {
-            empty += "DOUBLE_COIN,";
+            booster += "DOUBLE_COIN,";
             if (GameSetting.useBoost2)
             {
                 GameConstan.AddNumberDoubleCoin(-1);
                 AchievementControl.AddScoreAchiment(AchievementType.Type2, 1, false);
                 GameSetting.useBoost2 = false;
-                EventUseBoost(empty);
+                EventUseBoost(booster);
             }
             for (int i = 0; i < ListDish_Bugger.Length; i++)
             {
@@ -1438,21 +1438,21 @@ public class GameManage : MonoBehaviour
 
     public void UseBoostFastCook()
     {
-        string empty = string.Empty;
+        string booster = string.Empty;
         if (GameConstan.fastCooking)
         {
-            empty += "WARP";
-            EventUseBoost(empty);
+            booster += "WARP";
+            EventUseBoost(booster);
             GameConstan.AddNumberFastCook(-1);
             AchievementControl.AddScoreAchiment(AchievementType.Type3, 1, false);
             if ((bool)FoodManage.instance)
             {
                 for (int i = 0; i < AllClockCook.Length; i++)
                 {
-                    TimeCooking component = AllClockCook[i].GetComponent<TimeCooking>();
-                    if (component.gameObject.active)
+                    TimeCooking clock = AllClockCook[i].GetComponent<TimeCooking>();
+                    if (clock.gameObject.active)
                     {
-                        component.UsedBoostFastCook();
+                        clock.UsedBoostFastCook();
                     }
                 }
             }
@@ -1460,10 +1460,10 @@ public class GameManage : MonoBehaviour
             {
                 for (int j = 0; j < AllClockCook.Length; j++)
                 {
-                    TimeCooking1 component2 = AllClockCook[j].GetComponent<TimeCooking1>();
-                    if (component2.gameObject.active)
+                    TimeCooking1 clock = AllClockCook[j].GetComponent<TimeCooking1>();
+                    if (clock.gameObject.active)
                     {
-                        component2.UsedBoostFastCook();
+                        clock.UsedBoostFastCook();
                     }
                 }
             }
@@ -1471,10 +1471,10 @@ public class GameManage : MonoBehaviour
             {
                 for (int k = 0; k < AllClockCook.Length; k++)
                 {
-                    TimeCooking2 component3 = AllClockCook[k].GetComponent<TimeCooking2>();
-                    if (component3.gameObject.active)
+                    TimeCooking2 clock = AllClockCook[k].GetComponent<TimeCooking2>();
+                    if (clock.gameObject.active)
                     {
-                        component3.UsedBoostFastCook();
+                        clock.UsedBoostFastCook();
                     }
                 }
             }
@@ -1482,10 +1482,10 @@ public class GameManage : MonoBehaviour
             {
                 for (int l = 0; l < AllClockCook.Length; l++)
                 {
-                    TimeCooking4 component4 = AllClockCook[l].GetComponent<TimeCooking4>();
-                    if (component4.gameObject.active)
+                    TimeCooking4 clock = AllClockCook[l].GetComponent<TimeCooking4>();
+                    if (clock.gameObject.active)
                     {
-                        component4.UsedBoostFastCook();
+                        clock.UsedBoostFastCook();
                     }
                 }
             }
@@ -1493,10 +1493,10 @@ public class GameManage : MonoBehaviour
             {
                 for (int m = 0; m < AllClockCook.Length; m++)
                 {
-                    TimeCooking5 component5 = AllClockCook[m].GetComponent<TimeCooking5>();
-                    if (component5.gameObject.active)
+                    TimeCooking5 clock = AllClockCook[m].GetComponent<TimeCooking5>();
+                    if (clock.gameObject.active)
                     {
-                        component5.UsedBoostFastCook();
+                        clock.UsedBoostFastCook();
                     }
                 }
             }
@@ -1504,43 +1504,43 @@ public class GameManage : MonoBehaviour
             {
                 for (int n = 0; n < AllClockCook.Length; n++)
                 {
-                    TimeCooking6 component6 = AllClockCook[n].GetComponent<TimeCooking6>();
-                    if (component6.gameObject.active)
+                    TimeCooking6 clock = AllClockCook[n].GetComponent<TimeCooking6>();
+                    if (clock.gameObject.active)
                     {
-                        component6.UsedBoostFastCook();
+                        clock.UsedBoostFastCook();
                     }
                 }
             }
             else if ((bool)FoodManager7.intance)
             {
-                for (int num = 0; num < AllClockCook.Length; num++)
+                for (int i = 0; i < AllClockCook.Length; i++)
                 {
-                    TimeCooking7 component7 = AllClockCook[num].GetComponent<TimeCooking7>();
-                    if (component7.gameObject.active)
+                    TimeCooking7 clock = AllClockCook[i].GetComponent<TimeCooking7>();
+                    if (clock.gameObject.active)
                     {
-                        component7.UsedBoostFastCook();
+                        clock.UsedBoostFastCook();
                     }
                 }
             }
             else if ((bool)FoodManager8.intance)
             {
-                for (int num2 = 0; num2 < AllClockCook.Length; num2++)
+                for (int i = 0; i < AllClockCook.Length; i++)
                 {
-                    TimeCooking8 component8 = AllClockCook[num2].GetComponent<TimeCooking8>();
-                    if (component8.gameObject.active)
+                    TimeCooking8 clock = AllClockCook[i].GetComponent<TimeCooking8>();
+                    if (clock.gameObject.active)
                     {
-                        component8.UsedBoostFastCook();
+                        clock.UsedBoostFastCook();
                     }
                 }
             }
             else if ((bool)FoodManager9.instance)
             {
-                for (int num3 = 0; num3 < AllClockCook.Length; num3++)
+                for (int i = 0; i < AllClockCook.Length; i++)
                 {
-                    TimeCooking9 component9 = AllClockCook[num3].GetComponent<TimeCooking9>();
-                    if (component9.gameObject.active)
+                    TimeCooking9 clock = AllClockCook[i].GetComponent<TimeCooking9>();
+                    if (clock.gameObject.active)
                     {
-                        component9.UsedBoostFastCook();
+                        clock.UsedBoostFastCook();
                     }
                 }
             }
@@ -1717,12 +1717,12 @@ public class GameManage : MonoBehaviour
         {
             return false;
         }
-        int num = SupportEndless.LevelEndless - 1;
-        if (num < 0)
+        int levelIndex = SupportEndless.LevelEndless - 1;
+        if (levelIndex < 0)
         {
             return false;
         }
-        if (SupportEndless.List_Coin_Init_Vip[num] > 0 && GameSetting.Current_Coins >= SupportEndless.List_Goal_Endless[num] + SupportEndless.List_Coin_Init_Vip[num] * (numberChacterVip + 1))
+        if (SupportEndless.List_Coin_Init_Vip[levelIndex] > 0 && GameSetting.Current_Coins >= SupportEndless.List_Goal_Endless[levelIndex] + SupportEndless.List_Coin_Init_Vip[levelIndex] * (numberChacterVip + 1))
         {
             return true;
         }
