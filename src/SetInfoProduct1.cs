@@ -26,7 +26,7 @@ public class SetInfoProduct1 : MonoBehaviour
 	{
 		this.btnUprgade.enabled = false;
 		SoundManager.instance.SoundButtonClick();
-		int num = 0;
+		int upgradedLevel = 0;
 		this.Closed();
 		switch (this._typeName)
 		{
@@ -51,7 +51,7 @@ public class SetInfoProduct1 : MonoBehaviour
 					this.dragProduct.isBuyConvert = false;
 				}
 				this.buySuccessful = true;
-				num = GameSetting.Round_Pan_Num;
+				upgradedLevel = GameSetting.Round_Pan_Num;
 			}
 			else
 			{
@@ -80,7 +80,7 @@ public class SetInfoProduct1 : MonoBehaviour
 					this.dragProduct.isBuyConvert = false;
 				}
 				this.buySuccessful = true;
-				num = GameSetting.Round_Pan_Num;
+				upgradedLevel = GameSetting.Round_Pan_Num;
 			}
 			else
 			{
@@ -107,7 +107,7 @@ public class SetInfoProduct1 : MonoBehaviour
 					this.dragProduct.isBuyConvert = false;
 				}
 				this.buySuccessful = true;
-				num = GameSetting.Dish_Bugger_Num;
+				upgradedLevel = GameSetting.Dish_Bugger_Num;
 			}
 			else
 			{
@@ -134,7 +134,7 @@ public class SetInfoProduct1 : MonoBehaviour
 					this.dragProduct.isBuyConvert = false;
 				}
 				this.buySuccessful = true;
-				num = GameSetting.Dish_Hotdog_Num;
+				upgradedLevel = GameSetting.Dish_Hotdog_Num;
 			}
 			else
 			{
@@ -161,7 +161,7 @@ public class SetInfoProduct1 : MonoBehaviour
 					this.dragProduct.isBuyConvert = false;
 				}
 				this.buySuccessful = true;
-				num = MexicanData.BurritoUp;
+				upgradedLevel = MexicanData.BurritoUp;
 			}
 			else
 			{
@@ -188,7 +188,7 @@ public class SetInfoProduct1 : MonoBehaviour
 					this.dragProduct.isBuyConvert = false;
 				}
 				this.buySuccessful = true;
-				num = MexicanData.TacoUp;
+				upgradedLevel = MexicanData.TacoUp;
 			}
 			else
 			{
@@ -215,7 +215,7 @@ public class SetInfoProduct1 : MonoBehaviour
 					this.dragProduct.isBuyConvert = false;
 				}
 				this.buySuccessful = true;
-				num = MexicanData.TomatoUp;
+				upgradedLevel = MexicanData.TomatoUp;
 			}
 			else
 			{
@@ -242,7 +242,7 @@ public class SetInfoProduct1 : MonoBehaviour
 					this.dragProduct.isBuyConvert = false;
 				}
 				this.buySuccessful = true;
-				num = MexicanData.MeatBurritoUp;
+				upgradedLevel = MexicanData.MeatBurritoUp;
 			}
 			else
 			{
@@ -269,7 +269,7 @@ public class SetInfoProduct1 : MonoBehaviour
 					this.dragProduct.isBuyConvert = false;
 				}
 				this.buySuccessful = true;
-				num = MexicanData.MeatTacoUp;
+				upgradedLevel = MexicanData.MeatTacoUp;
 			}
 			else
 			{
@@ -296,7 +296,7 @@ public class SetInfoProduct1 : MonoBehaviour
 					this.dragProduct.isBuyConvert = false;
 				}
 				this.buySuccessful = true;
-				num = MexicanData.CheeseUp;
+				upgradedLevel = MexicanData.CheeseUp;
 			}
 			else
 			{
@@ -323,7 +323,7 @@ public class SetInfoProduct1 : MonoBehaviour
 					this.dragProduct.isBuyConvert = false;
 				}
 				this.buySuccessful = true;
-				num = MexicanData.SaladUp;
+				upgradedLevel = MexicanData.SaladUp;
 			}
 			else
 			{
@@ -350,7 +350,7 @@ public class SetInfoProduct1 : MonoBehaviour
 					this.dragProduct.isBuyConvert = false;
 				}
 				this.buySuccessful = true;
-				num = MexicanData.SodaUp;
+				upgradedLevel = MexicanData.SodaUp;
 			}
 			else
 			{
@@ -377,7 +377,7 @@ public class SetInfoProduct1 : MonoBehaviour
 					this.dragProduct.isBuyConvert = false;
 				}
 				this.buySuccessful = true;
-				num = MexicanData.RiceUp;
+				upgradedLevel = MexicanData.RiceUp;
 			}
 			else
 			{
@@ -404,7 +404,7 @@ public class SetInfoProduct1 : MonoBehaviour
 					this.dragProduct.isBuyConvert = false;
 				}
 				this.buySuccessful = true;
-				num = MexicanData.GuacamolUp;
+				upgradedLevel = MexicanData.GuacamolUp;
 			}
 			else
 			{
@@ -433,7 +433,7 @@ public class SetInfoProduct1 : MonoBehaviour
 					this.dragProduct.isBuyConvert = false;
 				}
 				this.buySuccessful = true;
-				num = MexicanData.SodaMachineUp;
+				upgradedLevel = MexicanData.SodaMachineUp;
 			}
 			else
 			{
@@ -462,7 +462,7 @@ public class SetInfoProduct1 : MonoBehaviour
 					this.dragProduct.isBuyConvert = false;
 				}
 				this.buySuccessful = true;
-				num = MexicanData.GuacamolMachineUp;
+				upgradedLevel = MexicanData.GuacamolMachineUp;
 			}
 			else
 			{
@@ -481,25 +481,25 @@ public class SetInfoProduct1 : MonoBehaviour
 				if (UpgradeManage.intance.productUpgrade1[i].idProduct == this.idProductItem)
 				{
 					UpgradeManage.intance.productUpgrade1[i].updateGrade();
-					GameObject gameObject = UpgradeManage.intance.productUpgrade1[i].gameObject;
-					gameObject.AddComponent<Canvas>();
-					gameObject.GetComponent<Canvas>().overrideSorting = true;
-					gameObject.GetComponent<Canvas>().sortingOrder = 2;
+					GameObject item = UpgradeManage.intance.productUpgrade1[i].gameObject;
+					item.AddComponent<Canvas>();
+					item.GetComponent<Canvas>().overrideSorting = true;
+					item.GetComponent<Canvas>().sortingOrder = 2;
 					UpgradeManage.isEffectUpgrade = true;
-					LeanTween.scale(gameObject, new Vector3(1.2f, 1.2f, 1f), 0.3f).setUseEstimatedTime(true).setEase(LeanTweenType.easeInBack).setOnComplete(delegate
+					LeanTween.scale(item, new Vector3(1.2f, 1.2f, 1f), 0.3f).setUseEstimatedTime(true).setEase(LeanTweenType.easeInBack).setOnComplete(delegate
 					{
-						LeanTween.scale(gameObject, Vector3.one, 0.3f).setOnComplete(delegate
+						LeanTween.scale(item, Vector3.one, 0.3f).setOnComplete(delegate
 						{
-							GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(UIUpgradeHandle.Instance.FxUpgradeItem, Vector3.one, Quaternion.identity);
-							gameObject2.transform.parent = gameObject.transform;
-							gameObject2.transform.localScale = Vector3.one;
-							gameObject2.transform.localPosition = new Vector3(0f, 20f, 0f);
-							gameObject2.SetActive(true);
+							GameObject starUpgrade = UnityEngine.Object.Instantiate<GameObject>(UIUpgradeHandle.Instance.FxUpgradeItem, Vector3.one, Quaternion.identity);
+							starUpgrade.transform.parent = item.transform;
+							starUpgrade.transform.localScale = Vector3.one;
+							starUpgrade.transform.localPosition = new Vector3(0f, 20f, 0f);
+							starUpgrade.SetActive(true);
 							SoundManager.instance.Sound_Open_Gift();
 							DOVirtual.DelayedCall(1f, delegate
 							{
-								UnityEngine.Object.Destroy(gameObject2);
-								UnityEngine.Object.Destroy(gameObject.GetComponent<Canvas>());
+								UnityEngine.Object.Destroy(starUpgrade);
+								UnityEngine.Object.Destroy(item.GetComponent<Canvas>());
 								UpgradeManage.isEffectUpgrade = false;
 							}, true);
 						});
@@ -540,16 +540,16 @@ public class SetInfoProduct1 : MonoBehaviour
 	{
 		int coin = GameConstan.GetCoin();
 		int gem = GameConstan.GetGem();
-		int num = (gem - this._priceGem) * GameConstan.exchangeRate;
-		int value = (this._price - coin) / GameConstan.exchangeRate;
+		int coinGem = (gem - this._priceGem) * GameConstan.exchangeRate;
+		int extraGem = (this._price - coin) / GameConstan.exchangeRate;
 		if (GameConstan.GetCoin() >= this._price && GameConstan.GetGem() >= this._priceGem)
 		{
 			GameConstan.BuyUpgrade(this._price, this._priceGem, true);
 			return true;
 		}
-		if (coin + num >= this._price)
+		if (coin + coinGem >= this._price)
 		{
-			GameConstan.BuyUpgrade(coin, value + this._priceGem, true);
+			GameConstan.BuyUpgrade(coin, extraGem + this._priceGem, true);
 			return true;
 		}
 		return false;

@@ -57,7 +57,7 @@ public class SetInfoProduct2 : MonoBehaviour
 		btnUprgade.enabled = false;
 		Closed();
 		SoundManager.instance.SoundButtonClick();
-		int num = 0;
+		int upgradedLevel = 0;
 		switch (_typeName)
 		{
 		case Product_Type2.PanDonut:
@@ -80,7 +80,7 @@ public class SetInfoProduct2 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = GameSetting.Round_Pan_Num;
+				upgradedLevel = GameSetting.Round_Pan_Num;
 			}
 			else
 			{
@@ -105,7 +105,7 @@ public class SetInfoProduct2 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = GameSetting.Dish_Bugger_Num;
+				upgradedLevel = GameSetting.Dish_Bugger_Num;
 			}
 			else
 			{
@@ -130,7 +130,7 @@ public class SetInfoProduct2 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = DonutData.VanillaUp;
+				upgradedLevel = DonutData.VanillaUp;
 			}
 			else
 			{
@@ -155,7 +155,7 @@ public class SetInfoProduct2 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = DonutData.ChocolateUp;
+				upgradedLevel = DonutData.ChocolateUp;
 			}
 			else
 			{
@@ -180,7 +180,7 @@ public class SetInfoProduct2 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = DonutData.ChocolateIcingUp;
+				upgradedLevel = DonutData.ChocolateIcingUp;
 			}
 			else
 			{
@@ -205,7 +205,7 @@ public class SetInfoProduct2 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = DonutData.SugarUp;
+				upgradedLevel = DonutData.SugarUp;
 			}
 			else
 			{
@@ -230,7 +230,7 @@ public class SetInfoProduct2 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = DonutData.JellyUp;
+				upgradedLevel = DonutData.JellyUp;
 			}
 			else
 			{
@@ -255,7 +255,7 @@ public class SetInfoProduct2 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = DonutData.SwirlUp;
+				upgradedLevel = DonutData.SwirlUp;
 			}
 			else
 			{
@@ -280,7 +280,7 @@ public class SetInfoProduct2 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = DonutData.HoleUp;
+				upgradedLevel = DonutData.HoleUp;
 			}
 			else
 			{
@@ -307,7 +307,7 @@ public class SetInfoProduct2 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = DonutData.HoleMachineUp;
+				upgradedLevel = DonutData.HoleMachineUp;
 			}
 			else
 			{
@@ -332,7 +332,7 @@ public class SetInfoProduct2 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = DonutData.CoffeUp;
+				upgradedLevel = DonutData.CoffeUp;
 			}
 			else
 			{
@@ -359,7 +359,7 @@ public class SetInfoProduct2 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = DonutData.CoffeMachineUp;
+				upgradedLevel = DonutData.CoffeMachineUp;
 			}
 			else
 			{
@@ -438,16 +438,16 @@ public class SetInfoProduct2 : MonoBehaviour
 	{
 		int coin = GameConstan.GetCoin();
 		int gem = GameConstan.GetGem();
-		int num = (gem - _priceGem) * GameConstan.exchangeRate;
-		int num2 = (_price - coin) / GameConstan.exchangeRate;
+		int coinGem = (gem - _priceGem) * GameConstan.exchangeRate;
+		int extraGem = (_price - coin) / GameConstan.exchangeRate;
 		if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
 		{
 			GameConstan.BuyUpgrade(_price, _priceGem, true);
 			return true;
 		}
-		if (coin + num >= _price)
+		if (coin + coinGem >= _price)
 		{
-			GameConstan.BuyUpgrade(coin, num2 + _priceGem, true);
+			GameConstan.BuyUpgrade(coin, extraGem + _priceGem, true);
 			return true;
 		}
 		return false;

@@ -38,7 +38,7 @@ public class SetInforProduct5 : MonoBehaviour
     {
         btnUprgade.enabled = false;
         SoundManager.instance.SoundButtonClick();
-		int num = 0;
+		int upgradedLevel = 0;
 		string eventStr = string.Empty;
 		Closed();
 		switch (_typeName) 
@@ -58,7 +58,7 @@ public class SetInforProduct5 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = GameSetting.Round_Pan_Num;
+				upgradedLevel = GameSetting.Round_Pan_Num;
 				eventStr = "Round Pan";
 			} else {
 				dragProduct.ShowConvertPopup ();
@@ -79,7 +79,7 @@ public class SetInforProduct5 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = GameSetting.Square_Pan_Num;
+				upgradedLevel = GameSetting.Square_Pan_Num;
 				eventStr = "Square Pan";
 			} else {
 				dragProduct.ShowConvertPopup ();
@@ -98,7 +98,7 @@ public class SetInforProduct5 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = GameSetting.Dish_Bugger_Num;
+				upgradedLevel = GameSetting.Dish_Bugger_Num;
 				eventStr = "Dish Bun";
 			} else {
 				dragProduct.ShowConvertPopup ();
@@ -117,7 +117,7 @@ public class SetInforProduct5 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = GameSetting.Dish_Hotdog_Num;
+				upgradedLevel = GameSetting.Dish_Hotdog_Num;
 				eventStr = "Dish Hotdog";
 			} else {
 				dragProduct.ShowConvertPopup ();
@@ -136,7 +136,7 @@ public class SetInforProduct5 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = GameSetting.FishUp;
+				upgradedLevel = GameSetting.FishUp;
 				eventStr = "Bun";
 			} else {
 				dragProduct.ShowConvertPopup ();
@@ -155,7 +155,7 @@ public class SetInforProduct5 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = GameSetting.ShrimpUp;
+				upgradedLevel = GameSetting.ShrimpUp;
 				eventStr = "Hotdog";
 			} else {
 				dragProduct.ShowConvertPopup ();
@@ -174,7 +174,7 @@ public class SetInforProduct5 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = GameSetting.SaladsUp;
+				upgradedLevel = GameSetting.SaladsUp;
 				eventStr = "Tomato";
 			} else {
 				dragProduct.ShowConvertPopup ();
@@ -193,7 +193,7 @@ public class SetInforProduct5 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = GameSetting.MazineUp;
+				upgradedLevel = GameSetting.MazineUp;
 				eventStr = "Ketchup";
 			} else {
 				dragProduct.ShowConvertPopup ();
@@ -214,7 +214,7 @@ public class SetInforProduct5 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = GameSetting.CokeMachineUp;
+				upgradedLevel = GameSetting.CokeMachineUp;
 				eventStr = "Coke";
 			} else {
 				dragProduct.ShowConvertPopup ();
@@ -233,7 +233,7 @@ public class SetInforProduct5 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = GameSetting.Soda3Up;
+				upgradedLevel = GameSetting.Soda3Up;
 				eventStr = "Soda";
 			} else {
 				dragProduct.ShowConvertPopup ();
@@ -252,7 +252,7 @@ public class SetInforProduct5 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = GameSetting.LemondUp;
+				upgradedLevel = GameSetting.LemondUp;
 				eventStr = "Cheese";
 			} else {
 				dragProduct.ShowConvertPopup ();
@@ -271,7 +271,7 @@ public class SetInforProduct5 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = GameSetting.Lettuce2Up;
+				upgradedLevel = GameSetting.Lettuce2Up;
 				eventStr = "Lettuce";
 			} else {
 				dragProduct.ShowConvertPopup ();
@@ -292,7 +292,7 @@ public class SetInforProduct5 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = GameSetting.SoupMachineUp;
+				upgradedLevel = GameSetting.SoupMachineUp;
 				eventStr = "Machine";
 			} else {
 				dragProduct.ShowConvertPopup ();
@@ -311,7 +311,7 @@ public class SetInforProduct5 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				num = GameSetting.SoupUp2;
+				upgradedLevel = GameSetting.SoupUp2;
 				eventStr = "Fried";
 			} else {
 				dragProduct.ShowConvertPopup ();
@@ -319,7 +319,7 @@ public class SetInforProduct5 : MonoBehaviour
 			break;
 		}
 		if (buySuccessful) {
-			TrackEvent (eventStr, _priceGem, _price, num);
+			TrackEvent (eventStr, _priceGem, _price, upgradedLevel);
             TopBarMap.instance.updateCoinGem();
             TopBarMap.instance.CheckUpgrade();
             UnityAnalyticsManager.Upgrade_made(8);

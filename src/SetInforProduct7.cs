@@ -55,8 +55,8 @@ public class SetInforProduct7 : MonoBehaviour
 		btnUprgade.enabled = false;
 
 		SoundManager.instance.SoundButtonClick();
-		int value = 0;
-		string item = string.Empty;
+		int upgradedLevel = 0;
+		string eventStr = string.Empty;
 		Closed();
 		switch (_typeName)
 		{
@@ -80,8 +80,8 @@ public class SetInforProduct7 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				value = GameSetting.Round_Pan_Num;
-				item = "Round Pan";
+				upgradedLevel = GameSetting.Round_Pan_Num;
+				eventStr = "Round Pan";
 			}
 			else
 			{
@@ -108,8 +108,8 @@ public class SetInforProduct7 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				value = GameSetting.Square_Pan_Num;
-				item = "Square Pan";
+				upgradedLevel = GameSetting.Square_Pan_Num;
+				eventStr = "Square Pan";
 			}
 			else
 			{
@@ -135,7 +135,7 @@ public class SetInforProduct7 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				value = GameSetting.Dish_Bugger_Num;
+				upgradedLevel = GameSetting.Dish_Bugger_Num;
 			}
 			else
 			{
@@ -160,8 +160,8 @@ public class SetInforProduct7 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				value = GameSetting.Dish_Hotdog_Num;
-				item = "Dish Hotdog";
+				upgradedLevel = GameSetting.Dish_Hotdog_Num;
+				eventStr = "Dish Hotdog";
 			}
 			else
 			{
@@ -186,8 +186,8 @@ public class SetInforProduct7 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				value = GameSetting.Bun7Up;
-				item = "Bun";
+				upgradedLevel = GameSetting.Bun7Up;
+				eventStr = "Bun";
 			}
 			else
 			{
@@ -212,8 +212,8 @@ public class SetInforProduct7 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				value = GameSetting.Donut7Up;
-				item = "Hotdog";
+				upgradedLevel = GameSetting.Donut7Up;
+				eventStr = "Hotdog";
 			}
 			else
 			{
@@ -238,8 +238,8 @@ public class SetInforProduct7 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				value = GameSetting.Salad7Up;
-				item = "Tomato";
+				upgradedLevel = GameSetting.Salad7Up;
+				eventStr = "Tomato";
 			}
 			else
 			{
@@ -264,8 +264,8 @@ public class SetInforProduct7 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				value = GameSetting.Meat7Up;
-				item = "Ketchup";
+				upgradedLevel = GameSetting.Meat7Up;
+				eventStr = "Ketchup";
 			}
 			else
 			{
@@ -292,8 +292,8 @@ public class SetInforProduct7 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				value = GameSetting.MachineSoda7Up;
-				item = "Coke";
+				upgradedLevel = GameSetting.MachineSoda7Up;
+				eventStr = "Coke";
 			}
 			else
 			{
@@ -318,8 +318,8 @@ public class SetInforProduct7 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				value = GameSetting.Soda7Up;
-				item = "Soda";
+				upgradedLevel = GameSetting.Soda7Up;
+				eventStr = "Soda";
 			}
 			else
 			{
@@ -344,8 +344,8 @@ public class SetInforProduct7 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				value = GameSetting.Cheese7Up;
-				item = "Cheese";
+				upgradedLevel = GameSetting.Cheese7Up;
+				eventStr = "Cheese";
 			}
 			else
 			{
@@ -370,8 +370,8 @@ public class SetInforProduct7 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				value = GameSetting.Tomato7Up;
-				item = "Lettuce";
+				upgradedLevel = GameSetting.Tomato7Up;
+				eventStr = "Lettuce";
 			}
 			else
 			{
@@ -398,8 +398,8 @@ public class SetInforProduct7 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				value = GameSetting.MachineSoup7Up;
-				item = "Machine";
+				upgradedLevel = GameSetting.MachineSoup7Up;
+				eventStr = "Machine";
 			}
 			else
 			{
@@ -424,8 +424,8 @@ public class SetInforProduct7 : MonoBehaviour
 					dragProduct.isBuyConvert = false;
 				}
 				buySuccessful = true;
-				value = GameSetting.Soup7Up;
-				item = "Fried";
+				upgradedLevel = GameSetting.Soup7Up;
+				eventStr = "Fried";
 			}
 			else
 			{
@@ -436,7 +436,7 @@ public class SetInforProduct7 : MonoBehaviour
 
 		if (buySuccessful)
 		{
-			TrackEvent(item, _priceGem, _price, value);
+			TrackEvent(eventStr, _priceGem, _price, upgradedLevel);
 			TopBarMap.instance.updateCoinGem();
 			TopBarMap.instance.CheckUpgrade();
 			UnityAnalyticsManager.Upgrade_made(6);
@@ -446,23 +446,23 @@ public class SetInforProduct7 : MonoBehaviour
 				{
 					UpgradeManage.intance.productUpgrade7[i].updateGrade();
 
-					var item1 = UpgradeManage.intance.productUpgrade7[i].gameObject;
+					var item = UpgradeManage.intance.productUpgrade7[i].gameObject;
 
-					item1.AddComponent<Canvas>();
-					item1.GetComponent<Canvas>().overrideSorting = true;
-					item1.GetComponent<Canvas>().sortingOrder = 2;
+					item.AddComponent<Canvas>();
+					item.GetComponent<Canvas>().overrideSorting = true;
+					item.GetComponent<Canvas>().sortingOrder = 2;
 					UpgradeManage.isEffectUpgrade = true;
-					LeanTween.scale(item1, new Vector3(1.2f, 1.2f, 1f), 0.3f)
+					LeanTween.scale(item, new Vector3(1.2f, 1.2f, 1f), 0.3f)
 											.setUseEstimatedTime(true)
 											.setEase(LeanTweenType.easeInBack)
 											.setOnComplete(() =>
 											{
-												LeanTween.scale(item1, Vector3.one, 0.3f)
+												LeanTween.scale(item, Vector3.one, 0.3f)
 											  .setOnComplete(() =>
 											  {
 												  GameObject starUpgrade = (GameObject)Instantiate(UIUpgradeHandle.Instance.FxUpgradeItem, Vector3.one,
 												  Quaternion.identity);
-												  starUpgrade.transform.parent = item1.transform;
+												  starUpgrade.transform.parent = item.transform;
 												  starUpgrade.transform.localScale = Vector3.one;
 												  starUpgrade.transform.localPosition = new Vector3(0, 20, 0);
 												  starUpgrade.SetActive(true);
@@ -471,7 +471,7 @@ public class SetInforProduct7 : MonoBehaviour
 												  DOVirtual.DelayedCall(1, () =>
 												  {
 													  Destroy(starUpgrade);
-													  Destroy(item1.GetComponent<Canvas>());
+													  Destroy(item.GetComponent<Canvas>());
 													  UpgradeManage.isEffectUpgrade = false;
 												  });
 											  });
@@ -520,16 +520,16 @@ public class SetInforProduct7 : MonoBehaviour
 		bool result = false;
 		int i_coin = GameConstan.GetCoin();
 		int i_gem = GameConstan.GetGem();
-		int num = (i_gem - _priceGem) * GameConstan.exchangeRate;
-		int num2 = (_price - i_coin) / GameConstan.exchangeRate;
+		int coinGem = (i_gem - _priceGem) * GameConstan.exchangeRate;
+		int extraGem = (_price - i_coin) / GameConstan.exchangeRate;
 		if (GameConstan.GetCoin() >= _price && GameConstan.GetGem() >= _priceGem)
 		{
 			GameConstan.BuyUpgrade(_price, _priceGem, true);
 			return true;
 		}
-		if (i_coin + num >= _price)
+		if (i_coin + coinGem >= _price)
 		{
-			GameConstan.BuyUpgrade(i_coin, num2 + _priceGem, true);
+			GameConstan.BuyUpgrade(i_coin, extraGem + _priceGem, true);
 			return true;
 		}
 		return result;

@@ -24,8 +24,8 @@ public class SetInforProduct9 : MonoBehaviour
 	{
 		this.btnUprgade.enabled = false;
 		SoundManager.instance.SoundButtonClick();
-		int num = 0;
-		string text = string.Empty;
+		int upgradedLevel = 0;
+		string eventStr = string.Empty;
 		this.Closed();
 		switch (this._typeName)
 		{
@@ -49,8 +49,8 @@ public class SetInforProduct9 : MonoBehaviour
 					GameConstan.BuyUpgrade(this._price, this._priceGem, true);
 				}
 				this.buySuccessful = true;
-				num = GameSetting.Round_Pan_Num;
-				text = "Round Pan";
+				upgradedLevel = GameSetting.Round_Pan_Num;
+				eventStr = "Round Pan";
 			}
 			else
 			{
@@ -77,8 +77,8 @@ public class SetInforProduct9 : MonoBehaviour
 					GameConstan.BuyUpgrade(this._price, this._priceGem, true);
 				}
 				this.buySuccessful = true;
-				num = GameSetting.Square_Pan_Num;
-				text = "Square Pan";
+				upgradedLevel = GameSetting.Square_Pan_Num;
+				eventStr = "Square Pan";
 			}
 			else
 			{
@@ -103,8 +103,8 @@ public class SetInforProduct9 : MonoBehaviour
 					GameConstan.BuyUpgrade(this._price, this._priceGem, true);
 				}
 				this.buySuccessful = true;
-				num = GameSetting.Dish_Bugger_Num;
-				text = "Dish Bun";
+				upgradedLevel = GameSetting.Dish_Bugger_Num;
+				eventStr = "Dish Bun";
 			}
 			else
 			{
@@ -129,8 +129,8 @@ public class SetInforProduct9 : MonoBehaviour
 					GameConstan.BuyUpgrade(this._price, this._priceGem, true);
 				}
 				this.buySuccessful = true;
-				num = GameSetting.Dish_Hotdog_Num;
-				text = "Dish Hotdog";
+				upgradedLevel = GameSetting.Dish_Hotdog_Num;
+				eventStr = "Dish Hotdog";
 			}
 			else
 			{
@@ -155,8 +155,8 @@ public class SetInforProduct9 : MonoBehaviour
 					GameConstan.BuyUpgrade(this._price, this._priceGem, true);
 				}
 				this.buySuccessful = true;
-				num = CreamData.WaffleUp;
-				text = "Bun";
+				upgradedLevel = CreamData.WaffleUp;
+				eventStr = "Bun";
 			}
 			else
 			{
@@ -181,8 +181,8 @@ public class SetInforProduct9 : MonoBehaviour
 					GameConstan.BuyUpgrade(this._price, this._priceGem, true);
 				}
 				this.buySuccessful = true;
-				num = CreamData.CookieUp;
-				text = "Hotdog";
+				upgradedLevel = CreamData.CookieUp;
+				eventStr = "Hotdog";
 			}
 			else
 			{
@@ -207,8 +207,8 @@ public class SetInforProduct9 : MonoBehaviour
 					GameConstan.BuyUpgrade(this._price, this._priceGem, true);
 				}
 				this.buySuccessful = true;
-				num = CreamData.SauceUp;
-				text = "Tomato";
+				upgradedLevel = CreamData.SauceUp;
+				eventStr = "Tomato";
 			}
 			else
 			{
@@ -233,8 +233,8 @@ public class SetInforProduct9 : MonoBehaviour
 					GameConstan.BuyUpgrade(this._price, this._priceGem, true);
 				}
 				this.buySuccessful = true;
-				num = CreamData.CreamWaffleUp;
-				text = "Ketchup";
+				upgradedLevel = CreamData.CreamWaffleUp;
+				eventStr = "Ketchup";
 			}
 			else
 			{
@@ -261,8 +261,8 @@ public class SetInforProduct9 : MonoBehaviour
 					GameConstan.BuyUpgrade(this._price, this._priceGem, true);
 				}
 				this.buySuccessful = true;
-				num = CreamData.BeerMachineUp;
-				text = "Coke";
+				upgradedLevel = CreamData.BeerMachineUp;
+				eventStr = "Coke";
 			}
 			else
 			{
@@ -287,8 +287,8 @@ public class SetInforProduct9 : MonoBehaviour
 					GameConstan.BuyUpgrade(this._price, this._priceGem, true);
 				}
 				this.buySuccessful = true;
-				num = CreamData.BeerUp;
-				text = "Soda";
+				upgradedLevel = CreamData.BeerUp;
+				eventStr = "Soda";
 			}
 			else
 			{
@@ -313,8 +313,8 @@ public class SetInforProduct9 : MonoBehaviour
 					GameConstan.BuyUpgrade(this._price, this._priceGem, true);
 				}
 				this.buySuccessful = true;
-				num = CreamData.CherryUp;
-				text = "Cheese";
+				upgradedLevel = CreamData.CherryUp;
+				eventStr = "Cheese";
 			}
 			else
 			{
@@ -339,8 +339,8 @@ public class SetInforProduct9 : MonoBehaviour
 					GameConstan.BuyUpgrade(this._price, this._priceGem, true);
 				}
 				this.buySuccessful = true;
-				num = CreamData.CreamCookieUp;
-				text = "Lettuce";
+				upgradedLevel = CreamData.CreamCookieUp;
+				eventStr = "Lettuce";
 			}
 			else
 			{
@@ -365,8 +365,8 @@ public class SetInforProduct9 : MonoBehaviour
 					GameConstan.BuyUpgrade(this._price, this._priceGem, true);
 				}
 				this.buySuccessful = true;
-				num = CreamData.ChocolateUp;
-				text = "Machine";
+				upgradedLevel = CreamData.ChocolateUp;
+				eventStr = "Machine";
 			}
 			else
 			{
@@ -391,8 +391,8 @@ public class SetInforProduct9 : MonoBehaviour
 					GameConstan.BuyUpgrade(this._price, this._priceGem, true);
 				}
 				this.buySuccessful = true;
-				num = CreamData.SprinkesUp;
-				text = "Fried";
+				upgradedLevel = CreamData.SprinkesUp;
+				eventStr = "Fried";
 			}
 			else
 			{
@@ -402,7 +402,7 @@ public class SetInforProduct9 : MonoBehaviour
 		}
 		if (this.buySuccessful)
 		{
-			this.TrackEvent(text, this._priceGem, this._price, num);
+			this.TrackEvent(eventStr, this._priceGem, this._price, upgradedLevel);
 			TopBarMap.instance.updateCoinGem();
 			TopBarMap.instance.CheckUpgrade();
 			UnityAnalyticsManager.Upgrade_made(9);
@@ -480,16 +480,16 @@ public class SetInforProduct9 : MonoBehaviour
 	{
 		int coin = GameConstan.GetCoin();
 		int gem = GameConstan.GetGem();
-		int num = (gem - this._priceGem) * GameConstan.exchangeRate;
-		int num2 = (this._price - coin) / GameConstan.exchangeRate;
+		int coinGem = (gem - this._priceGem) * GameConstan.exchangeRate;
+		int extraGem = (this._price - coin) / GameConstan.exchangeRate;
 		if (GameConstan.GetCoin() >= this._price && GameConstan.GetGem() >= this._priceGem)
 		{
 			GameConstan.BuyUpgrade(this._price, this._priceGem, true);
 			return true;
 		}
-		if (coin + num >= this._price)
+		if (coin + coinGem >= this._price)
 		{
-			GameConstan.BuyUpgrade(coin, num2 + this._priceGem, true);
+			GameConstan.BuyUpgrade(coin, extraGem + this._priceGem, true);
 			return true;
 		}
 		return false;
