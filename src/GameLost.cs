@@ -102,19 +102,19 @@ public class GameLost : MonoBehaviour
             TutorialNoel.isTutorial = false;
             if (TutorialNoel.intance.gameObject)
                 Destroy(TutorialNoel.intance.gameObject);
-            GameObject gameObject = GameObject.Find("Canvas/Customer/Character9(Clone)/handNoel");
-            if (gameObject)
-                Destroy(gameObject);
+            GameObject handNoel = GameObject.Find("Canvas/Customer/Character9(Clone)/handNoel");
+            if (handNoel)
+                Destroy(handNoel);
         }
 
         audio.volume = SettingSoundMusic.volumSound;
-        int num      = 0;
-        num = PlayerPrefs.GetInt("indexGameEnd") + 1;
-        PlayerPrefs.SetInt("indexGameEnd", num);
+        int count      = 0;
+        count = PlayerPrefs.GetInt("indexGameEnd") + 1;
+        PlayerPrefs.SetInt("indexGameEnd", count);
 
-        num = 0;
-        num = PlayerPrefs.GetInt("indextGameLost") + 1;
-        PlayerPrefs.SetInt("indextGameLost", num);
+        count = 0;
+        count = PlayerPrefs.GetInt("indextGameLost") + 1;
+        PlayerPrefs.SetInt("indextGameLost", count);
         PlayerPrefs.Save();
         ShowIamge();
         GameManage.instance._StateGame = true;
@@ -151,11 +151,11 @@ public class GameLost : MonoBehaviour
 
     private int CaculateGemEl(int numCus)
     {
-        int num = numCus / 25;
+        int groupsOf25 = numCus / 25;
 
-        if (num < 2)
+        if (groupsOf25 < 2)
             return 0;
-        return 2 * num - 3;
+        return 2 * groupsOf25 - 3;
     }
 
     private void OnShowStar(int numClass)
@@ -337,10 +337,10 @@ public class GameLost : MonoBehaviour
         isSkip = true;
         btnSkip.GetComponent<Button>().enabled = false;
         PlayerPrefs.SetInt("numberStar" + GameSetting.Num_Levels, 1);
-        int num = PlayerPrefsX.GetInt("Levels", 1) + 1;
-        if (num <= 250)
+        int nextLevel = PlayerPrefsX.GetInt("Levels", 1) + 1;
+        if (nextLevel <= 250)
         {
-            PlayerPrefs.SetInt("Levels", num);
+            PlayerPrefs.SetInt("Levels", nextLevel);
         }
 
         SoundManager.instance.Sound_cash();
