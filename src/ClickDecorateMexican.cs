@@ -83,18 +83,18 @@ public class ClickDecorateMexican : MonoBehaviour, IPointerClickHandler
 
     private void LoadPriceItem(int index)
     {
-        int num = 0;
+        int i = 0;
         ConnectDB();
         string cmdText = "select * from DecorateMexican where IdItem=" + index;
         _cmd = new SqliteCommand(cmdText, _conn);
         _reader = _cmd.ExecuteReader();
         while (_reader.Read())
         {
-            DecorateMexicanData.PriceCoin[num] = _reader.GetInt32(3);
-            DecorateMexicanData.PriceGem[num] = _reader.GetInt32(4);
-            DecorateMexicanData.PriceTime[num] = _reader.GetInt32(5);
-            DecorateMexicanData.TimeWait[num] = _reader.GetInt32(8);
-            num++;
+            DecorateMexicanData.PriceCoin[i] = _reader.GetInt32(3);
+            DecorateMexicanData.PriceGem[i] = _reader.GetInt32(4);
+            DecorateMexicanData.PriceTime[i] = _reader.GetInt32(5);
+            DecorateMexicanData.TimeWait[i] = _reader.GetInt32(8);
+            i++;
         }
         if (isCountTime || iconTime.activeSelf)
         {
@@ -225,8 +225,8 @@ public class ClickDecorateMexican : MonoBehaviour, IPointerClickHandler
         if (GameSetting.isDecorate && (isCountTime || iconTime.activeSelf))
         {
             _parent_this_image.enabled = true;
-            string name2 = nameImageLoad + (indexItemCountTime + 1);
-            _parent_this_image.sprite = LoadSprite(name2);
+            string spriteName = nameImageLoad + (indexItemCountTime + 1);
+            _parent_this_image.sprite = LoadSprite(spriteName);
         }
         if (!GameSetting.isLockAddPercent)
         {
@@ -258,18 +258,18 @@ public class ClickDecorateMexican : MonoBehaviour, IPointerClickHandler
                 GameSetting.isLockAddPercent = true;
             }
         }
-        int num = 0;
+        int countItem = 0;
         GameSetting.isDecorateFull = false;
         GameSetting.isDecorateItem = false;
         for (int i = 0; i < 4; i++)
         {
-            bool flag = SupportDecorate.CheckFinishTimeDecorate("Dem4" + nameKey + i);
-            if (DecorateMexicanData.GetValues(nameKey + i) > 0 && flag)
+            bool isCheckTime = SupportDecorate.CheckFinishTimeDecorate("Dem4" + nameKey + i);
+            if (DecorateMexicanData.GetValues(nameKey + i) > 0 && isCheckTime)
             {
-                num++;
+                countItem++;
             }
         }
-        if (num > 0)
+        if (countItem > 0)
         {
             if (_type == Decorate_Type.Chair || _type == Decorate_Type.RightCounter || _type == Decorate_Type.LeftCounter)
             {
@@ -283,7 +283,7 @@ public class ClickDecorateMexican : MonoBehaviour, IPointerClickHandler
             }
             GameSetting.isDecorateItem = true;
         }
-        if (num >= 3)
+        if (countItem >= 3)
         {
             if (_type == Decorate_Type.Chair || _type == Decorate_Type.RightCounter || _type == Decorate_Type.LeftCounter)
             {
@@ -310,18 +310,18 @@ public class ClickDecorateMexican : MonoBehaviour, IPointerClickHandler
 
     private void CheckPercentCoinGem2(string nameKey)
     {
-        int num = 0;
+        int countItem = 0;
         GameSetting.isDecorateFull = false;
         GameSetting.isDecorateItem = false;
         for (int i = 0; i < 4; i++)
         {
-            bool flag = SupportDecorate.CheckFinishTimeDecorate("Dem4" + nameKey + i);
-            if (DecorateMexicanData.GetValues(nameKey + i) > 0 && flag)
+            bool isCheckTime = SupportDecorate.CheckFinishTimeDecorate("Dem4" + nameKey + i);
+            if (DecorateMexicanData.GetValues(nameKey + i) > 0 && isCheckTime)
             {
-                num++;
+                countItem++;
             }
         }
-        if (num > 0)
+        if (countItem > 0)
         {
             if (nameKey == DecorateMexicanData._nameChar || nameKey == DecorateMexicanData._nameAnimal)
             {
@@ -335,7 +335,7 @@ public class ClickDecorateMexican : MonoBehaviour, IPointerClickHandler
             }
             GameSetting.isDecorateItem = true;
         }
-        if (num >= 3)
+        if (countItem >= 3)
         {
             if (nameKey == DecorateMexicanData._nameChar || nameKey == DecorateMexicanData._nameAnimal)
             {
