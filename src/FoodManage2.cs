@@ -220,18 +220,18 @@ public class FoodManage2 : MonoBehaviour
 
 	private void LoadChocolateFood()
 	{
-		int num;
+		int icingLevel;
 		if (DonutData.ChocolateIcingUp == 3)
 		{
-			num = 3;
+			icingLevel = 3;
 		}
 		else
 		{
-			num = 1;
+			icingLevel = 1;
 		}
 		ListChocolate[0] = LoadImage("s" + DonutData.ChocolateUp);
-		ListChocolate[1] = LoadImage("s" + DonutData.ChocolateUp + "-c" + num);
-		ListChocolate[2] = LoadImage("s" + DonutData.ChocolateUp + "-c" + num + "-t");
+		ListChocolate[1] = LoadImage("s" + DonutData.ChocolateUp + "-c" + icingLevel);
+		ListChocolate[2] = LoadImage("s" + DonutData.ChocolateUp + "-c" + icingLevel + "-t");
 	}
 
 	public SkeletonDataAsset LoadDataAssetGame(string name)

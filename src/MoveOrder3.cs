@@ -30,18 +30,18 @@ public class MoveOrder3 : MonoBehaviour
 		{
 			base.gameObject.GetComponent<Image>().sprite = FoodManage2.instance.coffe1;
 		}
-		GameObject gameObject = new GameObject("Parent");
-		gameObject.transform.SetParent(base.transform.parent);
-		gameObject.transform.position = base.transform.position;
-		base.transform.SetParent(gameObject.transform);
+		GameObject parent = new GameObject("Parent");
+		parent.transform.SetParent(base.transform.parent);
+		parent.transform.position = base.transform.position;
+		base.transform.SetParent(parent.transform);
 		base.gameObject.GetComponent<Canvas>().overrideSorting = true;
 		base.gameObject.GetComponent<Canvas>().sortingOrder = 4;
 		if (TutorialController.isTutorial)
 		{
-			gameObject.transform.SetSiblingIndex(0);
+			parent.transform.SetSiblingIndex(0);
 		}
-		float num = 0.25f;
-		LeanTween.move(base.gameObject, _target.transform.position + new Vector3(-0.15f, 0f, 0f), num).setUseEstimatedTime(true).setOnComplete((Action)delegate
+		float time = 0.25f;
+		LeanTween.move(base.gameObject, _target.transform.position + new Vector3(-0.15f, 0f, 0f), time).setUseEstimatedTime(true).setOnComplete((Action)delegate
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
 		});

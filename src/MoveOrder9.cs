@@ -14,14 +14,14 @@ public class MoveOrder9 : MonoBehaviour
 		{
 			base.gameObject.GetComponent<Image>().sprite = FoodManager9.instance.beer;
 		}
-		GameObject gameObject = new GameObject("Parent");
-		gameObject.transform.SetParent(base.transform.parent);
-		gameObject.transform.position = base.transform.position;
-		base.transform.SetParent(gameObject.transform);
+		GameObject parent = new GameObject("Parent");
+		parent.transform.SetParent(base.transform.parent);
+		parent.transform.position = base.transform.position;
+		base.transform.SetParent(parent.transform);
 		base.gameObject.GetComponent<Canvas>().overrideSorting = true;
 		base.gameObject.GetComponent<Canvas>().sortingOrder = 4;
-		float d = 0.25f;
-		LeanTween.move(base.gameObject, this._target.transform.position + new Vector3(-0.15f, 0f, 0f), d).setUseEstimatedTime(true).setOnComplete(delegate()
+		float time = 0.25f;
+		LeanTween.move(base.gameObject, this._target.transform.position + new Vector3(-0.15f, 0f, 0f), time).setUseEstimatedTime(true).setOnComplete(delegate()
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
 		});

@@ -48,13 +48,13 @@ public class NeedBuyCus : MonoBehaviour
         audio.volume = SettingSoundMusic.volumSound;
         if (!isLost)
         {
-            int num = NumberStar();
-            if (num == 2)
+            int stars = NumberStar();
+            if (stars == 2)
             {
                 star[0].sprite = Resources.Load<Sprite>("Star/star");
                 star[1].sprite = Resources.Load<Sprite>("Star/star");
             }
-            else if (num == 1)
+            else if (stars == 1)
             {
                 star[0].sprite = Resources.Load<Sprite>("Star/star");
             }

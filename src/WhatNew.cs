@@ -112,11 +112,11 @@ public class WhatNew : MonoBehaviour
 	{
 		SoundManager.instance.SoundButtonClick();
 		isCommingSoon = false;
-		int num = PlayerPrefs.GetInt("click_ComingSoon");
+		int clickCount = PlayerPrefs.GetInt("click_ComingSoon");
 		if (i == 1)
 		{
-			num++;
-			PlayerPrefs.SetInt("click_ComingSoon", num);
+			clickCount++;
+			PlayerPrefs.SetInt("click_ComingSoon", clickCount);
 		}
 		imgBlack.gameObject.SetActive(false);
 		base.transform.DOScale(GameSupportUI.endScale, GameSupportUI.timeClose).SetUpdate(true).OnComplete(delegate
