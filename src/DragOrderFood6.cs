@@ -182,38 +182,38 @@ public class DragOrderFood6 : MonoBehaviour, IPointerDownHandler
 							{
 								this.PriceFood *= 2;
 							}
-							Vector3 vector = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-							GameObject gameObject;
+							Vector3 posInstan = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+							GameObject food;
 							if (this.idFood < 13)
 							{
-								gameObject = UnityEngine.Object.Instantiate<GameObject>(FoodManager6.instance.List_Food[2], new Vector3(vector.x, vector.y, 0f), Quaternion.identity);
-								gameObject.GetComponent<PizzaOrder>().numPizza = this.idFood;
+								food = UnityEngine.Object.Instantiate<GameObject>(FoodManager6.instance.List_Food[2], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
+								food.GetComponent<PizzaOrder>().numPizza = this.idFood;
 							}
 							else if (this.idFood == 13)
 							{
-								gameObject = UnityEngine.Object.Instantiate<GameObject>(FoodManager6.instance.List_Food[0], new Vector3(vector.x, vector.y, 0f), Quaternion.identity);
+								food = UnityEngine.Object.Instantiate<GameObject>(FoodManager6.instance.List_Food[0], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
 							}
 							else
 							{
-								gameObject = UnityEngine.Object.Instantiate<GameObject>(FoodManager6.instance.List_Food[1], new Vector3(vector.x, vector.y, 0f), Quaternion.identity);
+								food = UnityEngine.Object.Instantiate<GameObject>(FoodManager6.instance.List_Food[1], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
 							}
-							gameObject.transform.SetParent(base.transform);
+							food.transform.SetParent(base.transform);
 							if (TutorialRes6.isTutorial)
 							{
-								gameObject.transform.SetParent(base.transform.parent.parent.parent);
+								food.transform.SetParent(base.transform.parent.parent.parent);
 							}
-							gameObject.transform.localScale = Vector3.one;
+							food.transform.localScale = Vector3.one;
 							if (this.idFood == 13)
 							{
-								gameObject.transform.SetParent(base.transform.parent);
-								gameObject.transform.localPosition = base.transform.localPosition;
+								food.transform.SetParent(base.transform.parent);
+								food.transform.localPosition = base.transform.localPosition;
 							}
-							gameObject.GetComponent<MoveOrder6>()._target = this._list_player[this.idCus].MenuOrder.transform.GetChild(l);
+							food.GetComponent<MoveOrder6>()._target = this._list_player[this.idCus].MenuOrder.transform.GetChild(l);
 							if (base.transform.Find("Glass") != null)
 							{
 								base.transform.Find("Glass").GetComponent<Image>().sprite = FoodManager6.instance._soda0;
-								GameObject gameObject2 = base.transform.Find("Clock").gameObject;
-								gameObject2.SetActive(true);
+								GameObject clock = base.transform.Find("Clock").gameObject;
+								clock.SetActive(true);
 							}
 							else if (this.idFood == 14)
 							{
@@ -225,7 +225,7 @@ public class DragOrderFood6 : MonoBehaviour, IPointerDownHandler
 								})] = 0;
 								base.gameObject.SetActive(false);
 								this.idFood = 0;
-								gameObject.transform.SetParent(base.transform.parent.parent);
+								food.transform.SetParent(base.transform.parent.parent);
 							}
 							else if (base.transform.Find("Pizza") != null)
 							{
@@ -306,12 +306,12 @@ public class DragOrderFood6 : MonoBehaviour, IPointerDownHandler
 						else if (GameManage.coutCombo == 5)
 						{
 							TopBar.instance.ResetCombo();
-							ComboController[] array = UnityEngine.Object.FindObjectsOfType<ComboController>();
-							if (array.Length > 0)
+							ComboController[] combos = UnityEngine.Object.FindObjectsOfType<ComboController>();
+							if (combos.Length > 0)
 							{
-								for (int m = 0; m < array.Length; m++)
+								for (int m = 0; m < combos.Length; m++)
 								{
-									array[m].numberCoins = 0;
+									combos[m].numberCoins = 0;
 								}
 							}
 							this.CallCombo(this._list_player[this.idCus].gameObject, 5);
@@ -371,12 +371,12 @@ public class DragOrderFood6 : MonoBehaviour, IPointerDownHandler
 	{
 		if (GameSetting.LevelCoin())
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(UIGamePlayHandle.Instance.Combo, Vector3.one, Quaternion.identity);
-			gameObject.transform.parent = g.transform.parent;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.localPosition = g.transform.localPosition;
-			gameObject.GetComponent<ComboController>().numberCombo = number;
-			gameObject.SetActive(true);
+			GameObject combo = UnityEngine.Object.Instantiate<GameObject>(UIGamePlayHandle.Instance.Combo, Vector3.one, Quaternion.identity);
+			combo.transform.parent = g.transform.parent;
+			combo.transform.localScale = Vector3.one;
+			combo.transform.localPosition = g.transform.localPosition;
+			combo.GetComponent<ComboController>().numberCombo = number;
+			combo.SetActive(true);
 		}
 	}
 
@@ -390,12 +390,12 @@ public class DragOrderFood6 : MonoBehaviour, IPointerDownHandler
 		print (g.name);
 		if (GameManage.coutCombo == number)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(UIGamePlayHandle.Instance.Combo, Vector3.one, Quaternion.identity);
-			gameObject.transform.parent = g.transform.parent;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.localPosition = g.transform.localPosition;
-			gameObject.GetComponent<ComboController>().numberCombo = number;
-			gameObject.SetActive(true);
+			GameObject combo = UnityEngine.Object.Instantiate<GameObject>(UIGamePlayHandle.Instance.Combo, Vector3.one, Quaternion.identity);
+			combo.transform.parent = g.transform.parent;
+			combo.transform.localScale = Vector3.one;
+			combo.transform.localPosition = g.transform.localPosition;
+			combo.GetComponent<ComboController>().numberCombo = number;
+			combo.SetActive(true);
 		}
 	}
 
@@ -410,12 +410,12 @@ public class DragOrderFood6 : MonoBehaviour, IPointerDownHandler
 
 	private void SubCoinRecycleBin()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Prefab/Bonus"), Vector3.one, Quaternion.identity) as GameObject;
-		gameObject.transform.parent = this.Manage.RecycleBin.transform;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.GetComponent<BonusController>().textCoin.text = "-" + 3;
-		gameObject.SetActive(true);
+		GameObject bonus = UnityEngine.Object.Instantiate(Resources.Load("Prefab/Bonus"), Vector3.one, Quaternion.identity) as GameObject;
+		bonus.transform.parent = this.Manage.RecycleBin.transform;
+		bonus.transform.localScale = Vector3.one;
+		bonus.transform.localPosition = Vector3.zero;
+		bonus.GetComponent<BonusController>().textCoin.text = "-" + 3;
+		bonus.SetActive(true);
 		switch (GameSetting.isFinish)
 		{
 			case 0:

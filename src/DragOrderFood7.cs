@@ -100,10 +100,10 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
 		{
 			return;
 		}
-		int num = 1;
+		int numberBonus = 1;
 		if (GameConstan.doubleCoin)
 		{
-			num = 2;
+			numberBonus = 2;
 		}
 		SoundManager.instance.Sound_TapFood();
 		switch (this.idFood)
@@ -140,7 +140,7 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
 			this.PriceFood = GameSetting.PriceSoup7;
 			break;
 		}
-		this.PriceFood = this.PriceFood * num;
+		this.PriceFood = this.PriceFood * numberBonus;
 		this.idCus = 0;
 		this.min = 0f;
 		for (int i = 0; i < this.Manage._List_Player.Count; i++)
@@ -179,43 +179,43 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
 						{
 							this.PriceFood *= 2;
 						}
-						Vector3 a = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-						GameObject gameObject;
+						Vector3 posInstan = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+						GameObject food;
 						if (this.idFood < 8)
 						{
-							gameObject = UnityEngine.Object.Instantiate<GameObject>(FoodManager7.intance.List_Food[3], new Vector3(a.x, a.y, 0f), Quaternion.identity);
-							gameObject.GetComponent<SubwayOrder>().numSubway = this.idFood;
+							food = UnityEngine.Object.Instantiate<GameObject>(FoodManager7.intance.List_Food[3], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
+							food.GetComponent<SubwayOrder>().numSubway = this.idFood;
 						}
 						else if (this.idFood == 8)
 						{
-							gameObject = UnityEngine.Object.Instantiate<GameObject>(FoodManager7.intance.List_Food[0], new Vector3(a.x, a.y, 0f), Quaternion.identity);
+							food = UnityEngine.Object.Instantiate<GameObject>(FoodManager7.intance.List_Food[0], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
 						}
 						else if (this.idFood == 9)
 						{
-							gameObject = UnityEngine.Object.Instantiate<GameObject>(FoodManager7.intance.List_Food[1], new Vector3(a.x, a.y, 0f), Quaternion.identity);
+							food = UnityEngine.Object.Instantiate<GameObject>(FoodManager7.intance.List_Food[1], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
 						}
 						else
 						{
-							gameObject = UnityEngine.Object.Instantiate<GameObject>(FoodManager7.intance.List_Food[2], new Vector3(a.x, a.y, 0f), Quaternion.identity);
+							food = UnityEngine.Object.Instantiate<GameObject>(FoodManager7.intance.List_Food[2], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
 						}
-						gameObject.transform.SetParent(base.transform);
+						food.transform.SetParent(base.transform);
 						if (TutorialRes7.isTutorial)
 						{
-							gameObject.transform.SetParent(base.transform.parent.parent.parent);
+							food.transform.SetParent(base.transform.parent.parent.parent);
 						}
-						gameObject.transform.localScale = Vector3.one;
+						food.transform.localScale = Vector3.one;
 						if (this.idFood == 9)
 						{
-							gameObject.transform.SetParent(base.transform.parent);
-							gameObject.transform.localPosition = base.transform.localPosition;
+							food.transform.SetParent(base.transform.parent);
+							food.transform.localPosition = base.transform.localPosition;
 						}
-						gameObject.GetComponent<MoveOrder7>()._target = this._list_player[this.idCus].MenuOrder.transform.GetChild(l);
+						food.GetComponent<MoveOrder7>()._target = this._list_player[this.idCus].MenuOrder.transform.GetChild(l);
 						if (base.transform.Find("Subway") != null)
 						{
-							GameObject gameObject2 = base.transform.Find("Subway").gameObject;
-							gameObject2.GetComponent<ImageSW>().ResetImageSubway();
+							GameObject subway = base.transform.Find("Subway").gameObject;
+							subway.GetComponent<ImageSW>().ResetImageSubway();
 							this.Manage.SetState_ListDish_Bugger["Bugger" + this.PanBunID] = 0;
-							gameObject2.SetActive(false);
+							subway.SetActive(false);
 						}
 						else if (base.transform.Find("Donut") != null)
 						{
@@ -225,8 +225,8 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
 						else if (base.transform.Find("Glass") != null)
 						{
 							base.transform.Find("Glass").GetComponent<Image>().sprite = FoodManager7.intance.soda0;
-							GameObject gameObject3 = base.transform.Find("Clock").gameObject;
-							gameObject3.SetActive(true);
+							GameObject clock = base.transform.Find("Clock").gameObject;
+							clock.SetActive(true);
 						}
 						else if (this.idFood == 10)
 						{
@@ -234,7 +234,7 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
 							this.Manage.List_Fried["Fried" + index] = 0;
 							base.gameObject.SetActive(false);
 							this.idFood = 0;
-							gameObject.transform.SetParent(base.transform.parent.parent);
+							food.transform.SetParent(base.transform.parent.parent);
 						}
 						if (this._list_player[this.idCus].idFood[0] == 0 && this._list_player[this.idCus].idFood[1] == 0 && this._list_player[this.idCus].idFood[2] == 0)
 						{
@@ -249,10 +249,10 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
 							if (TutorialRes7.isTutorial)
 							{
 								this.Manage.ListDish_Bugger[0].GetComponent<DragOrderFood7>().idFood = 0;
-								GameObject gameObject4 = this.Manage.ListDish_Bugger[0].transform.GetChild(1).gameObject;
-								gameObject4.GetComponent<ImageSW>().ResetImageSubway();
+								GameObject subway = this.Manage.ListDish_Bugger[0].transform.GetChild(1).gameObject;
+								subway.GetComponent<ImageSW>().ResetImageSubway();
 								this.Manage.SetState_ListDish_Bugger["Bugger" + this.PanBunID] = 0;
-								gameObject4.SetActive(false);
+								subway.SetActive(false);
 								TutorialRes7.instance.FinishTutorialDay1();
 							}
 							AchievementControl.AchievementServeSandwich();
@@ -273,8 +273,8 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
 						break;
 					}
 				}
-				GameSetting.numCoinFood += this.PriceFood / num;
-				GameSetting.numDoubleCoin += this.PriceFood - this.PriceFood / num;
+				GameSetting.numCoinFood += this.PriceFood / numberBonus;
+				GameSetting.numDoubleCoin += this.PriceFood - this.PriceFood / numberBonus;
 				if (GameManage.coutTimeCombo > GameSetting.timeCoutCombo && GameManage.coutCombo > 0)
 				{
 					GameManage.coutCombo = 1;
@@ -298,12 +298,12 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
 					else if (GameManage.coutCombo == 5)
 					{
 						TopBar.instance.ResetCombo();
-						ComboController[] array = UnityEngine.Object.FindObjectsOfType<ComboController>();
-						if (array.Length > 0)
+						ComboController[] combos = UnityEngine.Object.FindObjectsOfType<ComboController>();
+						if (combos.Length > 0)
 						{
-							for (int m = 0; m < array.Length; m++)
+							for (int m = 0; m < combos.Length; m++)
 							{
-								array[m].numberCoins = 0;
+								combos[m].numberCoins = 0;
 							}
 						}
 						this.CallCombo(this._list_player[this.idCus].gameObject, 5);
@@ -325,9 +325,9 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
 		{
 			this.idFood = 0;
 			this.Manage.SetState_ListDish_Bugger["Bugger" + this.PanBunID] = 0;
-			GameObject gameObject5 = base.transform.Find("Subway").gameObject;
-			gameObject5.GetComponent<ImageSW>().ResetImageSubway();
-			gameObject5.SetActive(false);
+			GameObject subway = base.transform.Find("Subway").gameObject;
+			subway.GetComponent<ImageSW>().ResetImageSubway();
+			subway.SetActive(false);
 			this.Manage.RecycleBin.GetComponent<Animator>().SetTrigger("Open");
 			SoundManager.instance.SoundRecycleBin();
 			if (GameSetting.isEndlessLv)
@@ -385,12 +385,12 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
 		{
 			return;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(UIGamePlayHandle.Instance.Combo, Vector3.one, Quaternion.identity);
-		gameObject.transform.parent = g.transform.parent;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.transform.localPosition = g.transform.localPosition;
-		gameObject.GetComponent<ComboController>().numberCombo = number;
-		gameObject.SetActive(true);
+		GameObject combo = UnityEngine.Object.Instantiate<GameObject>(UIGamePlayHandle.Instance.Combo, Vector3.one, Quaternion.identity);
+		combo.transform.parent = g.transform.parent;
+		combo.transform.localScale = Vector3.one;
+		combo.transform.localPosition = g.transform.localPosition;
+		combo.GetComponent<ComboController>().numberCombo = number;
+		combo.SetActive(true);
 	}
 
 	private void CallRewardGemEndless()
@@ -403,12 +403,12 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
 		print(g.name);
 		if (GameManage.coutCombo == number)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(UIGamePlayHandle.Instance.Combo, Vector3.one, Quaternion.identity);
-			gameObject.transform.parent = g.transform.parent;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.localPosition = g.transform.localPosition;
-			gameObject.GetComponent<ComboController>().numberCombo = number;
-			gameObject.SetActive(true);
+			GameObject combo = UnityEngine.Object.Instantiate<GameObject>(UIGamePlayHandle.Instance.Combo, Vector3.one, Quaternion.identity);
+			combo.transform.parent = g.transform.parent;
+			combo.transform.localScale = Vector3.one;
+			combo.transform.localPosition = g.transform.localPosition;
+			combo.GetComponent<ComboController>().numberCombo = number;
+			combo.SetActive(true);
 		}
 		yield break;
 	}
@@ -424,12 +424,12 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
 
 	private void SubCoinRecycleBin()
 	{
-		GameObject gameObject = (UnityEngine.Object.Instantiate(Resources.Load("Prefab/Bonus"), Vector3.one, Quaternion.identity) as GameObject);
-		gameObject.transform.parent = this.Manage.RecycleBin.transform;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.GetComponent<BonusController>().textCoin.text = "-" + 3;
-		gameObject.SetActive(true);
+		GameObject bonus = (UnityEngine.Object.Instantiate(Resources.Load("Prefab/Bonus"), Vector3.one, Quaternion.identity) as GameObject);
+		bonus.transform.parent = this.Manage.RecycleBin.transform;
+		bonus.transform.localScale = Vector3.one;
+		bonus.transform.localPosition = Vector3.zero;
+		bonus.GetComponent<BonusController>().textCoin.text = "-" + 3;
+		bonus.SetActive(true);
 		switch (GameSetting.isFinish)
 		{
 		case 0:

@@ -106,10 +106,10 @@ public class DragOrderFood9 : MonoBehaviour, IPointerDownHandler
 		{
 			return;
 		}
-		int num = 1;
+		int numberBonus = 1;
 		if (GameConstan.doubleCoin)
 		{
-			num = 2;
+			numberBonus = 2;
 		}
 		SoundManager.instance.Sound_TapFood();
 		switch (idFood)
@@ -137,7 +137,7 @@ public class DragOrderFood9 : MonoBehaviour, IPointerDownHandler
 			SoundManager.instance.SoundDrinkClick();
 			break;
 		}
-		PriceFood *= num;
+		PriceFood *= numberBonus;
 		idCus = 0;
 		min = float.MinValue;
 		for (int i = 0; i < Manage._List_Player.Count; i++)
@@ -176,11 +176,11 @@ public class DragOrderFood9 : MonoBehaviour, IPointerDownHandler
 						{
 							PriceFood *= 2;
 						}
-						Vector3 a = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+						Vector3 posInstan = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 						GameObject food;
 						if (idFood <= 3)
 						{
-							food = Instantiate(FoodManager9.instance.List_Food[0], new Vector3(a.x, a.y, 0f), Quaternion.identity);
+							food = Instantiate(FoodManager9.instance.List_Food[0], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
 							food.GetComponent<Image>().sprite = FoodManager9.instance.top_waffle;
 							food.transform.GetChild(0).GetComponent<Image>().sprite = FoodManager9.instance.top_sauce;
 							food.transform.GetChild(0).gameObject.SetActive(idFood >= 2);
@@ -189,12 +189,12 @@ public class DragOrderFood9 : MonoBehaviour, IPointerDownHandler
 						}
 						else if (idFood <= 6)
 						{
-							food = Instantiate(FoodManager9.instance.List_Food[1], new Vector3(a.x, a.y, 0f), Quaternion.identity);
+							food = Instantiate(FoodManager9.instance.List_Food[1], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
 							food.GetComponent<CookieOrder>().idFood = idFood;
 						}
 						else
 						{
-							food = Instantiate(FoodManager9.instance.List_Food[2], new Vector3(a.x, a.y, 0f), Quaternion.identity);
+							food = Instantiate(FoodManager9.instance.List_Food[2], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
 						}
 						food.transform.SetParent(base.transform);
 						if (TutorialRes9.isTutorial)
@@ -248,8 +248,8 @@ public class DragOrderFood9 : MonoBehaviour, IPointerDownHandler
 						break;
 					}
 				}
-				GameSetting.numCoinFood += PriceFood / num;
-				GameSetting.numDoubleCoin += PriceFood - PriceFood / num;
+				GameSetting.numCoinFood += PriceFood / numberBonus;
+				GameSetting.numDoubleCoin += PriceFood - PriceFood / numberBonus;
 				if (GameManage.coutTimeCombo > GameSetting.timeCoutCombo && GameManage.coutCombo > 0)
 				{
 					GameManage.coutCombo = 1;
@@ -273,10 +273,10 @@ public class DragOrderFood9 : MonoBehaviour, IPointerDownHandler
 					else if (GameManage.coutCombo == 5)
 					{
 						TopBar.instance.ResetCombo();
-						ComboController[] array = FindObjectsOfType<ComboController>();
-						for (int m = 0; m < array.Length; m++)
+						ComboController[] combos = FindObjectsOfType<ComboController>();
+						for (int m = 0; m < combos.Length; m++)
 						{
-							array[m].numberCoins = 0;
+							combos[m].numberCoins = 0;
 						}
 						CallCombo(_list_player[idCus].gameObject, 5);
 					}
@@ -340,12 +340,12 @@ public class DragOrderFood9 : MonoBehaviour, IPointerDownHandler
 		{
 			return;
 		}
-		GameObject gameObject = Instantiate(UIGamePlayHandle.Instance.Combo, Vector3.one, Quaternion.identity);
-		gameObject.transform.parent = g.transform.parent;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.transform.localPosition = g.transform.localPosition;
-		gameObject.GetComponent<ComboController>().numberCombo = number;
-		gameObject.SetActive(true);
+		GameObject combo = Instantiate(UIGamePlayHandle.Instance.Combo, Vector3.one, Quaternion.identity);
+		combo.transform.parent = g.transform.parent;
+		combo.transform.localScale = Vector3.one;
+		combo.transform.localPosition = g.transform.localPosition;
+		combo.GetComponent<ComboController>().numberCombo = number;
+		combo.SetActive(true);
 	}
 
 	private void OnAddScoreTopping()
