@@ -284,9 +284,9 @@ public class WheelScene : MonoBehaviour
         }, true);
     }
 
-    private void OnSettingButton(int num)
+    private void OnSettingButton(int spinTime)
     {
-        switch (num)
+        switch (spinTime)
         {
             case 1:
                 /// Video Free
@@ -375,11 +375,11 @@ public class WheelScene : MonoBehaviour
 
     private int OnGetPriceForSpin(int _spinTime)
     {
-        int tmp = LoadData.instance.OnGetPriceSpin(_spinTime);
+        int price = LoadData.instance.OnGetPriceSpin(_spinTime);
 
-        if (tmp > 0)
+        if (price > 0)
         {
-            return tmp;
+            return price;
         }
 
         return _spinTime;
@@ -633,30 +633,30 @@ public class WheelScene : MonoBehaviour
 
     private void onSetTextSpin()
     {
-        string tmp;
+        string rewardText;
 
         Text t;
         // Coins
         t = txtSpinSlot[0];
-        tmp = LoadData.instance.OnGetRewardItem("Coins").ToString();
-        txtSpinReward[0].text = tmp;
-        t.text = tmp;
+        rewardText = LoadData.instance.OnGetRewardItem("Coins").ToString();
+        txtSpinReward[0].text = rewardText;
+        t.text = rewardText;
         // TryAgain
         t = txtSpinSlot[1];
-        tmp = LoadData.instance.OnGetRewardItem("TryAgain").ToString();
-        txtSpinReward[1].text = tmp;
-        t.text = tmp;
+        rewardText = LoadData.instance.OnGetRewardItem("TryAgain").ToString();
+        txtSpinReward[1].text = rewardText;
+        t.text = rewardText;
         // Gems
         t = txtSpinSlot[2];
-        tmp = "x" + LoadData.instance.OnGetRewardItem("Gems").ToString();
-        txtSpinReward[2].text = tmp;
-        t.text = tmp;
+        rewardText = "x" + LoadData.instance.OnGetRewardItem("Gems").ToString();
+        txtSpinReward[2].text = rewardText;
+        t.text = rewardText;
 
         // Get1Gem
         t = txtSpinSlot[3];
-        tmp = "x" + LoadData.instance.OnGetRewardItem("Get1Gem").ToString();
-        txtSpinReward[7].text = tmp;
-        t.text = tmp;
+        rewardText = "x" + LoadData.instance.OnGetRewardItem("Get1Gem").ToString();
+        txtSpinReward[7].text = rewardText;
+        t.text = rewardText;
 
         txtSpinReward[0].text = "x" + LoadData.instance.OnGetRewardItem("Coins");
         txtSpinReward[1].text = "x" + LoadData.instance.OnGetRewardItem("TryAgain");
