@@ -487,9 +487,9 @@ public class DragProductUpgrade6 : MonoBehaviour
             }
             else
             {
-                int tmp = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
-                int tmp1 = (price - coin) / GameConstan.exchangeRate;
-                if ((coin + tmp) < price && price != GameConstan.GetCoin() + 500)
+                int gemAsCoin = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
+                int gemQuantity = (price - coin) / GameConstan.exchangeRate;
+                if ((coin + gemAsCoin) < price && price != GameConstan.GetCoin() + 500)
                 {
                     SetStatusDeacive();
                 }
@@ -670,9 +670,9 @@ public class DragProductUpgrade6 : MonoBehaviour
             }
             else
             {
-                int tmp = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
-                int tmp1 = (price - coin) / GameConstan.exchangeRate;
-                if ((coin + tmp) < price)
+                int gemAsCoin = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
+                int gemQuantity = (price - coin) / GameConstan.exchangeRate;
+                if ((coin + gemAsCoin) < price)
                 {
                     SetStatusDeacive();
                 }
@@ -734,23 +734,23 @@ public class DragProductUpgrade6 : MonoBehaviour
     public void ShowConvertPopup()
     {
         int coin = System.Math.Min(GameConstan.GetCoin(), price);
-        int tmp = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
-        int tmp1 = (price - coin + GameConstan.exchangeRate - 1) / GameConstan.exchangeRate;
-        if ((coin + tmp) >= price)
+        int gemAsCoin = (GameConstan.GetGem() - priceGem) * GameConstan.exchangeRate;
+        int gemQuantity = (price - coin + GameConstan.exchangeRate - 1) / GameConstan.exchangeRate;
+        if ((coin + gemAsCoin) >= price)
         {
-            uiPopupNotEnough.onSetData(price, tmp1+priceGem);
+            uiPopupNotEnough.onSetData(price, gemQuantity+priceGem);
             uiPopupNotEnough.gameObject.SetActive(true);
             uiPopupNotEnough.onSetEvent(() =>
             {
                 isBuyConvert=true;
-                GameConstan.BuyUpgrade(coin, tmp1+priceGem,true);
+                GameConstan.BuyUpgrade(coin, gemQuantity+priceGem,true);
                 infoProduct.Upgrade();
                 uiPopupNotEnough.gameObject.SetActive(false);
             });
         }
         else
         {
-            uiPopupNotEnough.onSetData(price, tmp1+priceGem);
+            uiPopupNotEnough.onSetData(price, gemQuantity+priceGem);
             uiPopupNotEnough.gameObject.SetActive(true);
             uiPopupNotEnough.onSetEvent(() =>
             {
