@@ -403,13 +403,13 @@ public class ClickDecorateCream : MonoBehaviour, IPointerClickHandler
     #endregion
     public  Sprite LoadSprite(string name)
     {
-        Sprite c = null;
+        Sprite sprite = null;
         try
         {
-            GameSetting.listCream.TryGetValue(name, out c);
+            GameSetting.listCream.TryGetValue(name, out sprite);
         }
         catch (Exception)
         { }
-        return c;
+        return sprite;
     }
 }

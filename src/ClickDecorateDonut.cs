@@ -401,14 +401,14 @@ public class ClickDecorateDonut : MonoBehaviour, IPointerClickHandler
 
     public Sprite LoadSprite(string name)
     {
-        Sprite tmp = null;
+        Sprite sprite = null;
         try
         {
-            GameSetting.listDonut.TryGetValue(name, out tmp);
+            GameSetting.listDonut.TryGetValue(name, out sprite);
         }
         catch (Exception e)
         {
         }
-        return tmp;
+        return sprite;
     }
 }

@@ -341,12 +341,12 @@ public class ClickDecorateSeafood : MonoBehaviour, IPointerClickHandler
 
 	public Sprite LoadSprite (string name)
 	{
-		Sprite s = null;
+		Sprite sprite = null;
 		try {
-			GameSetting.listSeafood.TryGetValue (name, out s);
+			GameSetting.listSeafood.TryGetValue (name, out sprite);
 
 		} catch (System.Exception) {
 		}
-		return s;
+		return sprite;
 	}
 }

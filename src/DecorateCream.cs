@@ -270,14 +270,14 @@ public class DecorateCream : MonoBehaviour
 
     public Sprite LoadSprite(string name)
     {
-        Sprite c = null;
+        Sprite sprite = null;
         try
         {
-            GameSetting.listCream.TryGetValue(name, out c);
+            GameSetting.listCream.TryGetValue(name, out sprite);
         }
         catch (Exception)
         { }
-        return c;
+        return sprite;
     }
     void ScaleImageBuyDone(Image img)
     {

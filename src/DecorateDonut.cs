@@ -267,15 +267,15 @@ public class DecorateDonut : MonoBehaviour {
     }
     public Sprite LoadSprite(string name)
     {
-        Sprite tmp = null;
+        Sprite sprite = null;
         try
         {
-            GameSetting.listDonut.TryGetValue(name, out tmp);
+            GameSetting.listDonut.TryGetValue(name, out sprite);
         }
         catch (Exception e)
         {
         }
-        return tmp;
+        return sprite;
     }
     void ScaleImageBuyDone(Image img)
     {
