@@ -245,10 +245,10 @@ public class TimeCooking4 : MonoBehaviour
 				AchievementControl.isBurn = true;
 				SoundManager.instance.Sound_Meat_Burn();
 				UnityEngine.Object.Destroy(ClickButton.transform.Find("cookingSmoke(Clone)").gameObject);
-				GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("burnSmoke") as GameObject);
-				gameObject.transform.SetParent(base.transform.parent);
-				gameObject.transform.localPosition = new Vector3(0f, 10f, 0f);
-				gameObject.transform.localScale = Vector3.one;
+				GameObject burnSmoke = UnityEngine.Object.Instantiate(Resources.Load("burnSmoke") as GameObject);
+				burnSmoke.transform.SetParent(base.transform.parent);
+				burnSmoke.transform.localPosition = new Vector3(0f, 10f, 0f);
+				burnSmoke.transform.localScale = Vector3.one;
 			}
 			else
 			{
@@ -267,10 +267,10 @@ public class TimeCooking4 : MonoBehaviour
 				}
 				ClickButton.RiceCompletel = true;
 				SoundManager.instance.Sound_Meat_Done();
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(Resources.Load("cookingSmoke") as GameObject);
-				gameObject2.transform.SetParent(base.transform.parent);
-				gameObject2.transform.localPosition = new Vector3(0f, 10f, 0f);
-				gameObject2.transform.localScale = Vector3.one;
+				GameObject cookingSmoke = UnityEngine.Object.Instantiate(Resources.Load("cookingSmoke") as GameObject);
+				cookingSmoke.transform.SetParent(base.transform.parent);
+				cookingSmoke.transform.localPosition = new Vector3(0f, 10f, 0f);
+				cookingSmoke.transform.localScale = Vector3.one;
 				if (TutorialRes4.isTutorial)
 				{
 					TutorialRes4.instance.SetStep(18);

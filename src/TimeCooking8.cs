@@ -315,16 +315,16 @@ public class TimeCooking8 : MonoBehaviour
 		{
 			GameSetting._gameState = GameSetting.GameState.isPause;
 			TutorialBurn.isTutorial = true;
-			GameObject gameObject = Object.Instantiate(Resources.Load("Prefab/Tutorial/hand"), Vector3.one, Quaternion.identity) as GameObject;
-			gameObject.transform.parent = base.transform.parent;
-			gameObject.transform.localPosition = new Vector3(-20f, 10f, 0f);
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.name = "hand";
-			GameObject gameObject2 = Object.Instantiate(Resources.Load("Prefab/Tutorial/TutorialBurn"), Vector3.one, Quaternion.identity) as GameObject;
-			gameObject2.transform.parent = Manage.gameObject.transform;
-			gameObject2.GetComponent<RectTransform>().offsetMin = new Vector2(0f, 0f);
-			gameObject2.GetComponent<RectTransform>().offsetMax = new Vector2(0f, 0f);
-			gameObject2.transform.localScale = Vector3.one;
+			GameObject hand = Object.Instantiate(Resources.Load("Prefab/Tutorial/hand"), Vector3.one, Quaternion.identity) as GameObject;
+			hand.transform.parent = base.transform.parent;
+			hand.transform.localPosition = new Vector3(-20f, 10f, 0f);
+			hand.transform.localScale = Vector3.one;
+			hand.name = "hand";
+			GameObject tutorialBurn = Object.Instantiate(Resources.Load("Prefab/Tutorial/TutorialBurn"), Vector3.one, Quaternion.identity) as GameObject;
+			tutorialBurn.transform.parent = Manage.gameObject.transform;
+			tutorialBurn.GetComponent<RectTransform>().offsetMin = new Vector2(0f, 0f);
+			tutorialBurn.GetComponent<RectTransform>().offsetMax = new Vector2(0f, 0f);
+			tutorialBurn.transform.localScale = Vector3.one;
 		}
 	}
 
