@@ -366,12 +366,12 @@ public void ClickButton()
     }
     void SubCoinRecycleBin()
     {
-        GameObject text = Instantiate(Resources.Load("Prefab/Bonus"), Vector3.one, Quaternion.identity) as GameObject;
-        text.transform.parent = Manage.RecycleBin.transform;
-        text.transform.localScale = Vector3.one;
-        text.transform.localPosition = Vector3.zero;
-        text.GetComponent<BonusController>().textCoin.text = "-" + 3;
-        text.SetActive(true);
+        GameObject bonus = Instantiate(Resources.Load("Prefab/Bonus"), Vector3.one, Quaternion.identity) as GameObject;
+        bonus.transform.parent = Manage.RecycleBin.transform;
+        bonus.transform.localScale = Vector3.one;
+        bonus.transform.localPosition = Vector3.zero;
+        bonus.GetComponent<BonusController>().textCoin.text = "-" + 3;
+        bonus.SetActive(true);
         switch (GameSetting.isFinish)
         {
             case 0:

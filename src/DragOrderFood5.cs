@@ -334,10 +334,10 @@ public class DragOrderFood5 : MonoBehaviour, IPointerDownHandler
 
 					} else if (GameManage.coutCombo == 4) {
 
-						ComboController c = FindObjectOfType<ComboController> ();
+						ComboController comboController = FindObjectOfType<ComboController> ();
 
-						if (c)
-							c.numberCoins = 0;
+						if (comboController)
+							comboController.numberCoins = 0;
 
 						CallCombo (_list_player [idCus].gameObject, 4);
 
@@ -345,10 +345,10 @@ public class DragOrderFood5 : MonoBehaviour, IPointerDownHandler
 
 						TopBar.instance.ResetCombo ();
 
-						ComboController[] c = FindObjectsOfType<ComboController> ();
-						if (c.Length > 0) {
-							for (int i = 0; i < c.Length; i++) {
-								c [i].numberCoins = 0;
+						ComboController[] combos = FindObjectsOfType<ComboController> ();
+						if (combos.Length > 0) {
+							for (int i = 0; i < combos.Length; i++) {
+								combos [i].numberCoins = 0;
 							}
 
 						}
@@ -498,12 +498,12 @@ public class DragOrderFood5 : MonoBehaviour, IPointerDownHandler
 	}
 
 	void SubCoinRecycleBin(){
-		GameObject t = Instantiate (Resources.Load ("Prefab/Bonus"), Vector3.one, Quaternion.identity) as GameObject;
-		t.transform.parent = Manage.RecycleBin.transform;
-		t.transform.localScale = Vector3.one;
-		t.transform.localPosition = Vector3.zero;
-		t.GetComponent<BonusController> ().textCoin.text = "-" + 3;
-		t.SetActive (true);
+		GameObject bonus = Instantiate (Resources.Load ("Prefab/Bonus"), Vector3.one, Quaternion.identity) as GameObject;
+		bonus.transform.parent = Manage.RecycleBin.transform;
+		bonus.transform.localScale = Vector3.one;
+		bonus.transform.localPosition = Vector3.zero;
+		bonus.GetComponent<BonusController> ().textCoin.text = "-" + 3;
+		bonus.SetActive (true);
 
 		switch (GameSetting.isFinish) {
 		case 00:

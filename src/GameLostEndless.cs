@@ -188,32 +188,32 @@ public class GameLostEndless : MonoBehaviour
 
     private int CaculateGemEl(int numCus)
     {
-        int val = numCus / 25;
-        if (val < 3)
+        int groupsOf25 = numCus / 25;
+        if (groupsOf25 < 3)
         {
             return 0;
         }
-        else if (val < 4)
+        else if (groupsOf25 < 4)
         {
             return 1;
         }
-        else if (val < 5)
+        else if (groupsOf25 < 5)
         {
             return 2;
         }
-        else return (2 * val - 7);
+        else return (2 * groupsOf25 - 7);
     }
 
     private int CaculateGemEarn(int numCus)
     {
-        int val = numCus / 25;
-        if (val >= 2 && val <= 4)
+        int groupsOf25 = numCus / 25;
+        if (groupsOf25 >= 2 && groupsOf25 <= 4)
         {
-            return GameSetting.Gem1Endless * (val - 1);
+            return GameSetting.Gem1Endless * (groupsOf25 - 1);
         }
-        else if (val > 4)
+        else if (groupsOf25 > 4)
         {
-            return (val - 4) * GameSetting.Gem2Endless - GameSetting.Gem1Endless * 3;
+            return (groupsOf25 - 4) * GameSetting.Gem2Endless - GameSetting.Gem1Endless * 3;
         }
 
         return 0;
