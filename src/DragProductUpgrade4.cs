@@ -115,17 +115,17 @@ public class DragProductUpgrade4 : MonoBehaviour
                 _nameItem = LocalizationText.GetText("627");
                 break;
             case Product_Type4.PanSoup:
-                int index10 = PlayerPrefsX.GetInt("PanSoupUp", 1);
+                int panSoupLevel = PlayerPrefsX.GetInt("PanSoupUp", 1);
                 for (int i = 0; i < 3; i++)
                 {
-                    if (i < index10)
+                    if (i < panSoupLevel)
                         PanSoup[i].SetActive(true);
                     else
                         PanSoup[i].SetActive(false);
                 }
-                if (index10 < 3)
+                if (panSoupLevel < 3)
                 {
-                    LoadInfo(idProduct, index10 + 1);
+                    LoadInfo(idProduct, panSoupLevel + 1);
                     if (priceGem > 0)
                     {
                         txtPriceCoin.text = "" + price;
