@@ -182,20 +182,20 @@ public class DragOrderFood6 : MonoBehaviour, IPointerDownHandler
 							{
 								this.PriceFood *= 2;
 							}
-							Vector3 posInstan = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+							Vector3 tapPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 							GameObject food;
 							if (this.idFood < 13)
 							{
-								food = UnityEngine.Object.Instantiate<GameObject>(FoodManager6.instance.List_Food[2], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
+								food = UnityEngine.Object.Instantiate<GameObject>(FoodManager6.instance.List_Food[2], new Vector3(tapPosition.x, tapPosition.y, 0f), Quaternion.identity);
 								food.GetComponent<PizzaOrder>().numPizza = this.idFood;
 							}
 							else if (this.idFood == 13)
 							{
-								food = UnityEngine.Object.Instantiate<GameObject>(FoodManager6.instance.List_Food[0], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
+								food = UnityEngine.Object.Instantiate<GameObject>(FoodManager6.instance.List_Food[0], new Vector3(tapPosition.x, tapPosition.y, 0f), Quaternion.identity);
 							}
 							else
 							{
-								food = UnityEngine.Object.Instantiate<GameObject>(FoodManager6.instance.List_Food[1], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
+								food = UnityEngine.Object.Instantiate<GameObject>(FoodManager6.instance.List_Food[1], new Vector3(tapPosition.x, tapPosition.y, 0f), Quaternion.identity);
 							}
 							food.transform.SetParent(base.transform);
 							if (TutorialRes6.isTutorial)

@@ -100,10 +100,10 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
 		{
 			return;
 		}
-		int numberBonus = 1;
+		int coinFactor = 1;
 		if (GameConstan.doubleCoin)
 		{
-			numberBonus = 2;
+			coinFactor = 2;
 		}
 		SoundManager.instance.Sound_TapFood();
 		switch (this.idFood)
@@ -140,7 +140,7 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
 			this.PriceFood = GameSetting.PriceSoup7;
 			break;
 		}
-		this.PriceFood = this.PriceFood * numberBonus;
+		this.PriceFood = this.PriceFood * coinFactor;
 		this.idCus = 0;
 		this.min = 0f;
 		for (int i = 0; i < this.Manage._List_Player.Count; i++)
@@ -179,24 +179,24 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
 						{
 							this.PriceFood *= 2;
 						}
-						Vector3 posInstan = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+						Vector3 tapPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 						GameObject food;
 						if (this.idFood < 8)
 						{
-							food = UnityEngine.Object.Instantiate<GameObject>(FoodManager7.intance.List_Food[3], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
+							food = UnityEngine.Object.Instantiate<GameObject>(FoodManager7.intance.List_Food[3], new Vector3(tapPosition.x, tapPosition.y, 0f), Quaternion.identity);
 							food.GetComponent<SubwayOrder>().numSubway = this.idFood;
 						}
 						else if (this.idFood == 8)
 						{
-							food = UnityEngine.Object.Instantiate<GameObject>(FoodManager7.intance.List_Food[0], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
+							food = UnityEngine.Object.Instantiate<GameObject>(FoodManager7.intance.List_Food[0], new Vector3(tapPosition.x, tapPosition.y, 0f), Quaternion.identity);
 						}
 						else if (this.idFood == 9)
 						{
-							food = UnityEngine.Object.Instantiate<GameObject>(FoodManager7.intance.List_Food[1], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
+							food = UnityEngine.Object.Instantiate<GameObject>(FoodManager7.intance.List_Food[1], new Vector3(tapPosition.x, tapPosition.y, 0f), Quaternion.identity);
 						}
 						else
 						{
-							food = UnityEngine.Object.Instantiate<GameObject>(FoodManager7.intance.List_Food[2], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
+							food = UnityEngine.Object.Instantiate<GameObject>(FoodManager7.intance.List_Food[2], new Vector3(tapPosition.x, tapPosition.y, 0f), Quaternion.identity);
 						}
 						food.transform.SetParent(base.transform);
 						if (TutorialRes7.isTutorial)
@@ -273,8 +273,8 @@ public class DragOrderFood7 : MonoBehaviour, IPointerDownHandler
 						break;
 					}
 				}
-				GameSetting.numCoinFood += this.PriceFood / numberBonus;
-				GameSetting.numDoubleCoin += this.PriceFood - this.PriceFood / numberBonus;
+				GameSetting.numCoinFood += this.PriceFood / coinFactor;
+				GameSetting.numDoubleCoin += this.PriceFood - this.PriceFood / coinFactor;
 				if (GameManage.coutTimeCombo > GameSetting.timeCoutCombo && GameManage.coutCombo > 0)
 				{
 					GameManage.coutCombo = 1;

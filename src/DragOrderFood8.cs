@@ -99,10 +99,10 @@ public class DragOrderFood8 : MonoBehaviour, IPointerDownHandler
 		{
 			return;
 		}
-		int numberBonus = 1;
+		int coinFactor = 1;
 		if (GameConstan.doubleCoin)
 		{
-			numberBonus = 2;
+			coinFactor = 2;
 		}
 		SoundManager.instance.Sound_TapFood();
 		switch (idFood)
@@ -151,7 +151,7 @@ public class DragOrderFood8 : MonoBehaviour, IPointerDownHandler
 			SoundManager.instance.SoundDrinkClick();
 			break;
 		}
-		PriceFood *= numberBonus;
+		PriceFood *= coinFactor;
 		idCus = 0;
 		min = 0f;
 		for (int i = 0; i < Manage._List_Player.Count; i++)
@@ -190,20 +190,20 @@ public class DragOrderFood8 : MonoBehaviour, IPointerDownHandler
 						{
 							PriceFood *= 2;
 						}
-						Vector3 posInstan = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+						Vector3 tapPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 						GameObject food;
 						if (idFood <= 12)
 						{
-							food = Instantiate(FoodManager8.intance.List_Food[0], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
+							food = Instantiate(FoodManager8.intance.List_Food[0], new Vector3(tapPosition.x, tapPosition.y, 0f), Quaternion.identity);
 							food.GetComponent<CakeImage>().numCake = idFood;
 						}
 						else if (idFood == 13)
 						{
-							food = Instantiate(FoodManager8.intance.List_Food[1], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
+							food = Instantiate(FoodManager8.intance.List_Food[1], new Vector3(tapPosition.x, tapPosition.y, 0f), Quaternion.identity);
 						}
 						else
 						{
-							food = Instantiate(FoodManager8.intance.List_Food[2], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
+							food = Instantiate(FoodManager8.intance.List_Food[2], new Vector3(tapPosition.x, tapPosition.y, 0f), Quaternion.identity);
 						}
 						food.transform.SetParent(base.transform);
 						if (TutorialRes8.isTutorial)
@@ -244,8 +244,8 @@ public class DragOrderFood8 : MonoBehaviour, IPointerDownHandler
 						break;
 					}
 				}
-				GameSetting.numCoinFood += PriceFood / numberBonus;
-				GameSetting.numDoubleCoin += PriceFood - PriceFood / numberBonus;
+				GameSetting.numCoinFood += PriceFood / coinFactor;
+				GameSetting.numDoubleCoin += PriceFood - PriceFood / coinFactor;
 				if (GameManage.coutTimeCombo > GameSetting.timeCoutCombo && GameManage.coutCombo > 0)
 				{
 					GameManage.coutCombo = 1;

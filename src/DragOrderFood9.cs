@@ -106,10 +106,10 @@ public class DragOrderFood9 : MonoBehaviour, IPointerDownHandler
 		{
 			return;
 		}
-		int numberBonus = 1;
+		int coinFactor = 1;
 		if (GameConstan.doubleCoin)
 		{
-			numberBonus = 2;
+			coinFactor = 2;
 		}
 		SoundManager.instance.Sound_TapFood();
 		switch (idFood)
@@ -137,7 +137,7 @@ public class DragOrderFood9 : MonoBehaviour, IPointerDownHandler
 			SoundManager.instance.SoundDrinkClick();
 			break;
 		}
-		PriceFood *= numberBonus;
+		PriceFood *= coinFactor;
 		idCus = 0;
 		min = float.MinValue;
 		for (int i = 0; i < Manage._List_Player.Count; i++)
@@ -176,11 +176,11 @@ public class DragOrderFood9 : MonoBehaviour, IPointerDownHandler
 						{
 							PriceFood *= 2;
 						}
-						Vector3 posInstan = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+						Vector3 tapPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 						GameObject food;
 						if (idFood <= 3)
 						{
-							food = Instantiate(FoodManager9.instance.List_Food[0], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
+							food = Instantiate(FoodManager9.instance.List_Food[0], new Vector3(tapPosition.x, tapPosition.y, 0f), Quaternion.identity);
 							food.GetComponent<Image>().sprite = FoodManager9.instance.top_waffle;
 							food.transform.GetChild(0).GetComponent<Image>().sprite = FoodManager9.instance.top_sauce;
 							food.transform.GetChild(0).gameObject.SetActive(idFood >= 2);
@@ -189,12 +189,12 @@ public class DragOrderFood9 : MonoBehaviour, IPointerDownHandler
 						}
 						else if (idFood <= 6)
 						{
-							food = Instantiate(FoodManager9.instance.List_Food[1], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
+							food = Instantiate(FoodManager9.instance.List_Food[1], new Vector3(tapPosition.x, tapPosition.y, 0f), Quaternion.identity);
 							food.GetComponent<CookieOrder>().idFood = idFood;
 						}
 						else
 						{
-							food = Instantiate(FoodManager9.instance.List_Food[2], new Vector3(posInstan.x, posInstan.y, 0f), Quaternion.identity);
+							food = Instantiate(FoodManager9.instance.List_Food[2], new Vector3(tapPosition.x, tapPosition.y, 0f), Quaternion.identity);
 						}
 						food.transform.SetParent(base.transform);
 						if (TutorialRes9.isTutorial)
@@ -248,8 +248,8 @@ public class DragOrderFood9 : MonoBehaviour, IPointerDownHandler
 						break;
 					}
 				}
-				GameSetting.numCoinFood += PriceFood / numberBonus;
-				GameSetting.numDoubleCoin += PriceFood - PriceFood / numberBonus;
+				GameSetting.numCoinFood += PriceFood / coinFactor;
+				GameSetting.numDoubleCoin += PriceFood - PriceFood / coinFactor;
 				if (GameManage.coutTimeCombo > GameSetting.timeCoutCombo && GameManage.coutCombo > 0)
 				{
 					GameManage.coutCombo = 1;
