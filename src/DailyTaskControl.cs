@@ -142,7 +142,7 @@ public class DailyTaskControl : MonoBehaviour
                 listTaskHard.Remove(21);
             }
 
-            int totalStar = AchievementControl.TotalStar(1) + AchievementControl.TotalStar(1) + AchievementControl.TotalStar(2) + AchievementControl.TotalStar(3) + AchievementControl.TotalStar(4) + AchievementControl.TotalStar(5) + AchievementControl.TotalStar(6) + AchievementControl.TotalStar(7) + AchievementControl.TotalStar(8);
+            int totalStar = AchievementControl.TotalStar(1) + AchievementControl.TotalStar(2) + AchievementControl.TotalStar(3) + AchievementControl.TotalStar(4) + AchievementControl.TotalStar(5) + AchievementControl.TotalStar(6) + AchievementControl.TotalStar(7) + AchievementControl.TotalStar(8);
             if (totalStar >= 660)
             {
                 listTaskEasy.Remove(5);
