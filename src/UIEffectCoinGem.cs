@@ -19,6 +19,7 @@ public class UIEffectCoinGem : MonoBehaviour {
     public Spine.Unity.SkeletonAnimation animationGem;
 
     AudioSource audioSource;
+    bool musicPaused;
     int coin;
     int gem;
 
@@ -44,6 +45,7 @@ public class UIEffectCoinGem : MonoBehaviour {
         }
         else if (BackgroudMusic.Intance)
         {
+            musicPaused = BackgroudMusic.Intance.audio.isPlaying;
             BackgroudMusic.Intance.PauseMusic();
         }
         if (UICameraHandle.Instance)
@@ -155,6 +157,10 @@ public class UIEffectCoinGem : MonoBehaviour {
         else if (UpgradeManage.intance)
         {
             UpgradeManage.intance.OnPlayUpgradeBGSound();
+        }
+        else if (musicPaused)
+        {
+            BackgroudMusic.Intance.PlayMusic();
         }
         TopBarMap.isUpdateTopBar = true;
         Destroy(gameObject);

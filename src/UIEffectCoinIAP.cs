@@ -15,6 +15,7 @@ public class UIEffectCoinIAP : MonoBehaviour {
     public Spine.Unity.SkeletonAnimation animationGem;
 
     AudioSource audioSource;
+    bool musicPaused;
     int gem;
 
     void Start () {
@@ -39,6 +40,7 @@ public class UIEffectCoinIAP : MonoBehaviour {
         }
         else if (BackgroudMusic.Intance)
         {
+            musicPaused = BackgroudMusic.Intance.audio.isPlaying;
             BackgroudMusic.Intance.PauseMusic();
         }
         if (UICameraHandle.Instance)
@@ -154,6 +156,10 @@ public class UIEffectCoinIAP : MonoBehaviour {
         else if (UpgradeManage.intance)
         {
             UpgradeManage.intance.OnPlayUpgradeBGSound();
+        }
+        else if (musicPaused)
+        {
+            BackgroudMusic.Intance.PlayMusic();
         }
         TopBarMap.isUpdateTopBar = true;
         Destroy(gameObject);

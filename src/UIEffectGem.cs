@@ -15,6 +15,7 @@ public class UIEffectGem : MonoBehaviour {
     public Spine.Unity.SkeletonAnimation animationGem;
 
     AudioSource audioSource;
+    bool musicPaused;
     int gem;
     void Start () {
         GameSupportUI.playingEffectIAP = true;
@@ -38,6 +39,7 @@ public class UIEffectGem : MonoBehaviour {
         }
         else if (BackgroudMusic.Intance)
         {
+            musicPaused = BackgroudMusic.Intance.audio.isPlaying;
             BackgroudMusic.Intance.PauseMusic();
         }
         if (UICameraHandle.Instance)
@@ -154,6 +156,10 @@ public class UIEffectGem : MonoBehaviour {
         else if (UpgradeManage.intance)
         {
             UpgradeManage.intance.OnPlayUpgradeBGSound();
+        }
+        else if (musicPaused)
+        {
+            BackgroudMusic.Intance.PlayMusic();
         }
         TopBarMap.isUpdateTopBar = true;
         Destroy (gameObject);

@@ -77,6 +77,36 @@ namespace Game.Tests
             Assert.Equal(gems, GameConstan.GetGem());
         }
 
+        // In play only the scene's music is there: the pack's effect pauses it and gives it back when it ends.
+        [Fact]
+        public void AGemPackBoughtInPlayGivesTheMusicBackAfterItsEffect()
+        {
+            var music = Make<BackgroudMusic>(active: false);
+            music.audio.clip = Resources.Load<AudioClip>("Test/Music");
+            music.gameObject.SetActive(true);
+            Inert<TopBarMap>();
+            var effect = Wire(Resources.Load<GameObject>("Test/EffectGem").AddComponent<UIEffectGem>());
+            Wire(effect.prefabReward.AddComponent<UIRewardIAP>());
+            var handle = Make<UIIAPHandle>(active: false);
+            var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            typeof(UIIAPHandle).GetField("prefabEffectGem", fields).SetValue(handle, effect.gameObject);
+            ((GameObject)typeof(UIIAPHandle).GetField("parentEffect", fields).GetValue(handle)).SetActive(true);
+            UIIAPHandle.Instance = null;
+            handle.gameObject.SetActive(true);
+            EngineHost.Step();
+            Assert.True(music.audio.isPlaying);
+            IAPControler.purchasePaid = true;
+
+            Button(IAPType.IAP_25_GEMS).ButtonClick();
+            EngineHost.Run(2f);
+            Assert.False(music.audio.isPlaying);
+            EngineHost.Run(10f);
+
+            Assert.Null(handle.GetComponentInChildren<UIEffectGem>());
+            Assert.True(music.audio.isPlaying);
+            NoExceptions();
+        }
+
         [Fact]
         public void ABundleIsGrantedByTheGiftBox()
         {
